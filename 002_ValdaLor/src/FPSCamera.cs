@@ -1,0 +1,234 @@
+#region File Description
+//-----------------------------------------------------------------------------
+// FPSCamera.cs
+//
+// Inherits from parent Camera object. Provides a special camera to allow first
+// or third person camera view for objects
+//-----------------------------------------------------------------------------
+#endregion
+#region Using Statements
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+#endregion
+
+namespace ValdaLor
+{
+    public class FPSCamera : Camera
+    {
+        /// <summary>
+        /// The camera position relative to the followed object, rotated by the object's orientation
+        /// each frame; if Rotation were the identity, the camera would sit 50 units along -X and 3
+        /// up from the object.
+        /// </summary>
+        private Vector3 camOffset = new Vector3(-50, 3, 0);
+        private Vector3 rotation;
+        private Vector3 translation;
+
+        List<GameObject> targetObjects = new List<GameObject>();
+        bool isCollidingWithTargets;
+        /// <summary>
+        /// The last position where the camera's box overlapped no collision target; the camera is
+        /// put back here when a collision is found.
+        /// </summary>
+        Vector3 safePosition;
+        BoundingBox cbb;
+
+        /// <summary>
+        /// An all-zero box (the default) means no custom limit, and Update then clamps to the
+        /// followed object's MinPosition and MaxPosition.
+        /// </summary>
+        BoundingBox fpsBoundary;
+
+        public BoundingBox FPSBoundary
+        {
+            get { return fpsBoundary; }
+            set { fpsBoundary = value; }
+        }
+        /// <summary>
+        /// Gets or sets a vector to be used to setup the lookat position
+        /// </summary>
+        public Vector3 CameraOffset
+        {
+            get { return camOffset; }
+            set { camOffset = value; }
+        }
+
+        Vector3 eulerRotation;
+        Vector3 position;
+        Vector3 minPos;
+        Vector3 maxPos;
+        GameObject gameObject;
+
+        /// <summary>
+        /// The point the camera looks at relative to the followed object, rotated the same way as
+        /// camOffset; with an identity rotation it is 15 units along +X and 3 up.
+        /// </summary>
+        Vector3 lookatOffset = new Vector3(15, 3, 0);
+        /// <summary>
+        /// Gets or sets a vector to be used as the lookat offset
+        /// </summary>
+        public Vector3 LookatOffset
+        {
+            get { return lookatOffset; }
+            set { lookatOffset = value; }
+        }
+
+        public FPSCamera(GameScreen Parent)
+            : base(Parent)
+        {
+            IsDisposable = false;
+        }
+
+        public FPSCamera()
+            
+        {
+          
+            IsDisposable = false;
+        }
+
+        public void RotateTranslate(Vector3 Rotation, Vector3 Translation)
+        {
+            // The offsets add up across calls; Update overwrites translation when it follows an
+            // object and sets it to zero on every frame without a collision.
+            translation += Translation;
+            rotation += Rotation;
+        }
+
+        public void AssignCameraTo(GameObject gObject)
+        {
+            gameObject = gObject;
+        }
+        /// <summary>
+        /// Scratch counter shared by AddCollisionTargets and VerifyCollision.
+        /// </summary>
+        int targetObjCount;
+
+        /// <summary>
+        /// Visibility is checked only once, when a target is added; targets are appended,
+        /// duplicates are kept, and nothing removes them later.
+        /// </summary>
+        public void AddCollisionTargets(params GameObject[] targets)
+        {
+            targetObjCount = targets.Length;
+            for (int i = 0; i < targetObjCount; i++)
+            {
+                if (targets[i].Visible)
+                {
+                    targetObjects.Add(targets[i]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true at the first target whose bounding box overlaps the given box, and false
+        /// when no target overlaps; the parameter hides the cbb field.
+        /// </summary>
+        public bool VerifyCollision(BoundingBox cbb)
+        {
+            if (targetObjects != null)
+            {
+                targetObjCount = targetObjects.Count;
+                for (int i = 0; i < targetObjCount; i++)
+                {
+                    if (ValdaLorUtilities.TestCollisionBoundingBoxes(cbb, targetObjects[i].BoundingBox))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        public override void Update()
+        {
+            if (gameObject != null)
+            {
+                // The followed object's pose and position limits are copied into fields each
+                // frame; with no object assigned, the values from the last frame stay in place.
+                eulerRotation = gameObject.EulerRotation;
+                position = gameObject.Position;
+                minPos = gameObject.MinPosition;
+                maxPos = gameObject.MaxPosition;
+            }
+
+            // A cube 10 units on each side around the camera's position from the previous frame;
+            // it is tested before the camera moves to follow the object.
+            cbb = new BoundingBox(Position - new Vector3(5, 5f, 5), Position + new Vector3(5, 5, 5));
+
+            isCollidingWithTargets = VerifyCollision(cbb);
+
+            if (isCollidingWithTargets)
+            {
+                // On a collision the camera jumps back to its last safe position and keeps its old
+                // rotation and look-at point for this frame.
+                Position = safePosition;
+            }
+            else
+            {
+                // The position is saved before it is moved, so a collision on the next frame
+                // returns the camera to where it stood at the start of this frame.
+                safePosition = Position;
+                Rotation = MathUtil.Vector3ToMatrix(eulerRotation);
+
+                if (gameObject != null)
+                {
+                    LookAt = position;
+                    // The look-at point is the object's position plus lookatOffset turned by the
+                    // object's rotation, so the camera faces the same way as the object.
+                    translation = Vector3.Transform(lookatOffset, Rotation);
+                    LookAt += translation;
+
+                    Position = position;
+                    translation = Vector3.Transform(camOffset, Rotation);
+                    Position += translation;
+                }
+                translation = Vector3.Zero;
+            }
+
+            // The clamp runs on every frame, whether or not there was a collision. For example, X
+            // = 120 with a maximum of 100 becomes 100.
+            if (fpsBoundary.Min == Vector3.Zero && fpsBoundary.Max == Vector3.Zero)
+            {
+                tempVec = Position;
+
+                tempVec.X = MathHelper.Clamp(tempVec.X, minPos.X, maxPos.X);
+                tempVec.Y = MathHelper.Clamp(tempVec.Y, minPos.Y, maxPos.Y);
+                tempVec.Z = MathHelper.Clamp(tempVec.Z, minPos.Z, maxPos.Z);
+
+                Position = tempVec;
+            }
+            else
+            {
+                tempVec = Position;
+                tempVec.X = MathHelper.Clamp(tempVec.X, fpsBoundary.Min.X, fpsBoundary.Max.X);
+                tempVec.Y = MathHelper.Clamp(tempVec.Y, fpsBoundary.Min.Y, fpsBoundary.Max.Y);
+                tempVec.Z = MathHelper.Clamp(tempVec.Z, fpsBoundary.Min.Z, fpsBoundary.Max.Z);
+                Position = tempVec;
+            }
+        }
+        /// <summary>
+        /// Scratch vector used by the clamping steps above.
+        /// </summary>
+        Vector3 tempVec;
+
+        public override void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            lock (this)
+            {
+                if (disposing)
+                {
+                    
+                }
+            }
+        }
+    }
+}

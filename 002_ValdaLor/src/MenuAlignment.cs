@@ -1,0 +1,8 @@
+namespace ValdaLor
+{
+    public enum MenuAlignment
+    {
+        TopLeft,
+        Center
+    }
+}

@@ -1,0 +1,35 @@
+namespace ValdaLor
+{
+    public enum MenuState
+    {
+        BackToMenu,        
+        GameSelected,
+        MenuState,
+        MenuBeginState,
+        PauseState,
+        InputProfile,
+        EditInputProfile,
+        EditInputProfileTransistion,
+        DeleteProfileTransistion,
+        DeleteProfile,
+        LoadGame,
+        NewGame,
+        HighScoreData,
+        Credit,
+        GameExit,
+        SelectStorageDevice,
+        SaveProfile,
+        BackGroundMusicOnOff,
+        AudioEffectOnOff,
+        BackGroundMusicVolume,
+        AudioEffectVolume,
+        AimSensitivity,
+        HintSystemOnOff,
+        VibrationOnOff,
+        VibrationRate,
+        InvertY,
+        Brightness,
+        TrailMode,
+        None          
+    }
+}

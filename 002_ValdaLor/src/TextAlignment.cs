@@ -1,0 +1,26 @@
+using System.Reflection.Emit;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using UtilityLibrary;
+
+
+namespace ValdaLor
+{
+    public enum TextAlignment
+    {
+        Top,
+        Left,
+        Middle,
+        Right,
+        Bottom,
+        TopLeft,
+        TopRight,
+        BottomLeft,
+        BottomRight        
+    }
+}
