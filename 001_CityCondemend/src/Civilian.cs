@@ -9,17 +9,9 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using ValdaLor;
-using XNAnimation.Controllers;
-using XNAnimation;
-using ParticleSystem;
-using ParticleSettings;
 using SynapseGaming.LightingSystem.Rendering;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Effects.Deferred;
 using Microsoft.Xna.Framework.Graphics.PackedVector;
-using XNAnimation.Effects;
 
 namespace CityCondemend
 {

@@ -9,8 +9,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 using ValdaLor;
-using ValdaLor.Animations;
-using ValdaLor.ParticleEmitters;
 
 namespace CityCondemend
 {

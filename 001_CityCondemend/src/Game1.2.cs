@@ -13,18 +13,12 @@ using Microsoft.Xna.Framework.Media;
 
 using SynapseGaming.LightingSystem;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects;
 using SynapseGaming.LightingSystem.Rendering;
 
 using SgMotion;
-using XNAnimation;
-using XNAnimation.Effects;
 
 using DPSF;
 using DPSF.ParticleSystems;
-using DPSF.ParticleInitializationProcessors;
-using DPSF.ParticleUpdateProcessors;
-using DPSF.ParticleInitializationProcessors.ArrayInit;
 namespace CityCondemend
 {
     public partial class Game1 : Game

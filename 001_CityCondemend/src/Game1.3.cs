@@ -4,15 +4,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using ValdaLor;
 using Microsoft.Xna.Framework.Graphics;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Effects.Techniques;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Pipeline;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Shadows.Dynamic;
-using SynapseGaming.LightingSystem.Shadows.Emulated;
 
 namespace CityCondemend
 {

@@ -5,11 +5,8 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
-using SynapseGaming.LightingSystem.Effects;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Editor;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Rendering.PostProcess;
 using ValdaLor;
 using System.IO.IsolatedStorage;
 

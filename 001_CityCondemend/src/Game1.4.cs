@@ -11,8 +11,6 @@ using System.Threading;
 using ValdaLor;
 using DPSF;
 using DPSF.ParticleSystems;
-using DPSF.ParticleInitializers;
-using DPSF.ParticleUpdaters;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
 #endregion
@@ -38,7 +36,7 @@ namespace CityCondemend
             
             #region Update ValdaLor
 
-            if (ValdaLor.Engine.TriggerState == TriggerStates.Exit)
+            if (ValdaLor.Engine.TriggerState == TriggerStates.ConfirmExit)
             {
                 this.Exit();
             }
@@ -49,7 +47,7 @@ namespace CityCondemend
             CheckPauseConditions();
 
             #region Upadate Trial mode Information
-			if ( !Guide.IsVisible && Guide.IsTrialMode && GameScene.gameMode == GameMode.Easy && GameScene.currentRound > 2 && !trailOnce )
+			if ( !Guide.IsVisible && Guide.IsTrialMode && GameScene.gameMode == GameMode.Deliverance && GameScene.currentRound > 2 && !trailOnce )
 			{
 				Guide.BeginShowMessageBox(ValdaLor.Engine.GamePadDevice.PlayerIndex, "Trial period expired", "Unlock to play full game.",
 					new string[] { "Ok" }, 0, MessageBoxIcon.None, new AsyncCallback(promptCallBack), null);
@@ -59,7 +57,7 @@ namespace CityCondemend
             if (Guide.IsTrialMode && !executeOnce)
             {
 				levelManager.MenuSystem.ActiveScreen = ( levelManager.MenuSystem.MenuScreens[ 10 ] );
-	            levelManager.MenuSystem.MenuScreens[0].AddMenuItem("Unlock FullGame", levelManager.MenuSystem.MenuScreens[0], ValdaLor.MenuState.Unlock);
+	            levelManager.MenuSystem.MenuScreens[0].AddMenuItem("Unlock FullGame", levelManager.MenuSystem.MenuScreens[0], ValdaLor.MenuState.TrailMode);
 	            levelManager.MenuSystem.MenuScreens[0].itemList[levelManager.MenuSystem.MenuScreens[0].itemList.Count - 1].texture = ValdaLor.Engine.Content.Load<Texture2D>("Content/Menuitems/zs_unlockgame_button_v001");
 	            executeOnce = true;
 	            levelManager.MenuSystem.MenuScreens[11].itemList[1].isLocked = true;
@@ -127,14 +125,14 @@ namespace CityCondemend
             if (IsActive && !Engine.IsPaused)
 			{
 
-				if ( gameTimer.pauseStarted && Engine.StateOfGame != StateOfGame.Controls )
+				if ( gameTimer.pauseStarted && Engine.StateOfGame != StateOfGame.Paused )
 					gameTimer.pauseFlagEnd = true;
 
-				if ( survivalTimer.pauseStarted && Engine.StateOfGame != StateOfGame.Controls )
+				if ( survivalTimer.pauseStarted && Engine.StateOfGame != StateOfGame.Paused )
 					survivalTimer.pauseFlagEnd = true;
 				#region Main Update
 
-				if ( Engine.StateOfGame != StateOfGame.Controls )
+				if ( Engine.StateOfGame != StateOfGame.Paused )
 				{
 					switch ( gameState )
 					{
@@ -162,22 +160,22 @@ namespace CityCondemend
 							break;
 
 						case GamePlayState.StartScreen:
-							if ( ( Engine.TriggerState == TriggerStates.start || Engine.TriggerState == TriggerStates.North )
+							if ( ( Engine.TriggerState == TriggerStates.StartReleased || Engine.TriggerState == TriggerStates.EnterReleased )
 								&& !LevelManager.confirmExit )
 							{
 								Engine.LockGamePaddevice = true;
 								gameState = GamePlayState.CheckProfileStorage;
 							}
-							if ( Engine.TriggerState == TriggerStates.Back )
+							if ( Engine.TriggerState == TriggerStates.EscReleased )
 							{
 								LevelManager.LockTriggerStateOnce = true;
-								Engine.TriggerState = TriggerStates.NA;
+								Engine.TriggerState = TriggerStates.None;
 							}
 							break;
 
 						case GamePlayState.CheckProfileStorage:
 							levelManager.AskForStorage();
-							if ( LevelManager.decisionState == DecisionState.Ok )
+							if ( LevelManager.decisionState == DecisionState.Taken )
 							{
 								gameState = GamePlayState.Menu;
 #if XBOX
@@ -219,7 +217,7 @@ namespace CityCondemend
 							if ( Guide.IsTrialMode && !executeOnce )
 							{
 							 levelManager.MenuSystem.ActiveScreen = ( levelManager.MenuSystem.MenuScreens[ 10 ] );
-							 levelManager.MenuSystem.MenuScreens[0].AddMenuItem("Unlock FullGame", levelManager.MenuSystem.MenuScreens[0], ValdaLor.MenuState.Unlock);
+							 levelManager.MenuSystem.MenuScreens[0].AddMenuItem("Unlock FullGame", levelManager.MenuSystem.MenuScreens[0], ValdaLor.MenuState.TrailMode);
 							 levelManager.MenuSystem.MenuScreens[0].itemList[levelManager.MenuSystem.MenuScreens[0].itemList.Count - 1].texture = ValdaLor.Engine.Content.Load<Texture2D>("Content/Menuitems/zs_unlockgame_button_v001");
 							 executeOnce = true;
 							 levelManager.MenuSystem.MenuScreens[11].itemList[1].isLocked = true;
@@ -328,7 +326,7 @@ namespace CityCondemend
 									}
 								}
 							}
-							if ( ( Engine.TriggerState == TriggerStates.start || Engine.TriggerState == TriggerStates.North )
+							if ( ( Engine.TriggerState == TriggerStates.StartReleased || Engine.TriggerState == TriggerStates.EnterReleased )
 								&& !LevelManager.confirmExit )
 							{
 								if ( levelManager.MenuSystem.ActiveScreen == levelManager.MenuSystem.MenuScreens[0] )
@@ -754,7 +752,7 @@ namespace CityCondemend
 						camera.FOV = 50;
 						Player.sniperGun.sceneObject.Visibility = ObjectVisibility.Rendered;
 						Player.Hand.sceneObject.Visibility = ObjectVisibility.Rendered;
-						Engine.StateOfGame = StateOfGame.Game;
+						Engine.StateOfGame = StateOfGame.None;
 					}
 					if ( !threadFlag )
 						ValdaLor.Engine.Update( gameTime );
@@ -772,7 +770,7 @@ namespace CityCondemend
 						camera.FOV = 50;
 						Player.sniperGun.sceneObject.Visibility = ObjectVisibility.Rendered;
 						Player.Hand.sceneObject.Visibility = ObjectVisibility.Rendered;
-						Engine.StateOfGame = StateOfGame.Game;
+						Engine.StateOfGame = StateOfGame.None;
 					}
 					ValdaLor.Engine.Update(gameTime);
 				}
@@ -780,10 +778,10 @@ namespace CityCondemend
 			}
 			else
 			{
-				if ( Engine.StateOfGame != StateOfGame.Controls )
+				if ( Engine.StateOfGame != StateOfGame.Paused )
 					if ( !gameTimer.pauseStarted )
 						gameTimer.pauseFlagStart = true;
-				if ( Engine.StateOfGame != StateOfGame.Controls )
+				if ( Engine.StateOfGame != StateOfGame.Paused )
 					if ( !survivalTimer.pauseStarted )
 						survivalTimer.pauseFlagStart = true;
 				PauseSound_Vibration();

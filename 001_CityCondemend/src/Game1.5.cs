@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 
 using ValdaLor;
-using ValdaLor.Animations;
 
 namespace CityCondemend
 {

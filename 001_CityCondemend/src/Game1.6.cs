@@ -12,8 +12,6 @@ using LevelManagerState = ValdaLor.LevelManagerState;
 using Component = ValdaLor.Component;
 using SynapseGaming.LightingSystem.Rendering;
 
-using SynapseGaming.LightingSystem.Effects;
-using ValdaLor.Components;
 using DPSF;
 
 using AnimationCollection = SynapseGaming.LightingSystem.Animation.AnimationCollection;
@@ -74,7 +72,7 @@ namespace CityCondemend
                 scene.LightGroups[1].Lights[3].Enabled = false;
 
 
-            if (level1[1].Visible == true && Engine.StateOfGame == StateOfGame.Ingame && (gameState == GamePlayState.Run ||
+            if (level1[1].Visible == true && Engine.StateOfGame == StateOfGame.Run && (gameState == GamePlayState.Run ||
                 gameState==GamePlayState.EndTransitionScreen|| gameState==GamePlayState.MissionStartScreen ||
                 gameState==GamePlayState.DisplayRoundData))
             {
@@ -142,7 +140,7 @@ namespace CityCondemend
 
 
             if (threadFlag == false && ((gameState == GamePlayState.Menu || gameState == GamePlayState.Run ||
-                gameState == GamePlayState.StartScreen) && (levelManager.levelManagerState == LevelManagerState.NormalScreen)))
+                gameState == GamePlayState.StartScreen) && (levelManager.levelManagerState == LevelManagerState.MenuState)))
             {
 
                 levelManager.MenuSystem.Draw();
@@ -170,14 +168,14 @@ namespace CityCondemend
 
             // For trial version
             if (Guide.IsTrialMode == true && levelManager.MenuSystem.ActiveScreen == levelManager.MenuSystem.MenuScreens[0] &&
-                gameState == GamePlayState.Menu && levelManager.MenuSystem.ActiveScreen.windowState == WindowState.Visible)
+                gameState == GamePlayState.Menu && levelManager.MenuSystem.ActiveScreen.windowState == WindowState.Active)
             {
 
                 Engine.SpriteBatch.DrawString(menuFont, trailModeMsg, new Vector2(200, 575), Color.YellowGreen);
             }
 
            if (Guide.IsTrialMode == true && levelManager.MenuSystem.ActiveScreen == levelManager.MenuSystem.MenuScreens[11] &&
-                gameState == GamePlayState.Menu && levelManager.MenuSystem.ActiveScreen.windowState == WindowState.Visible)
+                gameState == GamePlayState.Menu && levelManager.MenuSystem.ActiveScreen.windowState == WindowState.Active)
             {
             
            if(trailModeMsg1 != null)
@@ -233,7 +231,7 @@ namespace CityCondemend
 
             // HUD Section
 
-            if (level1[1].Visible == true && Engine.StateOfGame == StateOfGame.Ingame
+            if (level1[1].Visible == true && Engine.StateOfGame == StateOfGame.Run
                 && (gameState == GamePlayState.Run || gameState == GamePlayState.EndTransitionScreen ||
                 gameState == GamePlayState.MissionStartScreen
                 || gameState == GamePlayState.DisplayRoundData))
@@ -901,7 +899,7 @@ if (gameState == GamePlayState.Award)
 //Displaying Round Data
 
 
-            if (showLastMessage == true && gameState==GamePlayState.DisplayRoundData && levelManager.levelManagerState!=LevelManagerState.NormalScreen)
+            if (showLastMessage == true && gameState==GamePlayState.DisplayRoundData && levelManager.levelManagerState!=LevelManagerState.MenuState)
             {
 
                 Engine.SpriteBatch.DrawString(menuFont,RoundDataDisplay, new Vector2(Engine.SafeArea.Center.X, Engine.SafeArea.Center.Y), Color.White, 0f,

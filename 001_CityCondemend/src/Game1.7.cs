@@ -7,20 +7,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using ValdaLor;
 using Microsoft.Xna.Framework.Media;
-using ParticleSystemNameSpace;
-using XNAnimation;
-using XNAnimation.Controllers;
-using XNAnimation.Effects;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Effects.Deferred;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Utilities;
-using DpsMonoGameNamespace;
-using SynapseGaming.LightingSystem.Core.Rendering;
 namespace CityCondemend
 {
     /// <summary>
@@ -214,28 +202,28 @@ System.Environment.NewLine + " Check Controller Screen for the Controls.";
             levelManager.MenuSystem.MenuScreens[2].itemList[2].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_settings_button_v001");
 
 
-            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Resume", null, MenuState.MENU_MOVE_UP, StateOfGame.GAME_RUNNING);
+            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Resume", null, MenuState.GameSelected, StateOfGame.Paused);
             levelManager.MenuSystem.MenuScreens[6].itemList[0].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_resume_button_v001");
-            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Options", levelManager.MenuSystem.MenuScreens[2], MenuState.MENU_FROM_PAUSE, StateOfGame.GAME_RUNNING);
+            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Options", levelManager.MenuSystem.MenuScreens[2], MenuState.PauseState, StateOfGame.Paused);
             levelManager.MenuSystem.MenuScreens[6].itemList[1].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_option_button_v001");
-            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Back To Menu", levelManager.MenuSystem.MenuScreens[0], MenuState.MENU_MAIN_MENU, StateOfGame.GAME_NULL);
+            levelManager.MenuSystem.MenuScreens[6].AddMenuItem("Back To Menu", levelManager.MenuSystem.MenuScreens[0], MenuState.BackToMenu, StateOfGame.None);
             levelManager.MenuSystem.MenuScreens[6].itemList[2].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_backtomeu_button_v001");
 
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("BackGround Music", levelManager.MenuSystem.MenuScreens[7], MenuState.MUSIC_SETTINGS);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("BackGround Music", levelManager.MenuSystem.MenuScreens[7], MenuState.BackGroundMusicOnOff);
             levelManager.MenuSystem.MenuScreens[7].itemList[0].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_music_button_v001");
 
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("BackGround Volume", levelManager.MenuSystem.MenuScreens[7], MenuState.MUSIC_VOL_SETTINGS);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("BackGround Volume", levelManager.MenuSystem.MenuScreens[7], MenuState.BackGroundMusicVolume);
             levelManager.MenuSystem.MenuScreens[7].itemList[1].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_volume_button_v001");
 
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("AudioEffect Sound", levelManager.MenuSystem.MenuScreens[7], MenuState.FX_SETTINGS);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("AudioEffect Sound", levelManager.MenuSystem.MenuScreens[7], MenuState.AudioEffectOnOff);
             levelManager.MenuSystem.MenuScreens[7].itemList[2].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_fxsound_button_v001");
 
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("AudioEffect Volume", levelManager.MenuSystem.MenuScreens[7], MenuState.FX_VOL_SETTINGS);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("AudioEffect Volume", levelManager.MenuSystem.MenuScreens[7], MenuState.AudioEffectVolume);
             levelManager.MenuSystem.MenuScreens[7].itemList[3].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_fxvolume_button_v001");
 
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("Invert Y", levelManager.MenuSystem.MenuScreens[7], MenuState.IS_INVERT);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("Invert Y", levelManager.MenuSystem.MenuScreens[7], MenuState.InvertY);
             levelManager.MenuSystem.MenuScreens[7].itemList[4].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_inverty_v001");
-            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("Aim Sensitivity", levelManager.MenuSystem.MenuScreens[7], MenuState.AIM_VOL_SETTINGS);
+            levelManager.MenuSystem.MenuScreens[7].AddMenuItem("Aim Sensitivity", levelManager.MenuSystem.MenuScreens[7], MenuState.AimSensitivity);
             levelManager.MenuSystem.MenuScreens[7].itemList[5].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_aimsensitivity_v001");
             //Adding combos
             levelManager.MenuSystem.MenuScreens[7].itemList[0].AddComboItems();
@@ -283,15 +271,15 @@ System.Environment.NewLine + " Check Controller Screen for the Controls.";
             levelManager.MenuSystem.MenuScreens[7].itemList[5].ComboItem.horizontalOffset = 430;
             levelManager.MenuSystem.MenuScreens[7].itemList[5].ComboItem.verticalOffset = 40;
 
-            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Deliverance", null, MenuState.MISSION_MODE, StateOfGame.GAME_RUNNING);
+            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Deliverance", null, MenuState.NewGame, StateOfGame.Start);
             levelManager.MenuSystem.MenuScreens[11].itemList[0].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_selectionm_deliverency_v001");
             levelManager.MenuSystem.MenuScreens[11].itemList[0].position = downItemPos;
 
-            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Mission", null, MenuState.MISSION_MODE, StateOfGame.GAME_RUNNING);
+            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Mission", null, MenuState.NewGame, StateOfGame.Start);
             levelManager.MenuSystem.MenuScreens[11].itemList[1].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_selectionm_mission_v001");
             levelManager.MenuSystem.MenuScreens[11].itemList[1].position = centerItemPos;
 
-            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Weekend Fun", null, MenuState.MISSION_MODE, StateOfGame.GAME_RUNNING);
+            levelManager.MenuSystem.MenuScreens[11].AddMenuItem("Weekend Fun", null, MenuState.NewGame, StateOfGame.Start);
             levelManager.MenuSystem.MenuScreens[11].itemList[2].texture = Engine.Content.Load<Texture2D>("Content/Menuitems/zs_selectionm_weekendfun_v001");
             levelManager.MenuSystem.MenuScreens[11].itemList[2].position = topItemPos;
             levelManager.MenuSystem.MenuScreens[11].itemList[1].lockTex = Engine.Content.Load<Texture2D>("Content/Menuitems/lock-2");

@@ -10,17 +10,9 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using ValdaLor;
-using SynapseGaming.LightingSystem.Physics;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.PostProcessing;
 
-using XNAnimation;
-using XNAnimation.Effects;
-using XNAnimation.Controllers;
 using DPSF;
 namespace CityCondemend
 {
@@ -75,7 +67,7 @@ namespace CityCondemend
                 }
             }
 
-            if (Engine.StateOfGame == StateOfGame.Menu)
+            if (Engine.StateOfGame == StateOfGame.Run)
             {
                 CheckControllerConnected();
             }
@@ -201,7 +193,7 @@ namespace CityCondemend
             #endregion
 
             #region menu reset
-            levelManager.levelManagerState = LevelManagerState.None;
+            levelManager.levelManagerState = LevelManagerState.MenuState;
             LevelManager.IsBacktoMenuCalled = false;
             gameState = GamePlayState.Menu;
 
@@ -211,7 +203,7 @@ namespace CityCondemend
             if (Engine.GameSound != null)
             {
                 Engine.GameSound.BackGroundSound = "BackgroundMusic/Devastation and Revenge";
-                Engine.GameSound.Play(ValdaLor.Music.BackGroundMusic);
+                Engine.GameSound.Play(ValdaLor.Music.Background);
                 Engine.GameSound.StopSound();
             }
 

@@ -1,11 +1,5 @@
 using DPSF;
-using ParticleSettings;
-using Sunburn;
-using SynapseGaming.LightingSystem.Base;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Editor.Properties;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -8,8 +8,6 @@ using Microsoft.Xna.Framework.Input;
 
 using ValdaLor;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Effects.Checked.Deferred;
-using SynapseGaming.LightingSystem.Effects.Checked;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 

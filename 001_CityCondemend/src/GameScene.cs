@@ -6,7 +6,6 @@ using SynapseGaming.LightingSystem.Rendering;
 using SynapseGaming.LightingSystem.Core;
 using DPSF.ParticleSystems;
 using DPSF;
-using ParticleSettings.Explosions;
 using ValdaLor;
 
 namespace CityCondemend

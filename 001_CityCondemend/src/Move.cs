@@ -7,10 +7,8 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
 using ValdaLor;
 using Microsoft.Xna.Framework.GamerServices;
-using SynapseGaming.LightingSystem.Editor;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Animation;
-using SynapseGaming.LightingSystem.Effects.Checked;
 
 namespace CityCondemend
 {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
 using ValdaLor;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Physical;
 
 namespace CityCondemend
 {

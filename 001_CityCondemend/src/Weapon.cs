@@ -3,8 +3,6 @@
  * recoil state, zoom limits, muzzle-flash particles, scope texture and camera offsets; it adds no
  * methods, so other code reads and updates these fields.
  */
-using ParticleSystem;
-using ParticleSettings;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;

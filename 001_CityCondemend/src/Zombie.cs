@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using ValdaLor;
 using SynapseGaming.LightingSystem.Rendering;
-using ValdaLor.AnimatedGameObjects;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
 using SynapseGaming.LightingSystem.Core;

@@ -7,18 +7,9 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
 using ValdaLor;
 
-using SynapseGaming.LightingSystem.Editor;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Physical;
-using SynapseGaming.LightingSystem.Input;
-using SynapseGaming.LightingSystem.Shadows.Cascaded;
-using SynapseGaming.Examples.OfflineApp.City_Condemned;
-using SynapseGaming.LightingSystem.Editor.Attachments;
 using SynapseGaming.LightingSystem.Animation;
-using SynapseGaming.LightingSystem.Primitives;
-using SynapseGaming.LightingSystem.Effects.Checked;
-using SynapseGaming.LightingSystem.Effects.Checked.Deferred;
 
 
 namespace CityCondemend

@@ -337,7 +337,7 @@ namespace ValdaLor
                         UpdateMenuUp();
                         Engine.TriggerJob = TriggerJob.Off;
                     }
-                    if ((Engine.TriggerState == TriggerStates.EnterReleased) && Engine.TriggerJob == TriggerJob.Off 
+                    if ((Engine.TriggerState == TriggerStates.EnterReleased) && Engine.TriggerJob == TriggerJob.On 
                         && itemList.Count > 0 && !itemList[selectedItem].isLocked)
                     {
                         if(nextScreen!=null)
