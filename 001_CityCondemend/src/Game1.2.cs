@@ -112,7 +112,7 @@ namespace CityCondemend
             {
                 Microsoft.Xna.Framework.Graphics.Model body = Engine.Content.Load<Microsoft.Xna.Framework.Graphics.Model>("Content/CityNew1/target" + (i + 1));
                 tempObject = new SunburnObject();
-                tempObject.body = new ValdaLor.GameObject(ref body, Vector3.Zero, BoundingBoxTypes.OrientedBoundingBox);
+                tempObject.body = new ValdaLor.GameObject(ref body, Vector3.Zero, BoundingBoxTypes.StaticSimpleBox);
                 tempObject.body.SetBoundaryPoints(minPos, maxPos);
                 tempObject.body.IsDisposable = false;
 
@@ -134,9 +134,9 @@ namespace CityCondemend
             Player.position.Z = -0.38f;
             Player.position.Y = 70.2f;
 
-            weapon.body = new ValdaLor.GameObject(ref gun, Player.position, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+            weapon.body = new ValdaLor.GameObject(ref gun, Player.position, ValdaLor.BoundingBoxTypes.MovingBox);
             weapon.body.SetBoundaryPoints(minPos, maxPos);
-            weapon.body.ComponentType = ValdaLor.ComponentType.Model;
+            weapon.body.ComponentType = ValdaLor.ComponentType.Type3D;
             weapon.body.IsDisposable = false;
             weapon.inverseWorld = true;
             weapon.World = Matrix.CreateFromAxisAngle(new Vector3(0, 1, 0), weapon.body.EulerRotation.Y) * Matrix.CreateRotationX(weapon.body.EulerRotation.X) * Matrix.CreateRotationZ(weapon.body.EulerRotation.Z) * Matrix.CreateScale(weapon.body.Scale) * Matrix.CreateTranslation(weapon.body.Position);
@@ -174,9 +174,9 @@ namespace CityCondemend
             Player.sniperGun.point = new SunburnObject();
             Microsoft.Xna.Framework.Graphics.Model aim = Engine.Content.Load<Microsoft.Xna.Framework.Graphics.Model>("Content/Scene/SniperGun/aims/zs_aim_cross_v001");
 
-            Player.sniperGun.point.body = new ValdaLor.GameObject(ref aim, Vector3.Zero, BoundingBoxTypes.AxisAlignedBoundingBox);
+            Player.sniperGun.point.body = new ValdaLor.GameObject(ref aim, Vector3.Zero, BoundingBoxTypes.MovingBox);
             Player.sniperGun.point.body.SetBoundaryPoints(minPos, maxPos);
-            Player.sniperGun.point.body.ComponentType = ValdaLor.ComponentType.Model;
+            Player.sniperGun.point.body.ComponentType = ValdaLor.ComponentType.Type3D;
             Player.sniperGun.point.body.IsDisposable = false;
             Player.sniperGun.point.body.Scale = new Vector3(5.0f);
             Player.sniperGun.point.inverseWorld = true;
@@ -198,9 +198,9 @@ namespace CityCondemend
             Player.position.Z = 0;
             Player.position.Y = 50;
 
-            weapon1.body = new ValdaLor.GameObject(ref gun1, Player.position, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+            weapon1.body = new ValdaLor.GameObject(ref gun1, Player.position, ValdaLor.BoundingBoxTypes.MovingBox);
             weapon1.body.SetBoundaryPoints(minPos, maxPos);
-            weapon1.body.ComponentType = ValdaLor.ComponentType.Model;
+            weapon1.body.ComponentType = ValdaLor.ComponentType.Type3D;
             weapon1.body.IsDisposable = false;
             weapon1.inverseWorld = true;
             weapon1.World = Matrix.CreateFromAxisAngle(new Vector3(0, 1, 0), weapon1.body.EulerRotation.Y) * Matrix.CreateRotationX(weapon1.body.EulerRotation.X) * Matrix.CreateRotationZ(weapon1.body.EulerRotation.Z) * Matrix.CreateScale(weapon1.body.Scale) * Matrix.CreateTranslation(weapon1.body.Position);
@@ -241,9 +241,9 @@ namespace CityCondemend
             Player.position.Z = 0;
             Player.position.Y = 50;
 
-            weapon2.body = new ValdaLor.GameObject(ref gun2, Player.position, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+            weapon2.body = new ValdaLor.GameObject(ref gun2, Player.position, ValdaLor.BoundingBoxTypes.MovingBox);
             weapon2.body.SetBoundaryPoints(minPos, maxPos);
-            weapon2.body.ComponentType = ValdaLor.ComponentType.Model;
+            weapon2.body.ComponentType = ValdaLor.ComponentType.Type3D;
             weapon2.body.IsDisposable = false;
             weapon2.inverseWorld = true;
             weapon2.World = Matrix.CreateFromAxisAngle(new Vector3(0, 1, 0), weapon2.body.EulerRotation.Y) * Matrix.CreateRotationX(weapon2.body.EulerRotation.X) * Matrix.CreateRotationZ(weapon2.body.EulerRotation.Z) * Matrix.CreateScale(weapon2.body.Scale) * Matrix.CreateTranslation(weapon2.body.Position);
@@ -284,9 +284,9 @@ namespace CityCondemend
             Player.Hand = new SunburnObject();
             Microsoft.Xna.Framework.Graphics.Model HandBody = Engine.Content.Load<Microsoft.Xna.Framework.Graphics.Model>("Content/Scene/HandModel/zs_hand_model_v005");
 
-            Player.Hand.body = new ValdaLor.GameObject(ref HandBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+            Player.Hand.body = new ValdaLor.GameObject(ref HandBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
             Player.Hand.body.SetBoundaryPoints(minPos, maxPos);
-            Player.Hand.body.ComponentType = ValdaLor.ComponentType.Model;
+            Player.Hand.body.ComponentType = ValdaLor.ComponentType.Type3D;
             Player.Hand.body.IsDisposable = false;
             Player.Hand.inverseWorld = true;
             Player.Hand.World = Matrix.CreateFromAxisAngle(new Vector3(0, 1, 0), Player.Hand.body.EulerRotation.Y) * Matrix.CreateRotationX(Player.Hand.body.EulerRotation.X) * Matrix.CreateRotationZ(Player.Hand.body.EulerRotation.Z) * Matrix.CreateScale(Player.Hand.body.Scale) * Matrix.CreateTranslation(Player.Hand.body.Position);
@@ -304,16 +304,16 @@ namespace CityCondemend
 
                 if(ValdaLor.RandomVarClass.GetRandomInt(-5,5) > 0)
                 {
-                    shotBody.body = new ValdaLor.GameObject(ref bulletShot, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                    shotBody.body = new ValdaLor.GameObject(ref bulletShot, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                     shotBody.body.Scale = new Vector3(0.5f);
                 }
                 else
                 {
-                    shotBody.body = new ValdaLor.GameObject(ref bulletShot2, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                    shotBody.body = new ValdaLor.GameObject(ref bulletShot2, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                     shotBody.body.Scale = new Vector3(0.2f);
                 }
                 shotBody.body.SetBoundaryPoints(minPos, maxPos);
-                shotBody.body.ComponentType = ValdaLor.ComponentType.Model;
+                shotBody.body.ComponentType = ValdaLor.ComponentType.Type3D;
                 shotBody.body.IsDisposable = false;
                 shotBody.World = Matrix.CreateRotationY(shotBody.body.EulerRotation.Y) * Matrix.CreateRotationX(shotBody.body.EulerRotation.X) * Matrix.CreateRotationZ(shotBody.body.EulerRotation.Z) * Matrix.CreateScale(shotBody.body.Scale) * Matrix.CreateTranslation(shotBody.body.Position);
                 LoadEffect(shotBody.body.Model, ref shotBody.World, ref shotBody.sceneObject);
@@ -337,9 +337,9 @@ namespace CityCondemend
             {
                 RoofTarget roofTarget = new RoofTarget();
                 roofTarget.targetBody = new SunburnObject();
-                roofTarget.targetBody.body = new ValdaLor.GameObject(ref backDropBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                roofTarget.targetBody.body = new ValdaLor.GameObject(ref backDropBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                 roofTarget.targetBody.body.SetBoundaryPoints(minPos, maxPos);
-                roofTarget.targetBody.body.ComponentType = ValdaLor.ComponentType.Model;
+                roofTarget.targetBody.body.ComponentType = ValdaLor.ComponentType.Type3D;
                 roofTarget.targetBody.body.IsDisposable = false;
                 roofTarget.targetBody.body.Scale = new Vector3(1.2f);
                 roofTarget.targetBody.body.EulerRotation = new Vector3(0, 1.57f, 0);
@@ -350,9 +350,9 @@ namespace CityCondemend
                 roofTarget.health = moveScale;
 
                 roofTarget.HealthBox = new SunburnObject();
-                roofTarget.HealthBox.body = new ValdaLor.GameObject(ref HealthtargetBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                roofTarget.HealthBox.body = new ValdaLor.GameObject(ref HealthtargetBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                 roofTarget.HealthBox.body.SetBoundaryPoints(minPos, maxPos);
-                roofTarget.HealthBox.body.ComponentType = ValdaLor.ComponentType.Model;
+                roofTarget.HealthBox.body.ComponentType = ValdaLor.ComponentType.Type3D;
                 roofTarget.HealthBox.body.IsDisposable = false;
                 roofTarget.HealthBox.inverseWorld = true;
                 roofTarget.HealthBox.body.BoundingBoxSize = new Vector3(3,3,3);
@@ -368,7 +368,7 @@ namespace CityCondemend
             
             Microsoft.Xna.Framework.Graphics.Model fract = Engine.Content.Load<Microsoft.Xna.Framework.Graphics.Model>("Content/CityNew1/zs_broken_building_v002");
             tempObject = new SunburnObject();
-            tempObject.body = new ValdaLor.GameObject(ref fract, Vector3.Zero, ValdaLor.BoundingBoxTypes.OrientedBoundingBox);
+            tempObject.body = new ValdaLor.GameObject(ref fract, Vector3.Zero, ValdaLor.BoundingBoxTypes.StaticSimpleBox);
             tempObject.body.SetBoundaryPoints(minPos, maxPos);
             tempObject.body.IsDisposable = false;
             tempObject.World = Matrix.CreateScale(tempObject.body.Scale) * Matrix.CreateTranslation(tempObject.body.Position);
@@ -412,7 +412,7 @@ namespace CityCondemend
                 zombie.Body.AnimationSceneObject.Visibility = SynapseGaming.LightingSystem.Core.ObjectVisibility.None;
 
                 zombie.bloodSpot = new SunburnObject();
-                zombie.bloodSpot.body = new ValdaLor.GameObject(ref blood, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                zombie.bloodSpot.body = new ValdaLor.GameObject(ref blood, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                 zombie.bloodSpot.body.SetBoundaryPoints(minPos, maxPos);
                 zombie.bloodSpot.body.IsDisposable = false;
                 zombie.bloodSpot.World = Matrix.CreateScale(zombie.bloodSpot.body.Scale) * Matrix.CreateTranslation(zombie.bloodSpot.body.Position);
@@ -448,7 +448,7 @@ namespace CityCondemend
                 zombie.Body.radius = 0.55f;
                 zombie.Body.posOffset = 1.1f;
                 zombie.bloodSpot = new SunburnObject();
-                zombie.bloodSpot.body = new ValdaLor.GameObject(ref blood, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                zombie.bloodSpot.body = new ValdaLor.GameObject(ref blood, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                 zombie.bloodSpot.body.SetBoundaryPoints(minPos, maxPos);
                 zombie.bloodSpot.body.IsDisposable = false;
                 zombie.bloodSpot.World = Matrix.CreateScale(zombie.bloodSpot.body.Scale) * Matrix.CreateTranslation(zombie.bloodSpot.body.Position);
@@ -781,9 +781,9 @@ namespace CityCondemend
             for (int i = 0; i < 4; i++)
             {
                 SunburnObject ladderObj = new SunburnObject();
-                ladderObj.body = new ValdaLor.GameObject(ref ladder, Vector3.Zero, ValdaLor.BoundingBoxTypes.AxisAlignedBoundingBox);
+                ladderObj.body = new ValdaLor.GameObject(ref ladder, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
                 ladderObj.body.SetBoundaryPoints(minPos, maxPos);
-                ladderObj.body.ComponentType = ValdaLor.ComponentType.Model;
+                ladderObj.body.ComponentType = ValdaLor.ComponentType.Type3D;
                 ladderObj.body.IsDisposable = false;
 
                 if (i == 0)

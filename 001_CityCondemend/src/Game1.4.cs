@@ -261,11 +261,11 @@ namespace CityCondemend
 									loadingContentThread = new Thread( delegate()
 										{
 											loadingContentThread.SetProcessorAffinity( 5 );
-											Exiting += delegate( object e, System.EventArgs f )
+											Exiting += delegate( object e, ExitingEventArgs f )
 											{
 												if ( loadingContentThread != null )
 												{
-													loadingContentThread.Abort();
+													loadingContentThread.Join();
 												}
 											};
 

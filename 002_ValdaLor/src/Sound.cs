@@ -132,7 +132,7 @@ namespace ValdaLor
         {
             get { return this.localBackGroundSound; }
             set { localBackGroundSound = value;
-            mBackgroundMusic = this.Engine.Content.Load<Song>("Content/"+localBackGroundSound);
+            mBackgroundMusic = Engine.Content.Load<Song>("Content/"+localBackGroundSound);
             }
         }
       

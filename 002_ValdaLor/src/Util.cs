@@ -18,6 +18,9 @@ namespace ValdaLor
 {
     public static class Util
     {
+        public const float PIOVER4 = MathHelper.PiOver4;
+        public const float TWOPI = MathHelper.TwoPi;
+
         /// <summary>
         /// T is checked at run time; the public static fields of an enum type are exactly its named
         /// members, so each one is read with GetValue(null) and cast to T.

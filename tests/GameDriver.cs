@@ -1,0 +1,111 @@
+// Test helper: one Game1 for the whole run (the engine keeps its screens in static state), driven
+// frame by frame, with keys pressed as SDL keyboard events so that both the game's keyboard and the
+// stand-in game pad see them.
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using CityCondemend;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+namespace Tests
+{
+    public static class GameDriver
+    {
+        const string Sdl = "libSDL2-2.0.so.0";
+
+        [DllImport(Sdl)] static extern int SDL_PushEvent(byte[] ev);
+        [DllImport(Sdl)] static extern uint SDL_GetWindowID(IntPtr window);
+
+        static Game1 game;
+        static readonly object gate = new object();
+
+        public static Game1 Game
+        {
+            get
+            {
+                lock (gate)
+                {
+                    if (game == null)
+                    {
+                        Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+                        Environment.SetEnvironmentVariable("CITYCONDEMEND_STORAGE",
+                            Path.Combine(Path.GetTempPath(), "citycondemend-tests-" + Environment.ProcessId));
+                        game = new Game1();
+                        game.Components.Add(new VirtualGamePad(game));
+                        game.RunOneFrame();
+                        Focus();
+                    }
+                    return game;
+                }
+            }
+        }
+
+        /// <summary>Tells the game its window has the focus (the game updates only while active).</summary>
+        public static void Focus()
+        {
+            byte[] ev = new byte[56];
+            BitConverter.GetBytes(0x200).CopyTo(ev, 0);                     // SDL_WINDOWEVENT
+            BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(ev, 8);
+            ev[12] = 12;                                                    // SDL_WINDOWEVENT_FOCUS_GAINED
+            SDL_PushEvent(ev);
+            game.RunOneFrame();
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                game.RunOneFrame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds; false if it never does.</summary>
+        public static bool Until(Func<bool> condition, int maxFrames = 2000)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition()) return true;
+                game.RunOneFrame();
+            }
+            return condition();
+        }
+
+        static void Key(Keys key, bool down)
+        {
+            byte[] ev = new byte[56];
+            BitConverter.GetBytes(down ? 0x300 : 0x301).CopyTo(ev, 0);     // SDL_KEYDOWN / SDL_KEYUP
+            BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(ev, 8);
+            ev[12] = (byte)(down ? 1 : 0);
+            BitConverter.GetBytes(KeyCode(key)).CopyTo(ev, 20);
+            SDL_PushEvent(ev);
+        }
+
+        static int KeyCode(Keys key)
+        {
+            switch (key)
+            {
+                case Keys.Enter: return 13;
+                case Keys.Escape: return 27;
+                case Keys.Back: return 8;
+                case Keys.Space: return 32;
+                case Keys.Up: return 0x40000052;
+                case Keys.Down: return 0x40000051;
+                case Keys.Left: return 0x40000050;
+                case Keys.Right: return 0x4000004F;
+            }
+            if (key >= Keys.A && key <= Keys.Z) return 'a' + (key - Keys.A);
+            if (key >= Keys.D0 && key <= Keys.D9) return '0' + (key - Keys.D0);
+            throw new ArgumentException("no key code for " + key);
+        }
+
+        /// <summary>Holds the key for a few frames, then lets it go for a few.</summary>
+        public static void Press(Keys key, int frames = 3)
+        {
+            Key(key, true);
+            Frames(frames);
+            Key(key, false);
+            Frames(frames);
+        }
+    }
+}
