@@ -8,7 +8,8 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
 
-[assembly: InternalsVisibleTo("Tests")]
+[assembly: InternalsVisibleTo("GameTests")]
+[assembly: InternalsVisibleTo("EngineTests")]
 
 namespace Microsoft.Xna.Framework.GamerServices
 {

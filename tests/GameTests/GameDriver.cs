@@ -49,6 +49,15 @@ namespace Tests
             BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(ev, 8);
             ev[12] = 12;                                                    // SDL_WINDOWEVENT_FOCUS_GAINED
             SDL_PushEvent(ev);
+            Frame();
+        }
+
+        /// <summary>One frame as Game.Run makes it: the SDL events are handled, then the game ticks.</summary>
+        public static void Frame()
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", flags).GetValue(game);
+            platform.GetType().GetMethod("SdlRunLoop", flags).Invoke(platform, null);
             game.RunOneFrame();
         }
 
@@ -56,7 +65,7 @@ namespace Tests
         {
             for (int i = 0; i < count; i++)
             {
-                game.RunOneFrame();
+                Frame();
             }
         }
 
@@ -66,7 +75,7 @@ namespace Tests
             for (int i = 0; i < maxFrames; i++)
             {
                 if (condition()) return true;
-                game.RunOneFrame();
+                Frame();
             }
             return condition();
         }
@@ -77,8 +86,27 @@ namespace Tests
             BitConverter.GetBytes(down ? 0x300 : 0x301).CopyTo(ev, 0);     // SDL_KEYDOWN / SDL_KEYUP
             BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(ev, 8);
             ev[12] = (byte)(down ? 1 : 0);
+            BitConverter.GetBytes(ScanCode(key)).CopyTo(ev, 16);
             BitConverter.GetBytes(KeyCode(key)).CopyTo(ev, 20);
             SDL_PushEvent(ev);
+        }
+
+        static int ScanCode(Keys key)
+        {
+            switch (key)
+            {
+                case Keys.Enter: return 40;
+                case Keys.Escape: return 41;
+                case Keys.Back: return 42;
+                case Keys.Space: return 44;
+                case Keys.Right: return 79;
+                case Keys.Left: return 80;
+                case Keys.Down: return 81;
+                case Keys.Up: return 82;
+                case Keys.D0: return 39;
+            }
+            if (key >= Keys.A && key <= Keys.Z) return 4 + (key - Keys.A);
+            return 30 + (key - Keys.D1);
         }
 
         static int KeyCode(Keys key)
@@ -97,6 +125,19 @@ namespace Tests
             if (key >= Keys.A && key <= Keys.Z) return 'a' + (key - Keys.A);
             if (key >= Keys.D0 && key <= Keys.D9) return '0' + (key - Keys.D0);
             throw new ArgumentException("no key code for " + key);
+        }
+
+        /// <summary>Reads a private field of Game1 (its state is kept in private fields).</summary>
+        public static T Field<T>(string name)
+        {
+            return (T)typeof(Game1).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
+                .GetValue(Game);
+        }
+
+        /// <summary>The name of Game1's private GamePlayState.</summary>
+        public static string State
+        {
+            get { return typeof(Game1).GetField("gameState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Game).ToString(); }
         }
 
         /// <summary>Holds the key for a few frames, then lets it go for a few.</summary>
