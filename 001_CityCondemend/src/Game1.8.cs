@@ -49,7 +49,7 @@ namespace CityCondemend
 
         public void CheckPauseConditions()
         {
-            if (Engine.StateOfGame == StateOfGame.Run)
+            if (Engine.StateOfGame == StateOfGame.Paused)
             {
                 if (!Engine.GamePadDevice.vibrationPaused)
                     Engine.GamePadDevice.PauseVibration();

@@ -193,9 +193,9 @@ namespace CityCondemend
 
                 }
 
-                if (Engine.KeyBoardDevice.IsKeyDown(Keys.Down))
+                if (Engine.KeyBoardDevice.IsKeyDown(Keys.Down) || Engine.KeyBoardDevice.IsKeyDown(Keys.Up))
                 {
-                    sniperGun.ZrotationSpeed = 0.5f;
+                    sniperGun.ZrotationSpeed = Engine.KeyBoardDevice.IsKeyDown(Keys.Up) ? 0.5f : -0.5f;
                     if (!sniperGun.Zoomed)
                     {
                         sniperGun.rotation.Z += sniperGun.ZrotationSpeed / 50;
@@ -450,7 +450,7 @@ namespace CityCondemend
                 }
 
 
-                if (sniperGun.Zoomed && (Engine.GamePadDevice.WasButtonPressed(Buttons.RightStick) || Engine.KeyBoardDevice.WasKeyPressed(Keys.Z)))
+                if (sniperGun.Zoomed && (Engine.GamePadDevice.WasButtonPressed(Buttons.RightStick) || Engine.KeyBoardDevice.WasKeyReleased(Keys.Z)))
                 {
                     sniperGun.camOffset.Y = sniperGun.gunCamOffset.Y;
                     sniperGun.camLookOffset.Y = sniperGun.gunCamLookOffset.Y;

@@ -327,9 +327,9 @@ namespace ValdaLor
         {
             float x = faceThis.X - position.X;
             float z = faceThis.Z - position.Z;
-            // Same method as TurnToFace2D, but the angle is Atan2(z, x) in the XZ plane, for
-            // objects that steer about Y.
-            float desiredAngle = (float)Math.Atan2(z, x);
+            // Same method as TurnToFace2D, but the angle is Atan2(-z, x) in the XZ plane, for
+            // objects that steer about Y: the heading (cos, 0, -sin) then points at the target.
+            float desiredAngle = (float)Math.Atan2(-z, x);
             float updatedAngle = Util.WrapAngle(desiredAngle - currentAngle);
            
             updatedAngle = MathHelper.Clamp(updatedAngle, -turnSpeed, turnSpeed);

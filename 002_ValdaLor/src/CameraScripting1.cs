@@ -278,8 +278,12 @@ namespace ValdaLor
 
             if (currentScriptingStructure.currentScriptingType == SelfCameraMovementTypes.Oscillating)
             {
-                // The end of an oscillation is detected when the movement object sets
-                // OscillatingOn back to false.
+                // The camera swings between the two points given to AddParametersForOscillating,
+                // stepping by its increment. The end of an oscillation is detected when the
+                // movement object sets OscillatingOn back to false.
+                scSelfMovement.OscPosition1 = this.center;
+                scSelfMovement.OscPosition2 = this.pointOnCircle;
+                scSelfMovement.OscIncr = this.rotationIncr;
                 scSelfMovement.OscillatingOn = true;
             }
 

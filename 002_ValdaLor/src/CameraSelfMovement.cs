@@ -314,7 +314,7 @@ namespace ValdaLor
                 initialAngle = (float)Math.Acos((circlingPoint.X - circlingCenter.X) / radius);
                 yAng = circlingPoint.X - circlingCenter.X;
                 zAng = circlingPoint.Z - circlingCenter.Z;
-                if (yAng < 0 || zAng < 0) initialAngle = -initialAngle;
+                if (zAng < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 
@@ -325,7 +325,7 @@ namespace ValdaLor
                 initialAngle = (float)Math.Acos((circlingPoint.Y - circlingCenter.Y) / radius);
                 xAng = circlingPoint.Y - circlingCenter.Y;
                 zAng = circlingPoint.Z - circlingCenter.Z;
-                if (xAng < 0 || zAng < 0) initialAngle = -initialAngle;
+                if (zAng < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 
@@ -335,7 +335,7 @@ namespace ValdaLor
                 initialAngle = (float)Math.Acos((circlingPoint.X - circlingCenter.X) / radius);
                 xAng = circlingPoint.Y - circlingCenter.Y;
                 yAng = circlingPoint.X - circlingCenter.X;
-                if (xAng < 0 || yAng < 0) initialAngle = -initialAngle;
+                if (xAng < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 

@@ -270,8 +270,7 @@ namespace ValdaLor
 
                     Engine.GraphicsDevice.BlendState = BlendState.Opaque;
                     Engine.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
-                    Engine.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-                    Engine.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+                    Engine.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
                 }
             }
         }

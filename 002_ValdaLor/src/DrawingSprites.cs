@@ -169,8 +169,7 @@ namespace ValdaLor
                         }
                     }
 
-                    Engine.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-                    Engine.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+                    Engine.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
                 }
             }
         }        

@@ -377,6 +377,8 @@ namespace ValdaLor
             backgroundScreen.OverrideDrawBlocked = true;
             backgroundScreen.OverrideInputBlocked = true;
             defaultScreen = backgroundScreen;
+            // Joins the background screen, so it counts every frame the engine updates.
+            _fpsCounter = new FpsCounter();
 
             safeArea = graphicsDevice.Viewport.TitleSafeArea;
             // Centres the safe area on the viewport. For example, a 1280x720 viewport with a
@@ -586,8 +588,7 @@ namespace ValdaLor
                 //reset spritebatch parameters back to normal
                 GraphicsDevice.BlendState = BlendState.Opaque;
                 GraphicsDevice.DepthStencilState = DepthStencilState.Default;
-                GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-                GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+                GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
                 
             }
       

@@ -220,8 +220,7 @@ namespace ValdaLor {
             // for later 3D draws.
             device.BlendState = BlendState.Opaque;
             device.DepthStencilState = DepthStencilState.Default;
-            device.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            device.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            device.SamplerStates[0] = SamplerState.LinearWrap;
         }
         public override void Dispose()
         {

@@ -4,9 +4,11 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Reflection;
 using CityCondemend;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using ValdaLor;
 
 namespace Tests
 {
@@ -16,8 +18,12 @@ namespace Tests
 
         [DllImport(Sdl)] static extern int SDL_PushEvent(byte[] ev);
         [DllImport(Sdl)] static extern uint SDL_GetWindowID(IntPtr window);
+        [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
+
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
         static Game1 game;
+        static VirtualGamePad pad;
         static readonly object gate = new object();
 
         public static Game1 Game
@@ -32,7 +38,8 @@ namespace Tests
                         Environment.SetEnvironmentVariable("CITYCONDEMEND_STORAGE",
                             Path.Combine(Path.GetTempPath(), "citycondemend-tests-" + Environment.ProcessId));
                         game = new Game1();
-                        game.Components.Add(new VirtualGamePad(game));
+                        pad = new VirtualGamePad(game);
+                        game.Components.Add(pad);
                         game.RunOneFrame();
                         Focus();
                     }
@@ -147,6 +154,149 @@ namespace Tests
             Frames(frames);
             Key(key, false);
             Frames(frames);
+        }
+
+        /// <summary>A field of an object, or a static field when target is a Type (for members the tests cannot name).</summary>
+        public static object Get(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetField(name, Any).GetValue(target is Type ? null : target);
+        }
+
+        /// <summary>A game class by name, e.g. Game("GameScene").</summary>
+        public static Type GameType(string name)
+        {
+            return typeof(Game1).Assembly.GetType("CityCondemend." + name, true);
+        }
+
+        public static LevelManager Levels
+        {
+            get { return Field<LevelManager>("levelManager"); }
+        }
+
+        public static MenuScreen Screen(int index)
+        {
+            return Levels.MenuSystem.MenuScreens[index];
+        }
+
+        public static MenuScreen Active
+        {
+            get { return Levels.MenuSystem.ActiveScreen; }
+        }
+
+        /// <summary>Waits until the active menu screen has finished its transition and takes input.</summary>
+        public static void Settle()
+        {
+            Until(() => Active.windowState == WindowState.Active, 300);
+        }
+
+        /// <summary>Down on the active screen until the item is selected.</summary>
+        public static void Select(int item)
+        {
+            Settle();
+            for (int i = 0; i < Active.itemList.Count && Active.selectedItem != item; i++)
+            {
+                Press(Keys.Down);
+            }
+        }
+
+        /// <summary>Selects the item and presses Enter.</summary>
+        public static void Open(int item)
+        {
+            Select(item);
+            Press(Keys.Enter);
+        }
+
+        /// <summary>Main menu [0], settled, from the title, any menu, the awards, or a round (through the pause menu).</summary>
+        public static void ToMainMenu()
+        {
+            for (int i = 0; i < 40; i++)
+            {
+                string state = State;
+                bool menuUp = Levels.levelManagerState == LevelManagerState.MenuState;
+                if (LevelManager.confirmExit)
+                    Press(Keys.Escape);
+                else if (state == "Award")
+                    Press(Keys.Escape);
+                else if (state == "Run" && Engine.StateOfGame == StateOfGame.Run)
+                    Press(Keys.P);
+                else if (state == "SetLevelPrestigeParams" || state == "FinishScreen" || state == "EndScreen")
+                    Press(Keys.Enter);
+                else if ((state == "Menu" || state == "StartScreen" || state == "Run") && menuUp && !Levels.blockMenuUpdate)
+                {
+                    Settle();
+                    if (Active == Screen(0) && state == "Menu")
+                        return;
+                    if (Active == Screen(6))
+                        Open(2);
+                    else
+                        Press(Active == Screen(10) ? Keys.Enter : Keys.Escape);
+                }
+                else
+                    Until(() => State != state, 900);
+            }
+            throw new InvalidOperationException("main menu not reached: " + State);
+        }
+
+        /// <summary>
+        /// The title screen [10]: at the start, the one the game opens on; later, shown again from the
+        /// main menu the way Game1.Update shows it when the game turns to trial mode.
+        /// </summary>
+        public static void ToTitle()
+        {
+            if (!Until(() => State == "StartScreen", State == "SunburnScreen" || State == "FlashScreen" ? 3000 : 0))
+            {
+                ToMainMenu();
+                Levels.MenuSystem.ActiveScreen = Screen(10);
+                Screen(10).WakeUp();
+            }
+            Settle();
+        }
+
+        /// <summary>Play Game, Deliverance, pad A on the prestige options, the intro: a running round.</summary>
+        public static void ToRound()
+        {
+            ToMainMenu();
+            while (Active.selectedItem != 0)
+            {
+                Press(Keys.Up);
+            }
+            Press(Keys.Enter);
+            Settle();
+            Press(Keys.Enter);
+            Until(() => State == "SetLevelPrestigeParams", 600);
+            Press(Keys.Enter);
+            if (!Until(() => State == "Run" && Engine.StateOfGame == StateOfGame.Run, 600))
+                throw new InvalidOperationException("round not reached: " + State);
+        }
+
+        static object Platform
+        {
+            get { return Get(Game, "Platform"); }
+        }
+
+        /// <summary>Whether the game has asked MonoGame to end (Game.Exit); setting false takes the request back.</summary>
+        public static bool ExitRequested
+        {
+            get { return (bool)typeof(Game).GetField("_shouldExit", Any).GetValue(Game) || (int)Get(Platform, "_isExiting") > 0; }
+            set
+            {
+                typeof(Game).GetField("_shouldExit", Any).SetValue(Game, value);
+                Platform.GetType().GetField("_isExiting", Any).SetValue(Platform, value ? 1 : 0);
+            }
+        }
+
+        /// <summary>Unplugs the stand-in game pad (then a frame, so that MonoGame sees it go).</summary>
+        public static void UnplugPad()
+        {
+            SDL_JoystickDetachVirtual(0);
+            Frame();
+        }
+
+        public static void PlugPad()
+        {
+            pad.Initialize();
+            Frame();
         }
     }
 }
