@@ -310,13 +310,11 @@ namespace CityCondemend
 									{
 										gameState = GamePlayState.Award;
 										levelManager.blockMenuUpdate = true;
-#if XBOX
 										if ( Gamer.SignedInGamers[Engine.GamePadDevice.PlayerIndex] != null )
 										{
 											levelManager.MenuSystem.PlayerName = Gamer.SignedInGamers[Engine.GamePadDevice.PlayerIndex].Gamertag;
 										}
 										else
-#endif
 										{
 											levelManager.MenuSystem.PlayerName = "Player1";
 										}

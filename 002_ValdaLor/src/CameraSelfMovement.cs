@@ -11,7 +11,7 @@ namespace ValdaLor
     /// </summary>
     public class CameraSelfMovement : Component
     {
-        private Camera sceneCamera = Engine.Services.GetService<Camera>();
+        private Camera sceneCamera;
         private SelfCameraMovementTypes selfCameraMovementType;
 
         // moveout
@@ -193,7 +193,7 @@ namespace ValdaLor
         public CameraSelfMovement()
             : base(Engine.Services.GetService<Camera>().parent)
         {
-            SetUp(sceneCamera);
+            SetUp(Engine.Services.GetService<Camera>());
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace ValdaLor
         public Dialog(string text, Color color, ref Texture2D tex, Vector2 texPos, int secnds, GameScreen Parent)
             : base(Parent)
         {
-            spriteBatch = Engine.SpriteBatch;
+            spriteBatch = new SpriteBatch(Engine.GraphicsDevice);
             fnt = Engine.Services.GetService<FontManager>().GetFont();
             localText = text;
             backgroundTexture = tex;
@@ -244,11 +244,6 @@ namespace ValdaLor
             {
                 if (showHelp && useTimeCounter)
                 {
-                    if (!Util.TimeFlagStart)
-                    {
-                        Util.TimeFlagStart = true;
-                    }
-
                     if (Util.CheckTimeCounter(localSeconds))
                     {
                         showHelp = false;

@@ -252,21 +252,21 @@ namespace ValdaLor
         /// </summary>
         public override void Draw()
         {
-            Engine.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
+            menuSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             if (spriteTexture != null)
                 // draw the sprite
-                Engine.SpriteBatch.Draw(spriteTexture, rectangle, Color.White);
+                menuSpriteBatch.Draw(spriteTexture, rectangle, Color.White);
 
             menuItemCount = menuItems.Count;
 
             for (int i = 0; i < menuItemCount; i++)
             {
-                Engine.SpriteBatch.DrawString(spriteFont, menuItems[i].Item,
+                menuSpriteBatch.DrawString(spriteFont, menuItems[i].Item,
                     menuItems[i].Position, menuItems[i].DisplayColor);
             }
 
-            Engine.SpriteBatch.End();
+            menuSpriteBatch.End();
             Engine.GraphicsDevice.BlendState = BlendState.Opaque;
             Engine.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
         }
@@ -442,7 +442,7 @@ namespace ValdaLor
         {
             tempItem = ValdaLorUtilities.Find(menuItems, (MenuItem m) =>
             {
-                return m.Item == name;
+                return m.DisplayColor == m.SelectionColor;
             });
 
             if (tempItem != null)
@@ -475,7 +475,7 @@ namespace ValdaLor
         {
             tempItem = ValdaLorUtilities.Find(menuItems, (MenuItem m) =>
             {
-                return m.Item == name;
+                return m.DisplayColor == m.SelectionColor;
             });
             tempItem.DisplayColor = tempItem.Color;
             int index = menuItems.IndexOf(tempItem);
@@ -499,7 +499,7 @@ namespace ValdaLor
         {
             tempItem = ValdaLorUtilities.Find(menuItems, (MenuItem m) =>
             {
-                return m.Item == name;
+                return m.DisplayColor == m.SelectionColor;
             });
             tempItem.DisplayColor = tempItem.Color;
             int index = menuItems.IndexOf(tempItem);

@@ -145,6 +145,11 @@ namespace ValdaLor
             rectangle = new Rectangle(0, 0, Engine.GraphicsDevice.Viewport.Width, Engine.GraphicsDevice.Viewport.Height);
         }
 
+        public override void Draw()
+        {
+            DrawScreen();
+        }
+
         public void DrawScreen()
         {
             // Nothing is drawn unless both this component's Visible flag and the engine-wide

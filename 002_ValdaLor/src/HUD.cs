@@ -145,7 +145,7 @@ namespace ValdaLor {
             totalSeconds = localHowManySeconds;
             device = Engine.GraphicsDevice;            
             font = Engine.Services.GetService<FontManager>().GetFont(fontName);
-            spriteBatch = Engine.SpriteBatch;
+            spriteBatch = new SpriteBatch(device);
             IsDisposable = false;
             LoadContentForHUD();
         }

@@ -413,7 +413,7 @@ namespace ValdaLor
 						record.Difficult = currentDifficultLevel;
 						record.prestigePoints += prestigePoints;
 					}
-					record.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
+					record.totalScore = record.Easy + record.Medium + record.Difficult;
 					lstRecords.Add(record);
 				}
 			}

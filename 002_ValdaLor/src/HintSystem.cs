@@ -93,6 +93,7 @@ namespace ValdaLor
 
         public override void Draw()
         {
+            DrawHint();
         }
 
         public void DrawHint()

@@ -93,6 +93,11 @@ namespace ValdaLor
         GraphicsDevice graphicsDevice;
 
         /// <summary>
+        /// Draws the announcement, begun and ended in Draw.
+        /// </summary>
+        SpriteBatch spriteBatch;
+
+        /// <summary>
         /// True if the announcement is currently on screen, false otherwise.
         /// </summary>
         bool showAnnouncement;
@@ -145,7 +150,7 @@ namespace ValdaLor
             Prizes.ForEach(a => a.LoadTexture(game.Content));
 
             graphicsDevice = device;
-            Engine.SpriteBatch = new SpriteBatch(graphicsDevice);
+            spriteBatch = new SpriteBatch(graphicsDevice);
         }
 
         #endregion
@@ -325,18 +330,18 @@ namespace ValdaLor
                 Color colorBlack = new Color(0f, 0f, 0f, alpha);
 
                 // Draw the unlocked achievement announcement.
-                Engine.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
-                Engine.SpriteBatch.Draw(announcementBackground,
+                spriteBatch.Draw(announcementBackground,
                           announcementBounds, color);
 
-                Engine.SpriteBatch.Draw(justUnlocked.Peek().Texture,
+                spriteBatch.Draw(justUnlocked.Peek().Texture,
                           GetIconBounds(announcementBounds), color);
 
-                Engine.SpriteBatch.DrawString(announcementFont,
+                spriteBatch.DrawString(announcementFont,
                           justUnlocked.Peek().Name,
                           GetNamePosition(announcementBounds), colorBlack);
-                Engine.SpriteBatch.End();
+                spriteBatch.End();
             }
 
             base.Draw();

@@ -300,6 +300,7 @@ namespace ValdaLor
             switch(theMusic)
             {
                 case Music.Background:
+                    MediaPlayer.Pause();
                     break;
             }
         }
@@ -309,6 +310,7 @@ namespace ValdaLor
             switch (theMusic)
             {
                 case Music.Background:
+                    MediaPlayer.Resume();
                     break;
             }
         }

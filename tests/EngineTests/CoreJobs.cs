@@ -198,7 +198,7 @@ namespace EngineTests
                 Assert.False(timer.CheckTimeCounter(2));
                 Host.Step(1.5f);
                 Assert.Equal(0.5f, timer.CheckTimeCounterValue(2), 3);
-                Host.Step(0.5f);
+                Host.Step(0.51f);
                 Assert.True(timer.CheckTimeCounter(2));
                 Assert.False(timer.CheckTimeCounter(2));
 

@@ -68,6 +68,8 @@ namespace EngineTests
                 {
                     Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
                     Environment.SetEnvironmentVariable("CITYCONDEMEND_STORAGE", Storage);
+                    if (Directory.Exists(Storage)) Directory.Delete(Storage, true);
+                    Directory.CreateDirectory(Storage);
                     game = new HostGame();
                     game.RunOneFrame();
                     // SDL events: the stand-in pad's controller is opened by MonoGame here.
@@ -108,8 +110,20 @@ namespace EngineTests
             {
                 device.SetRenderTarget(target);
                 device.Clear(Color.Black);
-                draw();
-                device.SetRenderTarget(null);
+                try
+                {
+                    draw();
+                }
+                catch
+                {
+                    // A draw that failed inside the shared batch must not fail the tests after it.
+                    try { Engine.SpriteBatch.End(); } catch (InvalidOperationException) { }
+                    throw;
+                }
+                finally
+                {
+                    device.SetRenderTarget(null);
+                }
                 Color[] pixels = new Color[1280 * 720];
                 target.GetData(pixels);
                 return pixels.Count(p => p.R + p.G + p.B > 0);
@@ -142,6 +156,7 @@ namespace EngineTests
             Host.Keys();
             Engine.TriggerState = TriggerStates.None;
             Engine.TriggerJob = TriggerJob.Off;
+            Engine.DrawingSpriteVisible = false;
             Host.Camera.Position = cameraPosition;
             Host.Camera.LookAt = cameraLookAt;
         }

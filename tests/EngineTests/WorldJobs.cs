@@ -47,12 +47,21 @@ namespace EngineTests
         }
 
         [Fact]
-        public void CameraCircling_StartsFromTheGivenPoint_OnEverySideOfTheCentre()
+        public void CameraCircling_NeedsOnlyItsOwnCamera_AndStartsFromTheGivenPointOnEverySide()
         {
             using (new Scope())
             {
                 var camera = new Camera(Vector3.Zero, Vector3.Forward);
-                var self = new CameraSelfMovement(camera, SelfCameraMovementTypes.Circling) { RotationIncrement = 0.01f };
+                Engine.Services.RemoveService(typeof(Camera));
+                CameraSelfMovement self;
+                try
+                {
+                    self = new CameraSelfMovement(camera, SelfCameraMovementTypes.Circling) { RotationIncrement = 0.01f };
+                }
+                finally
+                {
+                    Engine.Services.AddService(typeof(Camera), Host.Camera);
+                }
                 foreach (Vector3 start in new[] { new Vector3(6, 0, 8), new Vector3(-6, 0, 8), new Vector3(-6, 0, -8), new Vector3(6, 0, -8) })
                 {
                     self.CirclingCenter = Vector3.Zero;

@@ -63,7 +63,7 @@ namespace Tests
         public static void Frame()
         {
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", flags).GetValue(game);
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", flags).GetValue(Game);
             platform.GetType().GetMethod("SdlRunLoop", flags).Invoke(platform, null);
             game.RunOneFrame();
         }
@@ -212,6 +212,7 @@ namespace Tests
         {
             for (int i = 0; i < 40; i++)
             {
+                Frame();
                 string state = State;
                 bool menuUp = Levels.levelManagerState == LevelManagerState.MenuState;
                 if (LevelManager.confirmExit)

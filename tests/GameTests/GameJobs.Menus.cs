@@ -244,14 +244,25 @@ namespace Tests
         public void G08_AwardsOpenOnPadAFromItemThreeAndCloseOnPadB()
         {
             ToMainMenu();
-            Open(3);
-            Assert.Equal("Award", State);
-            Assert.Equal(ProfileScreen.GetCurrentAchievement("Player1") - 1, (int)Get(GameType("Player"), "maxZombieAchivmentsUnlocked"));
-            Frames(10);
-            Assert.Same(Screen(0), Active);
-            Press(Keys.Escape);
-            Assert.Equal("Menu", State);
-            Assert.False(Levels.blockMenuUpdate);
+            string gamer = Gamer.SignedInGamers[PlayerIndex.One].Gamertag;
+            int awards = ProfileScreen.GetCurrentAchievement(gamer), kills = ProfileScreen.GetCurrentLevelScore(gamer);
+            // the profile as BackTMenuReset leaves it after rounds with 50 kills (3 awards)
+            ProfileScreen.UpdateProfileData(gamer, 3, 50, DifficultyLevel.Easy);
+            try
+            {
+                Open(3);
+                Assert.Equal("Award", State);
+                Assert.Equal(2, (int)Get(GameType("Player"), "maxZombieAchivmentsUnlocked"));
+                Frames(10);
+                Assert.Same(Screen(0), Active);
+                Press(Keys.Escape);
+                Assert.Equal("Menu", State);
+                Assert.False(Levels.blockMenuUpdate);
+            }
+            finally
+            {
+                ProfileScreen.UpdateProfileData(gamer, awards, kills, DifficultyLevel.Easy);
+            }
         }
 
         [Fact]

@@ -43,7 +43,7 @@ namespace Tests
         {
             ToPrestigeOptions(0);
             IList boxes = (IList)Game("lstPrestigeCheckBox");
-            FieldInfoOfCheckBox selected = new FieldInfoOfCheckBox();
+            PrestigeCursor selected = new PrestigeCursor();
             int first = selected.Value;
             GameDriver.Press(Keys.G);
             Assert.Equal((first + 1) % 3, selected.Value);
@@ -96,11 +96,14 @@ namespace Tests
             Assert.Equal(10, (int)Scene("TotalZombieToKill"));
             Frames(5);
             Vector3 before = walking[0].Position;
+            object clip = Of(Of(walking[0].Target, "Body"), "AnimationController");
+            TimeSpan clipTime = (TimeSpan)Of(clip, "time");
             object bat = List("GameScene", "lstBats")[0];
             Vector3 batBefore = (Vector3)Of(Of(bat, "Body"), "position");
             Frames(30);
             Assert.NotEqual(before, walking[0].Position);
             Assert.Equal("Walk", walking[0].Action);
+            Assert.NotEqual(clipTime, (TimeSpan)Of(clip, "time"));
             Assert.NotEqual(batBefore, (Vector3)Of(Of(bat, "Body"), "position"));
 
             // what the HUD draws: kills/to kill, money, round, bullets in the box/in all
@@ -128,7 +131,10 @@ namespace Tests
             Assert.True(((Vector3)Of(Gun, "rotation")).Z < rotation.Z);
             Vector3 position = (Vector3)Of(Of(Gun, "body"), "Position");
             GameDriver.Press(Keys.W, 10);
-            Assert.NotEqual(position, (Vector3)Of(Of(Gun, "body"), "Position"));
+            Vector3 stepped = (Vector3)Of(Of(Gun, "body"), "Position");
+            Assert.NotEqual(position, stepped);
+            GameDriver.Press(Keys.S, 10);
+            Assert.True(Vector3.Distance(position, (Vector3)Of(Of(Gun, "body"), "Position")) < Vector3.Distance(position, stepped));
 
             // Z held looks through the scope
             Camera camera = (Camera)Scene("camera");
@@ -256,25 +262,17 @@ namespace Tests
             Vector3 to = Vector3.Normalize(center - from);
             SetOf(Gun, "rotation", new Vector3(0, (float)Math.Atan2(-to.Z, to.X) + MathHelper.PiOver2, (float)Math.Asin(to.Y)));
             Steady();
-            IList marks = List("GameScene", "bulletMarks");
-            int shown = 0;
-            foreach (object mark in marks)
+            List<object> hidden = new List<object>();
+            foreach (object mark in List("GameScene", "bulletMarks"))
             {
-                if (Visibility(Of(mark, "sceneObject")) == "Rendered") shown++;
+                if (Visibility(Of(mark, "sceneObject")) == "None") hidden.Add(mark);
             }
 
             GameDriver.Press(Keys.Space, 1);
             GameDriver.Frame();
-            int now = 0;
-            foreach (object mark in marks)
-            {
-                if (Visibility(Of(mark, "sceneObject")) == "Rendered")
-                {
-                    now++;
-                    Assert.True(wall.Contains((Vector3)Of(Of(mark, "body"), "Position")) != ContainmentType.Disjoint || now <= shown);
-                }
-            }
-            Assert.Equal(shown + 1, now);
+            List<object> shown = hidden.FindAll(mark => Visibility(Of(mark, "sceneObject")) == "Rendered");
+            Assert.Single(shown);
+            Assert.NotEqual(ContainmentType.Disjoint, wall.Contains((Vector3)Of(Of(shown[0], "body"), "Position")));
         }
 
         [Fact]
@@ -332,6 +330,7 @@ namespace Tests
                 Guide.IsTrialMode = false;
                 ToRound(1);
                 Assert.Equal("Mission", GameMode);
+                Frames(1);
                 TimeSpan start = (TimeSpan)Game("CurrentTime");
                 TimeSpan gameTime = Engine.GameTime.TotalGameTime;
                 Frames(120);
@@ -370,6 +369,15 @@ namespace Tests
                 Vector3 batBefore = (Vector3)Of(Of(bat, "Body"), "position");
                 Frames(10);
                 Assert.NotEqual(batBefore, (Vector3)Of(Of(bat, "Body"), "position"));
+
+                // a bat that reaches the player takes 4 of its health
+                Vector3 eye = ((Camera)Scene("camera")).Position;
+                SetOf(bat, "isAttacking", true);
+                SetOf(bat, "nextPosition", eye);
+                SetOf(Of(bat, "Body"), "position", eye + new Vector3(0, 0.5f, 0));
+                float health = (float)Player("Health");
+                Frames(1);
+                Assert.Equal(health - 4, (float)Player("Health"));
 
                 // all zombies but no bats: the round goes on
                 Set("GameScene", "CurrentKill", 5);
@@ -630,7 +638,7 @@ namespace Tests
         }
 
         /// <summary>Game1's private CheckBox.selectedItem (the prestige option under the cursor).</summary>
-        class FieldInfoOfCheckBox
+        class PrestigeCursor
         {
             readonly System.Reflection.FieldInfo info = typeof(CityCondemend.Game1)
                 .GetNestedType("CheckBox", System.Reflection.BindingFlags.NonPublic)
