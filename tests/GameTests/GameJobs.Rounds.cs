@@ -147,6 +147,8 @@ namespace Tests
             Assert.False((bool)Of(Gun, "Zoomed"));
             Assert.Equal(50f, camera.FOV);
 
+            // a shot (into the sky, so that no zombie's cue follows the gun's)
+            GameDriver.Press(Keys.Up, 30);
             int inBox = (int)Of(Gun, "noOfBulletsLeftInBox");
             GameDriver.Press(Keys.Space);
             Assert.Equal(inBox - 1, (int)Of(Gun, "noOfBulletsLeftInBox"));
@@ -213,6 +215,8 @@ namespace Tests
             ShootAt(zombie, false);
             Assert.Equal(50f, zombie.Health);
             Assert.False(zombie.IsDead);
+            object blood = Of(Of(Scene("bloodParticleSystemTemplate"), "Emitter"), "PositionData");
+            Assert.InRange(Vector3.Distance((Vector3)Of(blood, "Position"), zombie.Position + new Vector3(0, 3, 0)), 0f, 2f);
             Assert.Equal(money, (int)Player("MoneyLeft"));
             ShootAt(zombie, false);
             Assert.True(zombie.IsDead);
@@ -248,7 +252,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G12b1_AShotIntoABuildingWallLeavesABulletMark()
+        public void G12b1_AShotIntoABuildingLeavesABulletMarkOnTheLineOfFire()
         {
             if (State != "Run") ToRound(0);
             Steady();
@@ -270,9 +274,12 @@ namespace Tests
 
             GameDriver.Press(Keys.Space, 1);
             GameDriver.Frame();
+            // one mark, on the line of fire where it meets a building
             List<object> shown = hidden.FindAll(mark => Visibility(Of(mark, "sceneObject")) == "Rendered");
             Assert.Single(shown);
-            Assert.NotEqual(ContainmentType.Disjoint, wall.Contains((Vector3)Of(Of(shown[0], "body"), "Position")));
+            Ray ray = (Ray)Of(Of(Gun, "bullet"), "ray");
+            Vector3 hit = (Vector3)Of(Of(shown[0], "body"), "Position");
+            Assert.InRange(Vector3.Distance(hit, ray.Position + ray.Direction * Vector3.Dot(hit - ray.Position, ray.Direction)), 0f, 0.01f);
         }
 
         [Fact]
