@@ -57,13 +57,7 @@ static class Program
 
         MemoryStream ms = new MemoryStream();
         BinaryWriter w = new BinaryWriter(ms);
-        w.Write(Encoding.ASCII.GetBytes("XGSF"));
-        w.Write((ushort)46);  // tool version
-        w.Write((ushort)42);  // format version
-        w.Write((ushort)0);   // crc
-        w.Write(0u);          // last modified
-        w.Write(0u);
-        w.Write((byte)1);     // platform
+        WriteHeader(w, "XGSF", 42);
         w.Write((ushort)categories.Length);
         w.Write((ushort)variables.Length);
         w.Write((ushort)0);
@@ -160,13 +154,7 @@ static class Program
 
         MemoryStream ms = new MemoryStream();
         BinaryWriter w = new BinaryWriter(ms);
-        w.Write(Encoding.ASCII.GetBytes("SDBK"));
-        w.Write((ushort)46);   // tool version
-        w.Write((ushort)43);   // format version
-        w.Write((ushort)0);    // crc
-        w.Write(0u);           // last modified
-        w.Write(0u);
-        w.Write((byte)1);      // platform
+        WriteHeader(w, "SDBK", 43);
         w.Write((ushort)cues.Length); // simple cues
         w.Write((ushort)0);    // complex cues
         w.Write((ushort)0);
@@ -205,6 +193,17 @@ static class Program
         }
         w.Flush();
         return ms.ToArray();
+    }
+
+    static void WriteHeader(BinaryWriter w, string magic, ushort formatVersion)
+    {
+        w.Write(Encoding.ASCII.GetBytes(magic));
+        w.Write((ushort)46);     // tool version
+        w.Write(formatVersion);
+        w.Write((ushort)0);      // crc
+        w.Write(0u);             // last modified
+        w.Write(0u);
+        w.Write((byte)1);        // platform
     }
 
     static void WriteZeroTerminated(BinaryWriter w, string s)
