@@ -220,8 +220,8 @@ namespace CityCondemend
             weapon1.reloadSpeed = 0.06f;
             weapon1.recoil = 0.0015f;
             weapon1.isAutomatic = true;
-            weapon1.gunCamLookOffset = weapon.camLookOffset = new Vector3(0, 0.5f, -0.5f);
-            weapon1.gunCamOffset = weapon.camOffset = new Vector3(-1.2f, 0.3f, -0.5f);
+            weapon1.gunCamLookOffset = weapon1.camLookOffset = new Vector3(0, 0.5f, -0.5f);
+            weapon1.gunCamOffset = weapon1.camOffset = new Vector3(-1.2f, 0.3f, -0.5f);
 
             weapon1.flashParticles = new ParticleSystem(this, ValdaLor.Engine.Content, "Content/Particles/SniperFlashSettings");
             Components.Add(weapon1.flashParticles);

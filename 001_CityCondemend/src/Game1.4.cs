@@ -614,7 +614,7 @@ namespace CityCondemend
 							GameScene.Update();
 
 							#region Game End Conditions
-							if ( Player.IsOutofAmmo || Player.Health <= 0)
+							if ( gameState == GamePlayState.Run && ( Player.IsOutofAmmo || Player.Health <= 0) )
 							{
 								gameState = GamePlayState.FailScreen;
 								textureDefthValue = 0;

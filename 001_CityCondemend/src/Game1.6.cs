@@ -44,7 +44,7 @@ namespace CityCondemend
 
                 Engine.GraphicsDevice.Clear(Color.DarkSlateGray);
                 base.Draw(gameTime);
-
+                return;
             }
 
             if (SmallBuilding1.noOfZombiesPresent > 0 || LargeBuilding1.noOfZombiesPresent > 0 || RoundBuilding1.noOfZombiesPresent > 0 || RoundBuilding2.noOfZombiesPresent > 0)

@@ -28,7 +28,7 @@ namespace CityCondemend
 
         void Game2_VibrationChanged(object sender, EventArgs e)
         {
-            if (leftVibration!=0&&rightVibration!=0)
+            if (leftVibration!=0||rightVibration!=0)
             Engine.GamePadDevice.SetVibration(leftVibration, rightVibration);
             else
             Engine.GamePadDevice.SetVibration(0, 0);

@@ -572,10 +572,10 @@ namespace CityCondemend
                                 GameScene.hitParticle.AddParticle(tempPos, Vector3.Zero);
                         }
                         GameScene.bloodParticleSystemFPS.Emitter.BurstParticles = 50;
-                        GameScene.bloodParticleSystemFPS.Emitter.PositionData.Position = batMinPosition;
+                        GameScene.bloodParticleSystemFPS.Emitter.PositionData.Position = tempPos;
 
                         GameScene.bloodParticleSystemTemplate.Emitter.BurstParticles = 50;
-                        GameScene.bloodParticleSystemTemplate.Emitter.PositionData.Position = batMaxPosition;
+                        GameScene.bloodParticleSystemTemplate.Emitter.PositionData.Position = tempPos;
                         Player.MoneyLeft+=200;
                         if (GameScene.lstBats[i].target != null)
                             GameScene.lstBats[i].target.isBatAttacking = false;

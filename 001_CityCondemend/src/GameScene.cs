@@ -283,6 +283,7 @@ namespace CityCondemend
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
+                        break;
                     }
                 }
             }

@@ -89,7 +89,6 @@ namespace CityCondemend
             Engine.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
             if (IsActive)
             {
-                _blurEffect.CurrentTechnique.Passes[0].Apply();
                 _blurEffect.Parameters["Tick"].SetValue(_tick);
                 // Start and stop are drawn independently in [0, 1), so start can come out larger
                 // than stop.
@@ -97,6 +96,7 @@ namespace CityCondemend
                 _blurEffect.Parameters["GlitchStop"].SetValue((float)_rnd.NextDouble());
                 // Scales the random value down by 1e13; for example, 0.5 becomes 5e-14.
                 _blurEffect.Parameters["Blur"].SetValue((float)_rnd.NextDouble() / 10000000000000 );
+                _blurEffect.CurrentTechnique.Passes[0].Apply();
 
                 Engine.SpriteBatch.Draw(texture, _fullScreenRectangle, Color.White);
             }

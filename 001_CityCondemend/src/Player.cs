@@ -762,7 +762,7 @@ namespace CityCondemend
             sniperGun.boundingBox.Orientation = Quaternion.CreateFromAxisAngle(Vector3.Up, sniperGun.body.EulerRotation.Y);
             for (int i = 0; i < PlayerBuilding.lstBoundingBox.Count; i++)
             {
-                if (PlayerBuilding.lstBoundingBox[i].Intersects(sniperGun.body.BoundingSphere))
+                if (PlayerBuilding.lstBoundingBox[i].Intersects(sniperGun.body.BoundingSphere.Transform(Matrix.CreateTranslation(pos - sniperGun.body.Position))))
                 {
                     return true;
                 }

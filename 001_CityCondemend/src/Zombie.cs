@@ -458,7 +458,7 @@ namespace CityCondemend
                         #region Ziggaz Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
-                            if (Vector3.Distance(Body.position, GameScene.roofTargets[4].targetBody.body.Position) > 15)
+                            if (Vector3.Distance(Body.position, GameScene.roofTargets[0].targetBody.body.Position) > 15)
                             {
                                 Rotation = Matrix.CreateRotationY(Body.Rotation.Y - MathHelper.ToRadians(90) + MathHelper.ToRadians(RandomVarClass.GetRandomInt(-40, 40)));
                                 heading = Vector3.Transform(new Vector3(1, 0, 0), Rotation);
@@ -2421,8 +2421,11 @@ namespace CityCondemend
                         else
                         {
                             tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
-                            Health -= 50;
-                            Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
+                            if (!GameScene.EnableOnlyHeadShotKill)
+                            {
+                                Health -= 50;
+                                Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
+                            }
 
                             if (Health <= 0)
                                 Die(false, tempPos);
@@ -2522,7 +2525,7 @@ namespace CityCondemend
                             GameScene.achivementTextureRotation = 0;
                         }
                     }
-                    else
+                    else if (Player.maxZombieAchivmentsUnlocked + 1 < GameScene.lstNoOfZombiesAchivments.Count)
                     {
                         if (GameScene.TotalNoOfZombieKilled >= GameScene.lstNoOfZombiesAchivments[Player.maxZombieAchivmentsUnlocked+1])
                         {

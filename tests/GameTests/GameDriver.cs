@@ -48,13 +48,13 @@ namespace Tests
             }
         }
 
-        /// <summary>Tells the game its window has the focus (the game updates only while active).</summary>
-        public static void Focus()
+        /// <summary>Tells the game its window has the focus (the game updates only while active), or has lost it.</summary>
+        public static void Focus(bool gained = true)
         {
             byte[] ev = new byte[56];
             BitConverter.GetBytes(0x200).CopyTo(ev, 0);                     // SDL_WINDOWEVENT
             BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(ev, 8);
-            ev[12] = 12;                                                    // SDL_WINDOWEVENT_FOCUS_GAINED
+            ev[12] = (byte)(gained ? 12 : 13);                              // SDL_WINDOWEVENT_FOCUS_GAINED / _LOST
             SDL_PushEvent(ev);
             Frame();
         }

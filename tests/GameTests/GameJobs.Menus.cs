@@ -269,6 +269,12 @@ namespace Tests
         public void G19_PauseFreezesTheRoundAndResumeOptionsBackToMenuDoWhatTheySay()
         {
             ToRound();
+            // a window that loses the focus shows only its dark slate gray, not the round's HUD
+            Focus(false);
+            object hudScale = Get(GameDriver.Game, "indiCationScaleUp");
+            Frames(3);
+            Assert.Equal(hudScale, Get(GameDriver.Game, "indiCationScaleUp"));
+            Focus();
             Press(Keys.P);
             Assert.Equal(StateOfGame.Paused, Engine.StateOfGame);
             Assert.Same(Screen(6), Active);

@@ -234,7 +234,11 @@ namespace Tests
             zombie = LiveZombie();
             ShootAt(zombie, false);
             Assert.Equal(100f, zombie.Health);
+            SetOf(zombie.Target, "target", "RoundBuilding2");
+            ShootAt(zombie, false);
+            Assert.Equal(100f, zombie.Health);
             Set("GameScene", "EnableOnlyHeadShotKill", false);
+            SetOf(Gun, "noOfBulletsLeftInBox", 5);
 
             // a bat shot down earns 200
             object bat = List("GameScene", "lstBats")[0];
@@ -562,6 +566,19 @@ namespace Tests
         [Fact]
         public void G17_DyingFailsTheRoundThenTheMessageFadesBackToTheMenu()
         {
+            // a bat's bite that takes the last health in the frame that finds every zombie killed: the round is won
+            ToRound(0);
+            Set("GameScene", "CurrentKill", Scene("TotalZombieToKill"));
+            Set("Player", "Health", 4f);
+            object bat = List("GameScene", "lstBats")[0];
+            Vector3 eye = ((Camera)Scene("camera")).Position;
+            SetOf(bat, "isAttacking", true);
+            SetOf(bat, "nextPosition", eye);
+            SetOf(Of(bat, "Body"), "position", eye + new Vector3(0, 0.5f, 0));
+            Frames(1);
+            Assert.Equal(0f, (float)Player("Health"));
+            Assert.Equal("DisplayRoundData", State);
+
             ToRound(0);
             Set("Player", "Health", 0f);
             Assert.True(Until(() => State == "FailScreen", 5), State);
@@ -615,6 +632,12 @@ namespace Tests
                 Set("Player", "maxZombieAchivmentsUnlocked", -1);
                 ShootAt(LiveZombie(), true);
                 Assert.Equal(0, (int)Player("maxZombieAchivmentsUnlocked"));
+                // with all twenty unlocked, a further kill unlocks none
+                Set("Player", "maxZombieAchivmentsUnlocked", 19);
+                ShootAt(LiveZombie(), true);
+                Assert.Equal(19, (int)Player("maxZombieAchivmentsUnlocked"));
+                Set("Player", "maxZombieAchivmentsUnlocked", 0);
+                Set("GameScene", "TotalNoOfZombieKilled", 5);
                 HighScores.SetNewBestTime(3, 12345);
 
                 // game over: the kills and awards go into the profile, which is saved
