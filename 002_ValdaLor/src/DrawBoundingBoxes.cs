@@ -94,9 +94,12 @@ namespace ValdaLor
                 sphereVertices[i] = new VertexPositionColor(circlePoint, Color.Red);
             }
 
-            vertexBuffer = new VertexBuffer(Engine.GraphicsDevice, typeof(VertexPositionColor),
-                                             sphereVertices.Length, BufferUsage.None);
-            vertexBuffer.SetData<VertexPositionColor>(sphereVertices);
+            if (vertexBuffer == null)
+            {
+                vertexBuffer = new VertexBuffer(Engine.GraphicsDevice, typeof(VertexPositionColor),
+                                                 sphereVertices.Length, BufferUsage.None);
+                vertexBuffer.SetData<VertexPositionColor>(sphereVertices);
+            }
 
             sphereIndices = new short[CIRCLE_NUM_POINTS + 1];
             for (int i = 0; i < CIRCLE_NUM_POINTS; ++i)
@@ -105,9 +108,12 @@ namespace ValdaLor
             }
             sphereIndices[CIRCLE_NUM_POINTS] = 1;
 
-            indexBuffer = new IndexBuffer(Engine.GraphicsDevice, IndexElementSize.SixteenBits,
-                                          sphereIndices.Length, BufferUsage.None);
-            indexBuffer.SetData<short>(sphereIndices);
+            if (indexBuffer == null)
+            {
+                indexBuffer = new IndexBuffer(Engine.GraphicsDevice, IndexElementSize.SixteenBits,
+                                              sphereIndices.Length, BufferUsage.None);
+                indexBuffer.SetData<short>(sphereIndices);
+            }
 
             Matrix worldScale;
             Matrix worldTranslate;

@@ -138,6 +138,8 @@ namespace ValdaLor
             if (lScreen != null)
             {
                 int numGameComps = lScreen.components.Count;
+                GameObject nearestObj = null;
+                float nearestDist = float.MaxValue;
                 for (int i = 0; i < numGameComps; i++)
                 {
                     tempGameObj = lScreen.components[i] as GameObject;
@@ -146,13 +148,15 @@ namespace ValdaLor
                         BoundingBox boundingBox = tempGameObj.BoundingBox;
                         myRay.Intersects(ref boundingBox, out dist);
 
-                        //If Object selected
-                        if (dist.HasValue)
+                        //If Object selected and nearer than those before it
+                        if (dist.HasValue && dist.Value < nearestDist)
                         {                            
-                                return tempGameObj;
+                                nearestObj = tempGameObj;
+                                nearestDist = dist.Value;
                         }
                     }
                 }
+                return nearestObj;
             }
             return null;
         }

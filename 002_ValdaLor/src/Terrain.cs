@@ -57,7 +57,7 @@ namespace ValdaLor
 		/// </summary>
 		public Vector3 Position
 		{
-			set { position = value; UpdateVerticesPositions(); Draw(); }
+			set { position = value; UpdateVerticesPositions(); }
 			get { return position; }
 		}
 		
@@ -139,11 +139,12 @@ namespace ValdaLor
 		//-------------------------------------------------------
 		#region Constructors
 		/// <summary>
-		/// Creates a simple terrain object, with the secondary texture defining the look of the generated terrain.
+		/// Creates a simple terrain object, with the secondary texture defining the look of the generated terrain
+		/// (it serves as the heightmap as well).
 		/// </summary>
 		public Terrain(Texture2D Texture)
 		{
-			Setup(null, Texture, heightScale);
+			Setup(Texture, Texture, heightScale);
 		}
 
 		/// <summary>
@@ -200,6 +201,7 @@ namespace ValdaLor
 			CreateTerrain(Heightmap, Texture); // Create a terrain.
 			
 			// Create the needed buffers for the terrain drawing. Done in the CreateBuffers method.
+			if (myVertexDeclaration != null) myVertexDeclaration.Dispose();
 			myVertexDeclaration = new VertexDeclaration(VertexPositionNormalTexture.VertexDeclaration.GetVertexElements());
 			terrainVertices = CreateVertices();
 			terrainIndices = CreateIndices();
@@ -207,6 +209,7 @@ namespace ValdaLor
 			CreateBuffers(terrainVertices, terrainIndices);
 			
 			// Set the effect, enable textures and enable lighting.
+			if (basicEffect != null) basicEffect.Dispose();
 			basicEffect = new BasicEffect(Engine.GraphicsDevice);
 			SetupEffect();
 
@@ -232,9 +235,9 @@ namespace ValdaLor
 			int width = heightMap.Width; // Gets the width of the heightmap.
 			int height = heightMap.Height; // Gets the height of the heightmap.
 
-			// Creates the terrains bounding box.
-			boundingBox = new BoundingBox(new Vector3(0 - (width / 2), maxHeight - minHeight, 0 - (height / 2)),
-				new Vector3((width / 2), maxHeight - minHeight, (height / 2)));
+			// Creates the terrains bounding box around its vertices (heights are scaled from 0 to the height scale).
+			boundingBox = new BoundingBox(new Vector3(0, 0, 1 - height),
+				new Vector3(width - 1, heightScale, 0));
 
 			// Assigns the texture.
 			this.texture = texture;
@@ -260,17 +263,18 @@ namespace ValdaLor
 				}
 			}
 
-			// Normalise the terrain.
+			// Normalise the terrain (neighbours are read from the raw heights).
+			float[,] rawData = (float[,])heightData.Clone();
 			for (int x = 0; x < width; x++)
 			{
 				for (int y = 0; y < height; y++)
 				{
-					if (x - 1 > 0) heightData[x, y] += heightData[x - 1, y];
-					if (y - 1 > 0) heightData[x, y] += heightData[x, y - 1];
-					if (x - 1 > 0 && y - 1 > 0) heightData[x, y] += heightData[x - 1, y - 1];
-					if (x + 1 < width) heightData[x, y] += heightData[x + 1, y];
-					if (y + 1 < height) heightData[x, y] += heightData[x, y + 1];
-					if (x + 1 < width && y + 1 < height) heightData[x, y] += heightData[x + 1, y + 1];
+					if (x - 1 >= 0) heightData[x, y] += rawData[x - 1, y];
+					if (y - 1 >= 0) heightData[x, y] += rawData[x, y - 1];
+					if (x - 1 >= 0 && y - 1 >= 0) heightData[x, y] += rawData[x - 1, y - 1];
+					if (x + 1 < width) heightData[x, y] += rawData[x + 1, y];
+					if (y + 1 < height) heightData[x, y] += rawData[x, y + 1];
+					if (x + 1 < width && y + 1 < height) heightData[x, y] += rawData[x + 1, y + 1];
 					heightData[x, y] /= 8f;
 					heightData[x, y] = ((heightData[x, y] - minHeight) / (maxHeight - minHeight) * heightScale);
 				}
@@ -409,6 +413,8 @@ namespace ValdaLor
 		/// <param name="indices">An array of indices (for debug use).</param>
 		private void CreateBuffers(VertexPositionNormalTexture[] vertices, int[] indices)
 		{
+			if (terrainVertexBuffer != null) terrainVertexBuffer.Dispose();
+			if (terrainIndexBuffer != null) terrainIndexBuffer.Dispose();
 			terrainVertexBuffer = new DynamicVertexBuffer(Engine.GraphicsDevice, typeof(VertexPositionNormalTexture), vertices.Length, BufferUsage.WriteOnly);
 			terrainVertexBuffer.SetData(vertices);
 			terrainIndexBuffer = new DynamicIndexBuffer(Engine.GraphicsDevice, typeof(int), indices.Length, BufferUsage.WriteOnly);
@@ -455,11 +461,11 @@ namespace ValdaLor
 		public void ChangeTextureTo(Texture2D texture, Effect newEffect)
 		{
 			// If the effect is null, then the custom effect isn't set, therefore, the default texture is needed to be changed.
+			myEffect = newEffect;
 			if (myEffect == null)
 				basicEffect.Texture = texture;
 			else
 			{
-				myEffect = newEffect;
 				this.myEffect.Parameters["Texture"].SetValue(texture);
 			}
 			Setup(heightMap, texture, heightScale);

@@ -69,13 +69,12 @@ namespace ValdaLor
         /// <returns></returns>
         public static BoundingBox TransformBoundingBox(BoundingBox origBox, Matrix matrix)
         {
-            Vector3 min = origBox.Min;
-            Vector3 max = origBox.Max;
+            Vector3[] corners = origBox.GetCorners();
             
-            Vector3 tMin = Vector3.Transform(min, matrix);
-            Vector3 tMax = Vector3.Transform(max, matrix);
+            for (int i = 0; i < corners.Length; i++)
+                corners[i] = Vector3.Transform(corners[i], matrix);
 
-            return new BoundingBox(tMin, tMax);
+            return BoundingBox.CreateFromPoints(corners);
         }
 
         #endregion
@@ -461,11 +460,11 @@ namespace ValdaLor
             float pos2Height = TerrainInfo.GetHeightAt(pos2.X, pos2.Z);
 
             //check each 100th point along the line
-            for (float i = 0f; i <= GO_Range; i += GO_Range / 100)
+            for (float i = 0f; i < GO_Range; i += GO_Range / 100)
             {
                 Vector3 iPos = MathUtil.NewPositionOnLine(pos1, pos2, i);
-                if (TerrainInfo.GetHeightAt(iPos.X, iPos.Z) >= pos1Height
-                    || TerrainInfo.GetHeightAt(iPos.X, iPos.Z) >= pos2Height)
+                if (TerrainInfo.GetHeightAt(iPos.X, iPos.Z) > pos1Height
+                    || TerrainInfo.GetHeightAt(iPos.X, iPos.Z) > pos2Height)
                     return false;
             }
 
@@ -728,7 +727,7 @@ namespace ValdaLor
                     }
                     else if (targetObject.Type == BoundingBoxTypes.MovingBox)
                     {
-                        if (sourceBox.Intersects(targetBox))
+                        if (sourceSphere.Intersects(targetBox))
                         {
                             return CollisionType.Target;
                         }

@@ -260,6 +260,13 @@ namespace EngineTests
                 new BasicFreeMovement(walker, BehaviourState.Idle);
                 Host.Step();
                 Assert.Equal((height[4, 4] + height[5, 4]) / 2 + 2, walker.Position.Y, 3);
+                Assert.Equal(height[3, 4], height[5, 4]);
+                Assert.Equal(ContainmentType.Contains, ground.BoundingBox.Contains(new Vector3(4, height[4, 4], -4)));
+                Assert.True(ValdaLorUtilities.CheckLineOfSight(new Vector3(1, 0, -1), new Vector3(6, 0, -1)));
+                Assert.Equal(new Vector3(6, 0, -4), ValdaLorUtilities.GetSafeLineOfSightPosition(new Vector3(1, 0, -4), new Vector3(7, 0, -4)));
+                Engine.Services.RemoveService(typeof(Camera));
+                try { ground.Position = Vector3.Zero; }
+                finally { Engine.Services.AddService(typeof(Camera), Host.Camera); }
 
                 Host.Camera.Position = new Vector3(4, 30, 20);
                 Host.Camera.LookAt = new Vector3(4, 0, -4);
@@ -273,6 +280,7 @@ namespace EngineTests
                 Assert.Equal(Host.Camera.ViewMatrix, effect.Parameters["View"].GetValueMatrix());
                 Assert.Equal(Matrix.CreateScale(100) * Matrix.CreateTranslation(0, -10, 0), effect.Parameters["World"].GetValueMatrix());
                 Assert.Same(RasterizerState.CullCounterClockwise, device.RasterizerState);
+                Assert.Same(map, new Terrain(map).HeightMap);
             }
         }
 
@@ -317,6 +325,9 @@ namespace EngineTests
                 var picking = new Picking(Host.Game, screen);
                 Assert.Same(a, picking.PickObject(new MouseState(640, 360, 0, ButtonState.Pressed, 0, 0, 0, 0), ButtonState.Pressed));
                 Assert.Null(picking.PickObject(new MouseState(40, 40, 0, ButtonState.Pressed, 0, 0, 0, 0), ButtonState.Pressed));
+                var front = new GameObject(ref box, new Vector3(0, 0, 10), BoundingBoxTypes.StaticSimpleBox);
+                screen.components.Add(front);
+                Assert.Same(front, picking.PickObject(new MouseState(640, 360, 0, ButtonState.Pressed, 0, 0, 0, 0), ButtonState.Pressed));
                 Assert.Equal(new Vector2(640, 360), ValdaLorUtilities.Convert3DTo2D(Vector3.Zero));
                 Assert.True(ValdaLorUtilities.CheckBeforeDrawAnyBoundingSphere(a.BoundingSphere));
                 Assert.False(ValdaLorUtilities.CheckBeforeDrawAnyBoundingBox(new Vector3(0, 0, 60)));
@@ -324,6 +335,10 @@ namespace EngineTests
                 Assert.True(Host.Render(() => DrawBoundingBoxes.DrawBoundingBox(d.BoundingBox, Color.Red)) > 0);
                 Assert.True(Host.Render(() => DrawBoundingBoxes.DrawBoundingBox(BoundingOrientedBox.CreateFromBoundingBox(d.BoundingBox), Color.Red)) > 0);
                 Assert.True(Host.Render(() => DrawBoundingBoxes.DrawBoundingSphere(a.BoundingSphere)) > 0);
+                var sphereBuffer = typeof(DrawBoundingBoxes).GetField("vertexBuffer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                object firstBuffer = sphereBuffer.GetValue(null);
+                Host.Render(() => DrawBoundingBoxes.DrawBoundingSphere(a.BoundingSphere));
+                Assert.Same(firstBuffer, sphereBuffer.GetValue(null));
             }
         }
 
@@ -340,6 +355,9 @@ namespace EngineTests
             Assert.Equal(ContainmentType.Contains, frustum.Contains(new Vector3(12.5f, 0, 0)));
             Assert.Equal(ContainmentType.Disjoint, frustum.Contains(new Vector3(10, 0, 2.5f)));
             Assert.Equal(ContainmentType.Intersects, frustum.Contains(new BoundingSphere(new Vector3(10, 0, 1), 0.5f)));
+            BoundingBox turned = ValdaLorUtilities.TransformBoundingBox(aabb, Matrix.CreateRotationY(MathHelper.PiOver2));
+            Near(new Vector3(-3, -2, -1), turned.Min);
+            Near(new Vector3(3, 2, 1), turned.Max);
         }
 
         [Fact]
