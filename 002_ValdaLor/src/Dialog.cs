@@ -178,7 +178,7 @@ namespace ValdaLor
                         vs = fnt.MeasureString(lines[i]);
 
                         if (vs.X > newRect.Width)
-                            maxWidth = vs.X;
+                            newRect.Width = (int)vs.X;
 
                         newRect.Height += fnt.LineSpacing;
 
@@ -286,6 +286,7 @@ namespace ValdaLor
                 if (disposing)
                 {
                     // Dispose all managed resources.
+                    spriteBatch.Dispose();
                     localtex = null;
                     localText = null;
                     fnt = null;

@@ -404,7 +404,7 @@ namespace ValdaLor
 
             // by default, set the first element to be
             // the one selected
-            if (menuItems.Count != 0)
+            if (menuItems.Count == 1)
                 menuItems[0].DisplayColor = menuItems[0].SelectionColor;
         }
 
@@ -464,7 +464,10 @@ namespace ValdaLor
         {
             tempItem = ValdaLorUtilities.Find(menuItems, m => m.Item == name);
             if (tempItem != null)
+            {
+                menuItems.ForEach(m => m.DisplayColor = m.Color);
                 tempItem.DisplayColor = tempItem.SelectionColor;
+            }
         }
 
         /// <summary>
@@ -542,6 +545,7 @@ namespace ValdaLor
             {
                 if (disposing)
                 {
+                    menuSpriteBatch.Dispose();
                     spriteFont = null;
                     menuItems = null;
                     spriteTexture = null;

@@ -143,6 +143,12 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(bodyFont, text, textPos, bodyColor);
                 }
 
+                if (footer != null)
+                {
+                    footerTextPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (footerPos / 2), 600);
+                    Engine.SpriteBatch.DrawString(headingFont, footer, footerTextPos, Color.White);
+                }
+
                 if (SelectionEnabled)
                 {
                     footerButtonRect.X = Engine.GraphicsDevice.Viewport.Width / 2;

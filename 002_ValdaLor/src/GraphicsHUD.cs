@@ -233,7 +233,7 @@ namespace ValdaLor
         public void AddEntry(string name, string displayedValue, Color color)
         {
             // Width of the name in the current font, which must already be set. With X = 10 and a
-            // name 80 pixels wide, the value starts at 10 + 80 - 20 = 70.
+            // name 80 pixels wide, the value starts at 10 + 80 + 20 = 110.
             float offset = font.MeasureString(name).X;
 
             Entry newEntry = new Entry();
@@ -241,7 +241,7 @@ namespace ValdaLor
             newEntry.entryTexture = null;
             newEntry.value = displayedValue;
             newEntry.keyPos = new Vector2(tempRect.X, yIncr);
-            newEntry.position = new Vector2(tempRect.X + offset - 20, yIncr);
+            newEntry.position = new Vector2(tempRect.X + offset + 20, yIncr);
             newEntry.color = color;
 
             dictEntries.Add(name, newEntry);

@@ -121,13 +121,14 @@ namespace ValdaLor {
             set { 
                 displayHelpWindow = value;
                 // Showing always restarts the slide from the hidden spot, even if the window is
-                // already shown, and hiding always slides out from the resting spot.
+                // already shown, and hiding slides out from the resting spot (a window that does
+                // not slide hides at once).
                 if (displayHelpWindow) {
                     state = WindowState.Start;
                     currentPos = initialtextPos;
                 }
                 else {
-                    state = WindowState.End;
+                    state = dynamic ? WindowState.End : WindowState.None;
                     currentPos = textPos;
                 }
             }

@@ -524,7 +524,7 @@ namespace ValdaLor
 
         private void ShowSignIn()
         {
-            while (Guide.IsVisible) { }
+            if (Guide.IsVisible) return;
             if (!Guide.IsVisible && Engine.GamePadDevice != null)
             {
                 if (Gamer.SignedInGamers[Engine.GamePadDevice.PlayerIndex] == null)

@@ -546,7 +546,7 @@ namespace ValdaLor
                             if (item.ComboItem.comboItems[0].itemText.Length < 12)
                             {
                                 item.ComboItem.comboItems[0].itemText = item.ComboItem.comboItems[0].itemText.Insert(1, "|");
-                                Engine.GameSound.Volume = MathHelper.Clamp(Engine.GameSound.Volume + 0.2f, 0.0f, 2.0f);
+                                Engine.GameSound.Volume = MathHelper.Clamp(Engine.GameSound.Volume + 0.1f, 0.0f, 3.00f);
                             }
                             else
                             {
@@ -757,6 +757,7 @@ namespace ValdaLor
         public void UpdateMenuUp()
         {           
             int length = itemList.Count;
+            prevSelection = selectedItem;
             if (length > 0)
             {
                 if (!customMenuEnabled)

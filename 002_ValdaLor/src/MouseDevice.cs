@@ -111,6 +111,7 @@ namespace ValdaLor
             else
             {
                 delta = new Vector2((float)(current.X - last.X), (float)(current.Y - last.Y));
+                position = new Vector2(current.X, current.Y);
             }
               
                 List<MouseButtons> values = Util.GetEnumValues<MouseButtons>();

@@ -68,9 +68,9 @@ namespace ValdaLor
         /// <returns>A random color.</returns>
         public static Color GetRandomColor()
         {
-            byte red = (byte)r.Next(0, 255);
-            byte green = (byte)r.Next(0, 255);
-            byte blue = (byte)r.Next(0, 255);
+            byte red = (byte)r.Next(0, 256);
+            byte green = (byte)r.Next(0, 256);
+            byte blue = (byte)r.Next(0, 256);
 
             return new Color((int)red, (int)green, (int)blue);
         }

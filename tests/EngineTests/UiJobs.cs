@@ -4,9 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Storage;
@@ -60,6 +63,18 @@ namespace EngineTests
                 Assert.Equal("On", settings.itemList[0].ComboItem.SelectedComboItem.itemText);
                 Trigger(menu, TriggerStates.EscReleased);
                 Assert.Same(main, menu.ActiveScreen);
+
+                // Load game chosen while the sign-in guide is still open: the frame ends, the menu waits.
+                var levels = new LevelManager(Host.Game);
+                typeof(LevelManager).GetField("menuSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, menu);
+                Guide.ShowSignIn(1, false);
+                levels.MenuSystem.MenuState = MenuState.LoadGame;
+                Task update = Task.Run(() => levels.Update());
+                bool returned = update.Wait(5000);
+                Guide.CompleteSignIn();
+                update.Wait();
+                Assert.True(returned);
+                Assert.Equal(MenuState.LoadGame, levels.MenuSystem.MenuState);
             }
         }
 
@@ -207,6 +222,12 @@ namespace EngineTests
                     Assert.True(Host.Render(() => Engine.Draw(time, ComponentOfType.All)) > 0, part.GetType().Name);
                 }
                 Assert.Same(Host.Font, Engine.Services.GetService<FontManager>().GetFont("no such font"));
+
+                Texture2D none = null;
+                var footed = new DrawingScreen(ref none, screen);
+                foreach (Component part in parts) part.Visible = false;
+                footed.AddFooter("Press A");
+                Assert.True(Host.Render(() => Engine.Draw(time, ComponentOfType.All)) > 0);
             }
         }
 
@@ -227,6 +248,8 @@ namespace EngineTests
                 Assert.Equal("Quit", menu.SelectedItem());
                 menu.SelectNext();
                 Assert.Equal("New", menu.SelectedItem());
+                menu.DefaultSelected("Load");
+                Assert.Equal("Load", menu.SelectedItem());
             }
         }
 
@@ -258,6 +281,14 @@ namespace EngineTests
                 help.DisplayHelpWindow = false;
                 Host.Steps(8);
                 Assert.Equal(0, Host.Render(() => { Engine.SpriteBatch.Begin(); help.DrawHelp(); Engine.SpriteBatch.End(); }));
+
+                var still = new HelpWindow("Content/Textures/arrow_tex", ref Host.Font) { UseTimeCounter = false, WindowText = "Aim" };
+                still.DisplayHelpWindow = true;
+                Host.Step();
+                Assert.True(Host.Render(() => { Engine.SpriteBatch.Begin(); still.DrawHelp(); Engine.SpriteBatch.End(); }) > 0);
+                still.DisplayHelpWindow = false;
+                Host.Step();
+                Assert.Equal(0, Host.Render(() => { Engine.SpriteBatch.Begin(); still.DrawHelp(); Engine.SpriteBatch.End(); }));
             }
         }
 
