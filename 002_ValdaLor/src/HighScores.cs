@@ -508,7 +508,8 @@ namespace ValdaLor
 			{
 				lock (this)
 				{
-					stream.Dispose();
+					if (stream != null)
+						stream.Dispose();
 				}
 			}
 		}

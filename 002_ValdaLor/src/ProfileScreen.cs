@@ -71,7 +71,7 @@ namespace ValdaLor
 
 		public static void EditProfile(string oldName, string newName)
 		{
-			if (oldName != "Player1" || newName != "Player1")
+			if (oldName != "Player1" && newName != "Player1")
 			{
 				ProfileData playerProfiles = (ProfileData)GlobalVariablePool.GetValue("ProfileData");
 				HighScoreData data = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
@@ -192,6 +192,7 @@ namespace ValdaLor
 			{
 				data.PlayerName.Add(playerName);
 				data.Achievement.Add(levelIndex);
+				data.Score.Add(0);
 				data.DifficultyLevel.Add((int)difficulty);
 			}
 			else
@@ -263,6 +264,7 @@ namespace ValdaLor
 			else
 			{
 				container.Dispose();
+				data = (ProfileData)GlobalVariablePool.GetValue("ProfileData");
 				SaveProfile(device);
 			}
 			LevelManager.loadProfileRequest = false;
@@ -310,8 +312,10 @@ namespace ValdaLor
 			{
 				lock (this)
 				{
-					texture.Dispose();
-					stream.Dispose();
+					if (texture != null)
+						texture.Dispose();
+					if (stream != null)
+						stream.Dispose();
 				}
 			}
 		}

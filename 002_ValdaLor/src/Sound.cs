@@ -285,6 +285,7 @@ namespace ValdaLor
                 {
                     case Music.Background:
 
+                        MediaPlayer.IsRepeating = playBackgroundInLoop;
                         MediaPlayer.Play(mBackgroundMusic);
                         break;
                 }
@@ -407,6 +408,7 @@ namespace ValdaLor
                         cue.Dispose();
                     emitter = null;
                     listener = null;
+                    MediaPlayer.ActiveSongChanged -= MediaPlayer_ActiveSongChanged;
                 }
             }
         }

@@ -122,6 +122,7 @@ namespace ValdaLor
 			{
 				lock (this)
 				{
+					Unload();
 				}
 			}
 		}

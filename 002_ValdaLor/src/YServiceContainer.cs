@@ -34,8 +34,7 @@ namespace ValdaLor
 			foreach (Type t in services.Keys)
 				if (t == Service)
 					return services[t];
-			throw new Exception("The service container does not contain" +
-					"service provider of type " + Service.Name);
+			return null;
 		}
 		
 		/// <summary>

@@ -63,6 +63,12 @@ namespace EngineTests
                 log.Clear();
                 Host.Render(() => Engine.Draw(time, ComponentOfType.Component2D));
                 Assert.Equal(new[] { "menu.draw" }, log);
+
+                Assert.Null(Engine.Services.GetService(typeof(CoreJobs)));
+                var content = new YContentManager(Engine.Services) { PreserveAssets = true };
+                var texture = content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("Content/LevelScreens/msgbackground");
+                content.Dispose();
+                Assert.True(texture.IsDisposed);
             }
         }
 

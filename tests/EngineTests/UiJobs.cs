@@ -109,12 +109,17 @@ namespace EngineTests
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 using (Stream stream = File.Create(file)) xml.Serialize(stream, earlier);
 
-                new ProfileScreen();
-                new HighScores(6, device);
+                var profiles = new ProfileScreen();
+                var scores = new HighScores(6, device);
                 Assert.Equal(42, HighScores.GetBestTime(2));
                 Assert.Equal(200, ProfileScreen.GetCurrentLevelScore("Player1"));
+                Assert.Throws<Exception>(() => ProfileScreen.EditProfile("Player1", "Bob"));
 
                 ProfileScreen.UpdateProfileData("Ann", 3, 40, DifficultyLevel.Medium);
+                ProfileScreen.UpdateProfileData("Bea", 1, DifficultyLevel.Easy);
+                Assert.Equal(0, ProfileScreen.GetCurrentLevelScore("Bea"));
+                File.Delete(Path.Combine(Host.Storage, "CityCondemned", "Profiles.lst"));
+                Assert.Same(((ProfileData)GlobalVariablePool.GetValue("ProfileData")).PlayerName, ProfileScreen.LoadProfile(device).PlayerName);
                 ProfileScreen.SaveProfile(device);
                 HighScores.SaveHighScore("Ann", 2, 1, 0, 10);
                 HighScores.SetNewBestTime(2, 30);
@@ -130,6 +135,8 @@ namespace EngineTests
                 using (Stream stream = File.OpenRead(file)) saved = (HighScoreData)xml.Deserialize(stream);
                 Assert.Equal(30, saved.GlobalBestTime[2]);
                 Assert.Equal(new[] { "Old", "Ann" }, saved.PlayerName.Take(2));
+                profiles.Dispose();
+                scores.Dispose();
             }
         }
 
@@ -157,8 +164,10 @@ namespace EngineTests
                 Host.Step();
 
                 sound.BackGroundSound = "BackgroundMusic/Devastation and Revenge";
+                MediaPlayer.IsRepeating = false;
                 sound.Play(Music.Background);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                Assert.True(MediaPlayer.IsRepeating);
                 sound.Pause(Music.Background);
                 Assert.Equal(MediaState.Paused, MediaPlayer.State);
                 sound.Resume(Music.Background);

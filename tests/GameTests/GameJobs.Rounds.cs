@@ -604,13 +604,13 @@ namespace Tests
         [Fact]
         public void G22_ProfileAndHighScoresAreSavedToTheStorageFolderAndReadBack()
         {
-            string folder = Path.Combine(Environment.GetEnvironmentVariable("CITYCONDEMEND_STORAGE"), "CityCondemned");
-            string player = Levels.MenuSystem.PlayerName;
             try
             {
                 Guide.IsTrialMode = false;
                 // Weekend Fun kills count toward the awards; the fifth unlocks the first
                 ToRound(2);
+                string player = Levels.MenuSystem.PlayerName;
+                string folder = Path.Combine(Environment.GetEnvironmentVariable("CITYCONDEMEND_STORAGE"), "CityCondemned");
                 Set("GameScene", "TotalNoOfZombieKilled", 4);
                 Set("Player", "maxZombieAchivmentsUnlocked", -1);
                 ShootAt(LiveZombie(), true);
