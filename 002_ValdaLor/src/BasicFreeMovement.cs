@@ -54,8 +54,8 @@ namespace ValdaLor
         private GameObject sceneObject; // Host scene object
         /// <summary>
         /// Serves as the object to chase or evade, and under FireAway as the launcher whose
-        /// position and rotation the shot starts from; 3D chasing and FireAway read it without a
-        /// null check, so those modes need it set.
+        /// position and rotation the shot starts from; FireAway reads it without a null check, so
+        /// that mode needs it set.
         /// </summary>
         private GameObject targetObject; // Target object
 
@@ -154,7 +154,7 @@ namespace ValdaLor
         /// </summary>
         private Vector3 wanderDirection; // Wander direction
         /// <summary>
-        /// Last known target position; it keeps its previous value when targetObject is null, so 2D
+        /// Last known target position; it keeps its previous value when targetObject is null, so
         /// chasing then heads to the last seen point, or to the origin if there never was a target.
         /// </summary>
         private Vector3 chasingDirection; // Chasing direction
@@ -422,9 +422,11 @@ namespace ValdaLor
                     else // Move to chasing direction
                     {
                         // 3D chasing does not use yRotationIncr: it moves straight toward the
-                        // target's current position by speed per update, with no turn limit.
-                        Vector3 direction3D = targetObject.Position - sceneObject.Position;
-                        sceneObject.Position += Vector3.Normalize(direction3D) * speed;
+                        // chasing position by speed per update, with no turn limit, and stays put
+                        // once it stands on it.
+                        Vector3 direction3D = chasingDirection - sceneObject.Position;
+                        if (direction3D != Vector3.Zero)
+                            sceneObject.Position += Vector3.Normalize(direction3D) * speed;
                     }
                 }
 

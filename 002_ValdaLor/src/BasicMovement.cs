@@ -274,14 +274,14 @@ namespace ValdaLor
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickUp))
                     {
                         heading = new Vector3((float)Math.Cos(zRotIncr), (float)Math.Sin(zRotIncr), 0.0f);
-                        sceneObject.Position += heading * speed;
+                        tempPosition += heading * speed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Down)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickDown))
                     {
                         heading = new Vector3((float)Math.Cos(zRotIncr), (float)Math.Sin(zRotIncr), 0.0f);
-                        sceneObject.Position -= heading * speed;
+                        tempPosition -= heading * speed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                 }

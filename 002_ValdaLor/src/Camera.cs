@@ -89,7 +89,7 @@ namespace ValdaLor
                         Matrix.CreateRotationZ(value.Z);
             }
 
-            get { return rot.Translation; }
+            get { return new Vector3((float)Math.Asin(MathHelper.Clamp(rot.M23, -1, 1)), (float)Math.Atan2(-rot.M13, rot.M33), (float)Math.Atan2(-rot.M21, rot.M22)); }
         }
 
         public GraphicsDevice Graphics
@@ -140,7 +140,7 @@ namespace ValdaLor
 
         Matrix SetUp() 
         {
-            viewMatrix = Matrix.CreateLookAt(position, lookAt, upVector);
+            viewMatrix = Matrix.CreateLookAt(position, lookAt, upVector) * rot;
 
             projectionMatrix = Matrix.CreatePerspectiveFieldOfView(
                 MathHelper.ToRadians(FOV), graphics.Viewport.AspectRatio, 1.0f, 100000.0f);

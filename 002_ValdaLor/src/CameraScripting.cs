@@ -211,6 +211,9 @@ namespace ValdaLor
 			}
 			if (currentScriptingStructure.currentScriptingType == SelfCameraMovementTypes.Oscillating)
 			{
+				scSelfMovement.OscPosition1 = center;
+				scSelfMovement.OscPosition2 = pointOnCircle;
+				scSelfMovement.OscIncr = rotationIncr;
 				scSelfMovement.OscillatingOn = true;
 			}
 			if (currentScriptingStructure.currentScriptingType == SelfCameraMovementTypes.Circling)

@@ -260,8 +260,8 @@ namespace ValdaLor
         public void ChangeScriptingType()
         {
             // Each branch copies the stored settings for one kind of movement into scSelfMovement
-            // and then calls that kind's reset method. Oscillating is the exception: it only
-            // switches on.
+            // and then calls that kind's reset method. Oscillating is the exception: it has no
+            // reset method and is only switched on.
             if (currentScriptingStructure.currentScriptingType == SelfCameraMovementTypes.Moveout)
             {
                 scSelfMovement.MoveOutPosition = this.moveOutPosition;

@@ -306,7 +306,10 @@ namespace ValdaLor
         {
             // y and x and angle for y
             // y axis
-            radius = Vector3.Distance(circlingPoint, circlingCenter);
+            // The radius is measured in the plane of the circle; the offset along the axis is kept.
+            radius = rotateAroundAxis == RotationAxis.AxisX ? new Vector2(circlingPoint.Y - circlingCenter.Y, circlingPoint.Z - circlingCenter.Z).Length()
+                : rotateAroundAxis == RotationAxis.AxisY ? new Vector2(circlingPoint.X - circlingCenter.X, circlingPoint.Z - circlingCenter.Z).Length()
+                : new Vector2(circlingPoint.X - circlingCenter.X, circlingPoint.Y - circlingCenter.Y).Length();
             float yAng, zAng;
 
             if (rotateAroundAxis == RotationAxis.AxisY)
@@ -505,9 +508,9 @@ namespace ValdaLor
 
                     if (shakeSide)
                     {
-                        if (sceneCamera.LookAt.X >= -(tempLookAt1.X + 3))
+                        if (sceneCamera.LookAt != tempLookAt1)
                         {
-                            sceneCamera.LookAt += Vector3.Normalize(sceneCamera.LookAt - tempLookAt1) * f;
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt1, f * shakingIntensity);
                         }
                         else
                         {
@@ -516,9 +519,9 @@ namespace ValdaLor
                     }
                     else
                     {
-                        if (sceneCamera.LookAt.X <= -(tempLookAt1.X + 3))
+                        if (sceneCamera.LookAt != tempLookAt2)
                         {
-                            sceneCamera.LookAt -= Vector3.Normalize(sceneCamera.LookAt - tempLookAt1) * f;
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt2, f * shakingIntensity);
                         }
                         else
                         {

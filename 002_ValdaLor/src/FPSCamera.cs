@@ -91,8 +91,10 @@ namespace ValdaLor
 
         public void RotateTranslate(Vector3 Rotation, Vector3 Translation)
         {
-            // The offsets add up across calls; Update overwrites translation when it follows an
-            // object and sets it to zero on every frame without a collision.
+            // The offsets add up across calls. Update adds the rotation to the followed object's on
+            // every frame, and moves the camera and its look-at point by the translation once, on
+            // the next frame without a collision; a camera that follows an object takes its place
+            // from the object instead.
             translation += Translation;
             rotation += Rotation;
         }
@@ -171,13 +173,16 @@ namespace ValdaLor
                 // The position is saved before it is moved, so a collision on the next frame
                 // returns the camera to where it stood at the start of this frame.
                 safePosition = Position;
-                Rotation = MathUtil.Vector3ToMatrix(eulerRotation);
+                Rotation = MathUtil.Vector3ToMatrix(eulerRotation + rotation);
+                Position += translation;
+                LookAt += translation;
 
                 if (gameObject != null)
                 {
                     LookAt = position;
                     // The look-at point is the object's position plus lookatOffset turned by the
-                    // object's rotation, so the camera faces the same way as the object.
+                    // object's rotation (plus RotateTranslate's), so the camera faces the same way
+                    // as the object.
                     translation = Vector3.Transform(lookatOffset, Rotation);
                     LookAt += translation;
 

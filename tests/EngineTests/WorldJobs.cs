@@ -43,6 +43,9 @@ namespace EngineTests
                 Assert.InRange(frames, 50, 53);
                 Assert.Equal(10f, camera.Position.Length(), 3);
                 Near(new Vector3(-10, 0, 0), camera.Position, 1f);
+                camera.EulerRotation = new Vector3(0.1f, 0.2f, 0.3f);
+                Near(new Vector3(0.1f, 0.2f, 0.3f), camera.EulerRotation);
+                Assert.Equal(camera.ViewMatrix * camera.ProjectionMatrix, camera.WorldViewProjection);
             }
         }
 
@@ -62,14 +65,32 @@ namespace EngineTests
                 {
                     Engine.Services.AddService(typeof(Camera), Host.Camera);
                 }
-                foreach (Vector3 start in new[] { new Vector3(6, 0, 8), new Vector3(-6, 0, 8), new Vector3(-6, 0, -8), new Vector3(6, 0, -8) })
+                foreach (var (start, axis) in new[] { (new Vector3(6, 0, 8), RotationAxis.AxisY), (new Vector3(-6, 0, 8), RotationAxis.AxisY),
+                    (new Vector3(-6, 0, -8), RotationAxis.AxisY), (new Vector3(6, 0, -8), RotationAxis.AxisY), (new Vector3(6, 5, 8), RotationAxis.AxisY),
+                    (new Vector3(3, -6, 8), RotationAxis.AxisX), (new Vector3(-6, 8, 4), RotationAxis.AxisZ) })
                 {
+                    self.RotateAroundAxis = axis;
                     self.CirclingCenter = Vector3.Zero;
                     self.CirclingPoint = start;
                     self.CirclingReset();
                     Host.Step();
                     Near(start, camera.Position, 0.2f);
                 }
+                self.CameraSelfMovementType = SelfCameraMovementTypes.Shaking;
+                camera.LookAt = new Vector3(0, 0, -10);
+                self.ShakingDirection = ShakingDirection.Vertical;
+                self.ShakingIntensity = 1;
+                self.ShakingOn = true;
+                float low = 0, high = 0;
+                for (int i = 0; i < 300; i++)
+                {
+                    Host.Step();
+                    Assert.Equal(new Vector3(0, camera.LookAt.Y, -10), camera.LookAt);
+                    low = Math.Min(low, camera.LookAt.Y);
+                    high = Math.Max(high, camera.LookAt.Y);
+                }
+                Assert.Equal(-3f, low, 3);
+                Assert.Equal(3f, high, 3);
             }
         }
 
@@ -83,8 +104,14 @@ namespace EngineTests
                 script.AddScriptingTypes(SelfCameraMovementTypes.Oscillating);
                 script.AddParametersForOscillating(Vector3.Zero, new Vector3(10, 0, 0), 0.5f, false, false, RotationAxis.AxisY);
                 script.SetScriptingActive();
+                var other = new Camera(Vector3.Zero, Vector3.Forward);
+                var plain = new CameraScripting(other);
+                plain.AddScriptingTypes(SelfCameraMovementTypes.Oscillating);
+                plain.AddParametersForOscillating(Vector3.Zero, new Vector3(10, 0, 0), 0.5f, false, false, RotationAxis.AxisY);
+                plain.SetScriptingActive();
                 Host.Steps(10);
                 Near(new Vector3(5, 0, 0), camera.Position);
+                Near(new Vector3(5, 0, 0), other.Position);
                 Host.Steps(94);
                 Near(new Vector3(8, 0, 0), camera.Position);
                 script.UpdateCameraScripting();
@@ -106,6 +133,14 @@ namespace EngineTests
                 Near(new Vector3(0, 3, 20), camera.Position);
                 Near(new Vector3(0, 3, -15), camera.LookAt);
                 Assert.Equal(Matrix.CreateLookAt(camera.Position, camera.LookAt, Vector3.Up), camera.ViewMatrix);
+                camera.RotateTranslate(new Vector3(0, -MathHelper.PiOver2, 0), Vector3.Zero);
+                var free = new FPSCamera { FPSBoundary = new BoundingBox(new Vector3(-100), new Vector3(100)) };
+                free.RotateTranslate(Vector3.Zero, new Vector3(1, 0, 0));
+                Host.Steps(2);
+                Near(new Vector3(-20, 3, 0), camera.Position);
+                Near(new Vector3(15, 3, 0), camera.LookAt);
+                Near(new Vector3(1, 0, 15), free.Position);
+                Near(new Vector3(1, 0, 0), free.LookAt);
             }
         }
 
@@ -117,6 +152,9 @@ namespace EngineTests
                 GameObject body = Body(Vector3.Zero);
                 body.SetBoundaryPoints(new Vector3(-1), new Vector3(1));
                 new BasicMovement(body) { Speed = 0.25f, RotationSpeed = 0.1f };
+                GameObject flat = Body(Vector3.Zero);
+                flat.ComponentType = ComponentType.Type2D;
+                new BasicMovement(flat) { Speed = 0.25f, RotationSpeed = 0.1f };
                 Host.Keys(Keys.W);
                 Host.Steps(2);
                 Near(new Vector3(0.5f, 0, 0), body.Position);
@@ -129,6 +167,9 @@ namespace EngineTests
                 Host.Keys(Keys.S);
                 Host.Step();
                 Near(new Vector3(1 - 0.25f * (float)Math.Cos(0.1), 0, 0.25f * (float)Math.Sin(0.1)), body.Position);
+                Host.Keys(Keys.Up);
+                Host.Step();
+                Near(new Vector3(0.25f * (float)Math.Cos(0.1), 0.25f * (float)Math.Sin(0.1), 0), flat.Position);
             }
         }
 
@@ -202,13 +243,17 @@ namespace EngineTests
                 var fly = new BasicFreeMovement(shot, gun, BehaviourState.FireAway);
                 fly.SetParameters(1, 0, BoundaryConditionState.Death);
                 fly.Fire();
+                GameObject seeker = Body(new Vector3(3, 0, 0));
+                new BasicFreeMovement(seeker, BehaviourState.Chasing).SetParameters(1, 0, BoundaryConditionState.None);
                 Host.Steps(3);
+                Assert.Equal(Vector3.Zero, seeker.Position);
                 Near(new Vector3(0, 0, -1.5f), runner.Position);
                 Near(new Vector3(0, 1, -3), shot.Position);
                 Assert.True(shot.Visible);
                 Host.Steps(3);
                 Assert.False(shot.Visible);
                 Near(new Vector3(0, 1, -5), shot.Position);
+                Assert.Equal(Vector3.Zero, seeker.Position);
             }
         }
 
