@@ -154,7 +154,6 @@ namespace ValdaLor
             newRect.Height = 0;
 
             int i = 0;
-            float maxWidth = 0;
             bool dontMoveDown = false;
 
             while (i < lines.Count)
