@@ -60,7 +60,7 @@ namespace ValdaLor
         /// Alternates the axis that receives the wobble kick: true adds to Y and false adds to Z.
         /// It starts false, so the first kick goes to Z.
         /// </summary>
-        private bool woobleFlag;
+        private bool wobbleFlag;
         private bool wobbleOn;
         #endregion
 
@@ -424,15 +424,15 @@ namespace ValdaLor
                         // Lerp(-w, w, t) equals -w + 2w·t, so with w = 0.1 and t = 0.75 the kick
                         // is 0.05. Kicks accumulate, so the object drifts rather than returning to
                         // its starting angle.
-                        if (woobleFlag)
+                        if (wobbleFlag)
                         {
                             sceneObject.EulerRotation += new Vector3(0, MathHelper.Lerp(-wobbleIntensity, wobbleIntensity, RandomVarClass.GetRandomFloat()), 0);
-                            woobleFlag = false;
+                            wobbleFlag = false;
                         }
                         else
                         {
                             sceneObject.EulerRotation += new Vector3(0, 0, MathHelper.Lerp(-wobbleIntensity, wobbleIntensity, RandomVarClass.GetRandomFloat()));
-                            woobleFlag = true;
+                            wobbleFlag = true;
                         }
                     }
                 }
