@@ -28,7 +28,7 @@ namespace ValdaLor
 
         Vector3 safePosition;
 
-        int tagetObjCount;
+        int targetObjCount;
 
         public GameObject CollidedTargetObject 
         { 
@@ -104,8 +104,8 @@ namespace ValdaLor
         #region Verify Collision
         bool VerifyCollision(Vector3 newPos)
         {
-            tagetObjCount = targetObjects.Count;
-            for (int i = 0; i < tagetObjCount; ++i)
+            targetObjCount = targetObjects.Count;
+            for (int i = 0; i < targetObjCount; ++i)
             {
                 if (ValdaLorUtilities.CheckCollisionTestWithVectors(newPos, BoundingBoxTypes.StaticSimpleBox, targetObjects[i]) != CollisionType.None)
                 {
