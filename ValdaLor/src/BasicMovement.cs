@@ -145,11 +145,11 @@ namespace ValdaLor
         {
             if (Engine.GamePadDevice != null)
             {
-                Vector3 tmpPos = GetNewPosition(sceneObject.Position);
-                isCollidingWithTargets = VerifyCollision(tmpPos);
+                Vector3 newPosition = GetNewPosition(sceneObject.Position);
+                isCollidingWithTargets = VerifyCollision(newPosition);
                 if (!isCollidingWithTargets)
                 {
-                    sceneObject.Position = tmpPos; 
+                    sceneObject.Position = newPosition; 
                 }
                 SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotIncr),
                                                                 Util.WrapAngle(zRotIncr));
