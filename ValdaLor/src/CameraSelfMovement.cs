@@ -57,7 +57,7 @@ namespace ValdaLor
         private float shakingIntensity = 0.1f;
         private bool shakeSide;
         private float distance;
-        private float f;
+        private float shakeFactor;
 
         /// <summary>
         /// The instance of the camera in the scene
@@ -503,14 +503,14 @@ namespace ValdaLor
                     float rand = RandomVarClass.GetRandomFloat();
                     if (RandomVarClass.GetRandomFloat() <= 0.3f)
                     {
-                        f = rand;
+                        shakeFactor = rand;
                     }
 
                     if (shakeSide)
                     {
                         if (sceneCamera.LookAt != tempLookAt1)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt1, f * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt1, shakeFactor * shakingIntensity);
                         }
                         else
                         {
@@ -521,7 +521,7 @@ namespace ValdaLor
                     {
                         if (sceneCamera.LookAt != tempLookAt2)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt2, f * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt2, shakeFactor * shakingIntensity);
                         }
                         else
                         {
