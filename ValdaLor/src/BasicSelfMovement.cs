@@ -98,7 +98,7 @@ namespace ValdaLor
         /// True heads toward oscPosition1 and false toward oscPosition2; it starts false.
         /// </summary>
         private bool oscillateFlag;
-        private float incr;
+        private float oscillateCount;
         private Vector3 oscPosition1;
         private Vector3 oscPosition2;
         private bool oscillatingOn;

@@ -26,7 +26,7 @@ namespace ValdaLor
 
         // osc
         private bool oscillateFlag;
-        private float incr;
+        private float oscillateCount;
         private float oscillateLimit = 100;
         private float oscillateIncrement = 0.01f;
 
@@ -424,11 +424,11 @@ namespace ValdaLor
                     {
                         position = MathUtil.NewPositionInDirection(position, oscPosition1, oscillateIncrement);
 
-                        incr++;
-                        if (incr >= oscillateLimit)
+                        oscillateCount++;
+                        if (oscillateCount >= oscillateLimit)
                         {
                             if (oscillateFlag) oscillateFlag = false; else oscillateFlag = true;
-                            incr = 0;
+                            oscillateCount = 0;
                         }
 
                         sceneCamera.Position = position;
@@ -437,11 +437,11 @@ namespace ValdaLor
                     {
                         position = MathUtil.NewPositionInDirection(position, oscPosition2, oscillateIncrement);
 
-                        incr++;
-                        if (incr >= oscillateLimit)
+                        oscillateCount++;
+                        if (oscillateCount >= oscillateLimit)
                         {
                             if (oscillateFlag) oscillateFlag = false; else oscillateFlag = true;
-                            incr = 0;
+                            oscillateCount = 0;
                         }
 
                         sceneCamera.Position = position;
