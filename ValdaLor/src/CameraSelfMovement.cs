@@ -40,7 +40,7 @@ namespace ValdaLor
         private float radius;
         private float initialAngle;
         private float rotationAngle;
-        private float temporaryAngle;
+        private float circledAngle;
         private RotationAxis rotateAroundAxis = RotationAxis.AxisY;
 
         private float rotationIncr = 0.01f;
@@ -343,7 +343,7 @@ namespace ValdaLor
             }
 
             rotationAngle = initialAngle;
-            temporaryAngle = 0;
+            circledAngle = 0;
             circlingOn = true;
         }
 
@@ -458,17 +458,17 @@ namespace ValdaLor
 
                     rotationAngle += rotationIncr;
 
-                    temporaryAngle += rotationIncr;
+                    circledAngle += rotationIncr;
                     if (rotationAngle > 6.28f)
                     {
                         rotationAngle = 0;
                     }
 
-                    if (temporaryAngle > 3.14f)
+                    if (circledAngle > 3.14f)
                     {
                         if (circlingHalf) circlingOn = false;
                     }
-                    if (temporaryAngle > 6.28f)
+                    if (circledAngle > 6.28f)
                     {
                         if (circlingOnce) circlingOn = false;
                     }
