@@ -51,8 +51,8 @@ namespace ValdaLor
 
         // shake
         private bool shakingOn;
-        private Vector3 tempLookAt1;
-        private Vector3 tempLookAt2;
+        private Vector3 shakeLookAt1;
+        private Vector3 shakeLookAt2;
         private ShakingDirection shakingDirection;
         private float shakingIntensity = 0.1f;
         private bool shakeSide;
@@ -171,13 +171,13 @@ namespace ValdaLor
 
                 if (shakingDirection == ValdaLor.ShakingDirection.Horizontal)
                 {
-                    tempLookAt1 = sceneCamera.LookAt + new Vector3(3, 0, 0);
-                    tempLookAt2 = sceneCamera.LookAt - new Vector3(3, 0, 0);
+                    shakeLookAt1 = sceneCamera.LookAt + new Vector3(3, 0, 0);
+                    shakeLookAt2 = sceneCamera.LookAt - new Vector3(3, 0, 0);
                 }
                 else
                 {
-                    tempLookAt1 = sceneCamera.LookAt + new Vector3(0, 3, 0);
-                    tempLookAt2 = sceneCamera.LookAt - new Vector3(0, 3, 0);
+                    shakeLookAt1 = sceneCamera.LookAt + new Vector3(0, 3, 0);
+                    shakeLookAt2 = sceneCamera.LookAt - new Vector3(0, 3, 0);
                 }
             }
         }
@@ -508,9 +508,9 @@ namespace ValdaLor
 
                     if (shakeSide)
                     {
-                        if (sceneCamera.LookAt != tempLookAt1)
+                        if (sceneCamera.LookAt != shakeLookAt1)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt1, shakeFactor * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, shakeLookAt1, shakeFactor * shakingIntensity);
                         }
                         else
                         {
@@ -519,9 +519,9 @@ namespace ValdaLor
                     }
                     else
                     {
-                        if (sceneCamera.LookAt != tempLookAt2)
+                        if (sceneCamera.LookAt != shakeLookAt2)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt2, shakeFactor * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, shakeLookAt2, shakeFactor * shakingIntensity);
                         }
                         else
                         {
