@@ -355,9 +355,9 @@ namespace ValdaLor
         {
             moveInPathPositions = new Vector3[positions.Length];
 
-            for (int i = positions.Length, i2 = 0; i2 < i; i2++)
+            for (int i = positions.Length, j = 0; j < i; j++)
             {
-                moveInPathPositions[i2] = positions[i2];
+                moveInPathPositions[j] = positions[j];
             }
         }
 
