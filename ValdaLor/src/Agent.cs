@@ -82,9 +82,9 @@ namespace ValdaLor
             this.sceneObject.SetBoundaryPoints(minPosition, maxPosition);
 			this.sceneObject.Visible = true;
             // Find the movement component that belongs to this object
-            foreach (Component obj in this.sceneObject.parent.components)
+            foreach (Component component in this.sceneObject.parent.components)
             {
-                BasicMovement movement = obj as BasicMovement;
+                BasicMovement movement = component as BasicMovement;
                 if (movement != null)
                 {
                     if (ReferenceEquals(movement.SceneObject, this.sceneObject))
