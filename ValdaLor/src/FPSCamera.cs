@@ -56,8 +56,8 @@ namespace ValdaLor
             set { camOffset = value; }
         }
 
-        Vector3 eulerRotation;
-        Vector3 position;
+        Vector3 objectEulerRotation;
+        Vector3 objectPosition;
         Vector3 minPos;
         Vector3 maxPos;
         GameObject gameObject;
@@ -150,8 +150,8 @@ namespace ValdaLor
             {
                 // The followed object's pose and position limits are copied into fields each
                 // frame; with no object assigned, the values from the last frame stay in place.
-                eulerRotation = gameObject.EulerRotation;
-                position = gameObject.Position;
+                objectEulerRotation = gameObject.EulerRotation;
+                objectPosition = gameObject.Position;
                 minPos = gameObject.MinPosition;
                 maxPos = gameObject.MaxPosition;
             }
@@ -173,20 +173,20 @@ namespace ValdaLor
                 // The position is saved before it is moved, so a collision on the next frame
                 // returns the camera to where it stood at the start of this frame.
                 safePosition = Position;
-                Rotation = MathUtil.Vector3ToMatrix(eulerRotation + rotation);
+                Rotation = MathUtil.Vector3ToMatrix(objectEulerRotation + rotation);
                 Position += translation;
                 LookAt += translation;
 
                 if (gameObject != null)
                 {
-                    LookAt = position;
+                    LookAt = objectPosition;
                     // The look-at point is the object's position plus lookatOffset turned by the
                     // object's rotation (plus RotateTranslate's), so the camera faces the same way
                     // as the object.
                     translation = Vector3.Transform(lookatOffset, Rotation);
                     LookAt += translation;
 
-                    Position = position;
+                    Position = objectPosition;
                     translation = Vector3.Transform(camOffset, Rotation);
                     Position += translation;
                 }
