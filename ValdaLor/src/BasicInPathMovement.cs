@@ -288,10 +288,10 @@ namespace ValdaLor
         /// <summary>
         /// Assign the next location for self's scene object to move to.
         /// </summary>
-        /// <param name="n">The value of the next location's position in self's</param>
-        public void UpdateNewChoice(int n)
+        /// <param name="choice">The value of the next location's position in self's</param>
+        public void UpdateNewChoice(int choice)
         {
-            inputChoice = n;
+            inputChoice = choice;
         }
 
         /// <summary>
