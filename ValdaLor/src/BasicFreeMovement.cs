@@ -157,12 +157,12 @@ namespace ValdaLor
         /// Last known target position; it keeps its previous value when targetObject is null, so
         /// chasing then heads to the last seen point, or to the origin if there never was a target.
         /// </summary>
-        private Vector3 chasingDirection; // Chasing direction
+        private Vector3 chasingPosition; // Chasing position
         /// <summary>
         /// Point to flee from; it starts at the origin and is refreshed from the target on each
         /// Evade update that has a target.
         /// </summary>
-        private Vector3 evadingDirection; // Evading direction
+        private Vector3 evadingPosition; // Evading position
         /// <summary>
         /// Set only by Fire and cleared when a FireAway object dies at a boundary; while it is
         /// false, the FireAway branch does nothing.
@@ -405,7 +405,7 @@ namespace ValdaLor
                     if (targetObject != null)
                     {
                         // Read again every frame, so the chase follows a moving target.
-                        chasingDirection = targetObject.Position; // Move towards new target position
+                        chasingPosition = targetObject.Position; // Move towards new target position
                     }
 
                     // If 2d chasing computation
@@ -413,7 +413,7 @@ namespace ValdaLor
                     {
                         // 2D chasing steers gradually, so the object curves toward the target at a
                         // rate limited by turnSpeed instead of snapping toward it.
-                        zRotationIncr = TurnToFace2D(sceneObject.Position, chasingDirection, zRotationIncr,
+                        zRotationIncr = TurnToFace2D(sceneObject.Position, chasingPosition, zRotationIncr,
                             turnSpeed);
                         heading = new Vector3((float)Math.Cos(zRotationIncr),
                                  (float)Math.Sin(zRotationIncr), 0);
@@ -424,7 +424,7 @@ namespace ValdaLor
                         // 3D chasing does not use yRotationIncr: it moves straight toward the
                         // chasing position by speed per update, with no turn limit, and stays put
                         // once it stands on it.
-                        Vector3 direction3D = chasingDirection - sceneObject.Position;
+                        Vector3 direction3D = chasingPosition - sceneObject.Position;
                         if (direction3D != Vector3.Zero)
                             sceneObject.Position += Vector3.Normalize(direction3D) * speed;
                     }
@@ -439,10 +439,10 @@ namespace ValdaLor
                     // Start evading when target within distance
                     if (targetObject != null)
                     {
-                        evadingDirection = targetObject.Position; // In evading direction
+                        evadingPosition = targetObject.Position; // In evading direction
                         // With the object at (0,0,0) and the target at (10,0,0), the distance is
                         // 10, which is within the default 30, so the fleeing branch runs.
-                        distance = Vector3.Distance(sceneObject.Position, evadingDirection);
+                        distance = Vector3.Distance(sceneObject.Position, evadingPosition);
                     }
 
                      // If distance is within range, evade to direction away from it
@@ -453,14 +453,14 @@ namespace ValdaLor
                             // The object turns toward the point by up to turnSpeed, and the
                             // subtraction below then moves it backward along that heading, so it
                             // backs away while facing the threat.
-                            zRotationIncr = TurnToFace2D(sceneObject.Position, evadingDirection, zRotationIncr,
+                            zRotationIncr = TurnToFace2D(sceneObject.Position, evadingPosition, zRotationIncr,
                                 turnSpeed);
                             heading = new Vector3((float)Math.Cos(zRotationIncr),
                                      (float)Math.Sin(zRotationIncr), 0);
                         }
                         else
                         {
-                            yRotationIncr = TurnToFace3D(sceneObject.Position, evadingDirection, yRotationIncr,
+                            yRotationIncr = TurnToFace3D(sceneObject.Position, evadingPosition, yRotationIncr,
                                 turnSpeed);
                             heading = new Vector3((float)Math.Cos(yRotationIncr), 0.0f, -(float)Math.Sin(yRotationIncr));
                         }
