@@ -28,7 +28,7 @@ namespace ValdaLor
 
         Vector3 safePosition;
 
-        int tagetObjCount;
+        int targetObjCount;
 
         public GameObject CollidedTargetObject 
         { 
@@ -104,8 +104,8 @@ namespace ValdaLor
         #region Verify Collision
         bool VerifyCollision(Vector3 newPos)
         {
-            tagetObjCount = targetObjects.Count;
-            for (int i = 0; i < tagetObjCount; ++i)
+            targetObjCount = targetObjects.Count;
+            for (int i = 0; i < targetObjCount; ++i)
             {
                 if (ValdaLorUtilities.CheckCollisionTestWithVectors(newPos, BoundingBoxTypes.StaticSimpleBox, targetObjects[i]) != CollisionType.None)
                 {
@@ -145,11 +145,11 @@ namespace ValdaLor
         {
             if (Engine.GamePadDevice != null)
             {
-                Vector3 tmpPos = GetNewPosition(sceneObject.Position);
-                isCollidingWithTargets = VerifyCollision(tmpPos);
+                Vector3 newPosition = GetNewPosition(sceneObject.Position);
+                isCollidingWithTargets = VerifyCollision(newPosition);
                 if (!isCollidingWithTargets)
                 {
-                    sceneObject.Position = tmpPos; 
+                    sceneObject.Position = newPosition; 
                 }
                 SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotIncr),
                                                                 Util.WrapAngle(zRotIncr));

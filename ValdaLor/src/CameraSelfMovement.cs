@@ -26,7 +26,7 @@ namespace ValdaLor
 
         // osc
         private bool oscillateFlag;
-        private float incr;
+        private float oscillateCount;
         private float oscillateLimit = 100;
         private float oscillateIncrement = 0.01f;
 
@@ -40,7 +40,7 @@ namespace ValdaLor
         private float radius;
         private float initialAngle;
         private float rotationAngle;
-        private float temporaryAngle;
+        private float circledAngle;
         private RotationAxis rotateAroundAxis = RotationAxis.AxisY;
 
         private float rotationIncr = 0.01f;
@@ -51,13 +51,13 @@ namespace ValdaLor
 
         // shake
         private bool shakingOn;
-        private Vector3 tempLookAt1;
-        private Vector3 tempLookAt2;
+        private Vector3 shakeLookAt1;
+        private Vector3 shakeLookAt2;
         private ShakingDirection shakingDirection;
         private float shakingIntensity = 0.1f;
         private bool shakeSide;
         private float distance;
-        private float f;
+        private float shakeFactor;
 
         /// <summary>
         /// The instance of the camera in the scene
@@ -171,13 +171,13 @@ namespace ValdaLor
 
                 if (shakingDirection == ValdaLor.ShakingDirection.Horizontal)
                 {
-                    tempLookAt1 = sceneCamera.LookAt + new Vector3(3, 0, 0);
-                    tempLookAt2 = sceneCamera.LookAt - new Vector3(3, 0, 0);
+                    shakeLookAt1 = sceneCamera.LookAt + new Vector3(3, 0, 0);
+                    shakeLookAt2 = sceneCamera.LookAt - new Vector3(3, 0, 0);
                 }
                 else
                 {
-                    tempLookAt1 = sceneCamera.LookAt + new Vector3(0, 3, 0);
-                    tempLookAt2 = sceneCamera.LookAt - new Vector3(0, 3, 0);
+                    shakeLookAt1 = sceneCamera.LookAt + new Vector3(0, 3, 0);
+                    shakeLookAt2 = sceneCamera.LookAt - new Vector3(0, 3, 0);
                 }
             }
         }
@@ -343,7 +343,7 @@ namespace ValdaLor
             }
 
             rotationAngle = initialAngle;
-            temporaryAngle = 0;
+            circledAngle = 0;
             circlingOn = true;
         }
 
@@ -355,9 +355,9 @@ namespace ValdaLor
         {
             moveInPathPositions = new Vector3[positions.Length];
 
-            for (int i = positions.Length, i2 = 0; i2 < i; i2++)
+            for (int i = positions.Length, j = 0; j < i; j++)
             {
-                moveInPathPositions[i2] = positions[i2];
+                moveInPathPositions[j] = positions[j];
             }
         }
 
@@ -424,11 +424,11 @@ namespace ValdaLor
                     {
                         position = MathUtil.NewPositionInDirection(position, oscPosition1, oscillateIncrement);
 
-                        incr++;
-                        if (incr >= oscillateLimit)
+                        oscillateCount++;
+                        if (oscillateCount >= oscillateLimit)
                         {
                             if (oscillateFlag) oscillateFlag = false; else oscillateFlag = true;
-                            incr = 0;
+                            oscillateCount = 0;
                         }
 
                         sceneCamera.Position = position;
@@ -437,11 +437,11 @@ namespace ValdaLor
                     {
                         position = MathUtil.NewPositionInDirection(position, oscPosition2, oscillateIncrement);
 
-                        incr++;
-                        if (incr >= oscillateLimit)
+                        oscillateCount++;
+                        if (oscillateCount >= oscillateLimit)
                         {
                             if (oscillateFlag) oscillateFlag = false; else oscillateFlag = true;
-                            incr = 0;
+                            oscillateCount = 0;
                         }
 
                         sceneCamera.Position = position;
@@ -458,17 +458,17 @@ namespace ValdaLor
 
                     rotationAngle += rotationIncr;
 
-                    temporaryAngle += rotationIncr;
+                    circledAngle += rotationIncr;
                     if (rotationAngle > 6.28f)
                     {
                         rotationAngle = 0;
                     }
 
-                    if (temporaryAngle > 3.14f)
+                    if (circledAngle > 3.14f)
                     {
                         if (circlingHalf) circlingOn = false;
                     }
-                    if (temporaryAngle > 6.28f)
+                    if (circledAngle > 6.28f)
                     {
                         if (circlingOnce) circlingOn = false;
                     }
@@ -503,14 +503,14 @@ namespace ValdaLor
                     float rand = RandomVarClass.GetRandomFloat();
                     if (RandomVarClass.GetRandomFloat() <= 0.3f)
                     {
-                        f = rand;
+                        shakeFactor = rand;
                     }
 
                     if (shakeSide)
                     {
-                        if (sceneCamera.LookAt != tempLookAt1)
+                        if (sceneCamera.LookAt != shakeLookAt1)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt1, f * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, shakeLookAt1, shakeFactor * shakingIntensity);
                         }
                         else
                         {
@@ -519,9 +519,9 @@ namespace ValdaLor
                     }
                     else
                     {
-                        if (sceneCamera.LookAt != tempLookAt2)
+                        if (sceneCamera.LookAt != shakeLookAt2)
                         {
-                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, tempLookAt2, f * shakingIntensity);
+                            sceneCamera.LookAt = MathUtil.NewPositionInDirection(sceneCamera.LookAt, shakeLookAt2, shakeFactor * shakingIntensity);
                         }
                         else
                         {
