@@ -1285,8 +1285,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "Yes", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_A, texRect, Color.White);
 
                     textPosition.X = textPos.X + 290;
@@ -1295,8 +1295,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "No", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_B, texRect, Color.White);
                 }
                 if (confirmSaveMsg && device != null)
@@ -1314,8 +1314,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "Yes", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_A, texRect, Color.White);
 
                     textPosition.X = textPos.X + 290;
@@ -1324,8 +1324,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "No", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_B, texRect, Color.White);
                 }
                 if (saveDecision == SaveDecision.Taken && saveProfileData == SaveProfileData.Save)
@@ -1334,7 +1334,7 @@ namespace ValdaLor
                     Engine.SpriteBatch.Draw(tex, rectangle, Color.White);
                     Engine.SpriteBatch.DrawString(font, "Saving....", new Vector2(rectangle.X + 250, rectangle.Y + 150), Color.Black);
                     Engine.SpriteBatch.Draw(savingTexture, new Vector2(rectangle.X + 500, rectangle.Y + 175),
-                    null, Color.WhiteSmoke, RotationAngle * .01f, new Vector2(128f, 128f), (float)0.3, SpriteEffects.None, 0f);
+                    null, Color.WhiteSmoke, RotationAngle * .01f, new Vector2(128f, 128f), 0.3f, SpriteEffects.None, 0f);
                     RotationAngle += 5;
                 }
 

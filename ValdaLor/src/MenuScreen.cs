@@ -824,7 +824,7 @@ namespace ValdaLor
 
             if (windowState == WindowState.Inactive) return;
 
-            float time = MathHelper.SmoothStep((float)0, 1, (float)changeProgress);
+            float time = MathHelper.SmoothStep(0, 1, (float)changeProgress);
             int verticalOffset = this.verticalPosition;
             float horizontalOffset = this.horizontalPosition;
             float progress;
@@ -833,13 +833,13 @@ namespace ValdaLor
             switch (windowState)
             {
                 case WindowState.Starting:
-                    horizontalOffset -= horiZontalOffsetValue * (1f - (float)time);
+                    horizontalOffset -= horiZontalOffsetValue * (1f - time);
                     progress = time;
                     colorModulation = new Color(new Vector4(1f, 1f, 1f, progress));
                     alpha = 0.50f;
                     break;
                 case WindowState.Ending:
-                    horizontalOffset += horiZontalOffsetValue * (float)time;
+                    horizontalOffset += horiZontalOffsetValue * time;
                     progress = 1 - time;
                     colorModulation = Color.White;
                     alpha = 1.0f;
