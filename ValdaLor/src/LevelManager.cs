@@ -874,9 +874,9 @@ namespace ValdaLor
        
         private void promptCallBack(IAsyncResult result)
         {
-            int? result2 = Guide.EndShowMessageBox(result);
+            int? pressedButton = Guide.EndShowMessageBox(result);
             device = null;
-            switch (result2)
+            switch (pressedButton)
             {
                 case 0:
                     decisionState = DecisionState.Taken;
@@ -1139,7 +1139,7 @@ namespace ValdaLor
 
         private void confirmwarning(IAsyncResult result)
         {
-            int? result2 = Guide.EndShowMessageBox(result);
+            Guide.EndShowMessageBox(result);
         }
         /// <summary>
         /// Resets the conditions when the game ends or returns to main menu. Important
