@@ -407,8 +407,8 @@ namespace ValdaLor
         private void UpdateHiscoreData()
         {
             highScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
-            DrawingScreen drawCreditPage = (DrawingScreen)highScoreScreen.components[0];
-            drawCreditPage.AddText(highScoreData.ToString());
+            DrawingScreen drawHighScorePage = (DrawingScreen)highScoreScreen.components[0];
+            drawHighScorePage.AddText(highScoreData.ToString());
         }
         private void UpdateProfileData()
         {
