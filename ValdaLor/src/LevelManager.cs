@@ -293,11 +293,11 @@ namespace ValdaLor
 
                 currentLevelAgent.currentAgentState = LevelAgentStates.Inactive;
             }
-            LevelAgent lastUnlockedLevel = ValdaLorUtilities.Find(levelAgents, l => l.level.Index == index);
-            if (lastUnlockedLevel != null)
+            LevelAgent targetLevelAgent = ValdaLorUtilities.Find(levelAgents, l => l.level.Index == index);
+            if (targetLevelAgent != null)
             {
-                lastUnlockedLevel.SetCurrentState(LevelAgentStates.StartScreen);
-                currentLevelAgent = lastUnlockedLevel;
+                targetLevelAgent.SetCurrentState(LevelAgentStates.StartScreen);
+                currentLevelAgent = targetLevelAgent;
                 return true;
             }
             return false;
