@@ -188,8 +188,7 @@ namespace ValdaLor
         public bool isTrialMode;
         public void AddLevelOptionalMenu()
         {
-            GameScreen background = Engine.BackgroundScreen;
-            levelMenu = new DrawMenu(background);
+            levelMenu = new DrawMenu(Engine.BackgroundScreen);
             levelMenu.FontName = "MenuFont";
         }
 
