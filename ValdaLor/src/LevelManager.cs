@@ -1398,7 +1398,7 @@ namespace ValdaLor
         private static int msgboxIndex;
 
         public static bool IsBacktoMenuCalled = false;
-        private int hishScoreCount;
+        private int highScoreCount;
         private Texture2D savingTexture;
 
         public static bool loadProfileRequest;
