@@ -591,8 +591,8 @@ namespace ValdaLor
                             decisionState = DecisionState.Taken;
                             LoadProfile();
                             menuSystem.PlayerName = Gamer.SignedInGamers[Engine.GamePadDevice.PlayerIndex].Gamertag;
-                            StartLevelIndex = ProfileScreen.GetCurrentAchievement(menuSystem.PlayerName); ;
-                            Difficulty = ProfileScreen.GetCurrentDifficultyLevel(menuSystem.PlayerName); ;
+                            StartLevelIndex = ProfileScreen.GetCurrentAchievement(menuSystem.PlayerName);
+                            Difficulty = ProfileScreen.GetCurrentDifficultyLevel(menuSystem.PlayerName);
                             menuSystem.MenuState = MenuState.GameSelected;
                         }
                     }

@@ -473,7 +473,7 @@ namespace ValdaLor
                             }
                             else
                             {
-                                previousValue = currentValue = 1.0f; ;
+                                previousValue = currentValue = 1.0f;
                             }
                         }
                         else
@@ -510,7 +510,7 @@ namespace ValdaLor
                             }
                             else
                             {
-                                previousValue = currentValue = 1.0f; ;
+                                previousValue = currentValue = 1.0f;
                             }
                         }
                         else
