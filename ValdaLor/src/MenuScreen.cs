@@ -902,16 +902,16 @@ namespace ValdaLor
                 Vector2 pos = itemList[i].position == Vector2.Zero ? 
                     new Vector2(horizontalOffset, verticalOffset) : itemList[i].position;
 
-                Color color1 = baseColor;
+                Color itemColor = baseColor;
                 if (i == selectedItem)
                 {
-                     color1 = selectedColor;
+                     itemColor = selectedColor;
                 }
                 else
                 {
                     if (!itemList[i].isSelectable)
                     {
-                        color1 = gradedColor;
+                        itemColor = gradedColor;
                     }
                 }
 
@@ -946,14 +946,14 @@ namespace ValdaLor
                         {
                             Engine.SpriteBatch.Draw(itemList[i].texture,
                                 pos,
-                                null, color1, itemList[i].rotation,
+                                null, itemColor, itemList[i].rotation,
                                 new Vector2(0, 0), scale, SpriteEffects.None, alpha);
                         }
                         else
                         {
                             Engine.SpriteBatch.Draw(itemList[i].texture,
                                itemList[i].position,
-                               null, color1, itemList[i].rotation,
+                               null, itemColor, itemList[i].rotation,
                                new Vector2(0, 0), scale, SpriteEffects.None, alpha);
                         }
 
@@ -962,7 +962,7 @@ namespace ValdaLor
                         Engine.SpriteBatch.Draw(parentMenu.selectionTexture, new Vector2(pos.X - 40, pos.Y + 2), null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, alpha);
                     if (itemList[i].texture == null)
                     {
-                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, color1, itemList[i].rotation, new Vector2(0, 0), scale, SpriteEffects.None, 0);
+                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, itemColor, itemList[i].rotation, new Vector2(0, 0), scale, SpriteEffects.None, 0);
                     }
 
                     if (itemList[i].isLocked)
@@ -972,7 +972,7 @@ namespace ValdaLor
                             
                             Engine.SpriteBatch.Draw(itemList[i].lockTex,
                                itemList[i].position,
-                               null, color1, itemList[i].rotation,
+                               null, itemColor, itemList[i].rotation,
                                new Vector2(0, 0), scale, SpriteEffects.None, alpha);
 
                         }
@@ -984,12 +984,12 @@ namespace ValdaLor
                     {
                         Engine.SpriteBatch.Draw(itemList[i].texture,
                             pos,
-                            null, color1, itemList[i].rotation,
+                            null, itemColor, itemList[i].rotation,
                             new Vector2(1, 1), 1.0f, SpriteEffects.None, alpha);
                     }
                     else
                     {
-                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, color1, itemList[i].rotation, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
+                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, itemColor, itemList[i].rotation, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
                     }
                 }
 
@@ -1019,7 +1019,7 @@ namespace ValdaLor
                     {
                         Engine.SpriteBatch.Draw(itemList[i].ComboItem.backTexture,
                             pos3,
-                            null, color1, 0.0f, 
+                            null, itemColor, 0.0f, 
                             new Vector2(itemList[i].ComboItem.backTexture.Width / 2, itemList[i].ComboItem.backTexture.Height / 2),
                           scale, SpriteEffects.None, alpha);
                     }
@@ -1029,13 +1029,13 @@ namespace ValdaLor
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
                                 pos3,
-                                null, color1, itemList[i].ComboItem.SelectedComboItem.rotation,
+                                null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, color1, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, itemColor, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
                         }
                     }
                     else
@@ -1044,14 +1044,14 @@ namespace ValdaLor
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
                                 pos3,
-                                null, color1, itemList[i].ComboItem.SelectedComboItem.rotation,
+                                null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
 
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, color1, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, itemColor, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
                         }
                     }
                 }
