@@ -1003,22 +1003,22 @@ namespace ValdaLor
                 }
                 if (itemList[i].childComboItemExits)
                 {
-                    Vector2 pos3;
+                    Vector2 comboPos;
                     if (itemList[i].ComboItem.SelectedComboItem.texture == null)
                     {
-                        pos3 = pos + new Vector2(spriteFont.MeasureString(itemList[i].itemText).X, 0);
-                        pos3 += new Vector2(25.0f, 0.0f);
+                        comboPos = pos + new Vector2(spriteFont.MeasureString(itemList[i].itemText).X, 0);
+                        comboPos += new Vector2(25.0f, 0.0f);
                     }
                     else
                     {
-                        pos3 = pos + new Vector2(itemList[i].ComboItem.horizontalOffset, itemList[i].ComboItem.verticalOffset);
-                        pos3 += new Vector2(25.0f, 0.0f);
+                        comboPos = pos + new Vector2(itemList[i].ComboItem.horizontalOffset, itemList[i].ComboItem.verticalOffset);
+                        comboPos += new Vector2(25.0f, 0.0f);
                     }
 
                     if (itemList[i].ComboItem.backTexture != null)
                     {
                         Engine.SpriteBatch.Draw(itemList[i].ComboItem.backTexture,
-                            pos3,
+                            comboPos,
                             null, itemColor, 0.0f, 
                             new Vector2(itemList[i].ComboItem.backTexture.Width / 2, itemList[i].ComboItem.backTexture.Height / 2),
                           scale, SpriteEffects.None, alpha);
@@ -1028,14 +1028,14 @@ namespace ValdaLor
                         if (itemList[i].ComboItem.SelectedComboItem.texture != null)
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
-                                pos3,
+                                comboPos,
                                 null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, itemColor, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, comboPos, itemColor, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
                         }
                     }
                     else
@@ -1043,7 +1043,7 @@ namespace ValdaLor
                         if (itemList[i].ComboItem.SelectedComboItem.texture != null)
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
-                                pos3,
+                                comboPos,
                                 null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
@@ -1051,7 +1051,7 @@ namespace ValdaLor
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, itemColor, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, comboPos, itemColor, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
                         }
                     }
                 }
