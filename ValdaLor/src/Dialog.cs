@@ -118,9 +118,9 @@ namespace ValdaLor
                     break;
             }
 
-            for (int i = lines.Count, i2 = 0; i2 < i; i2++)
+            for (int lineCount = lines.Count, i = 0; i < lineCount; i++)
             {
-                txt = lines[i2];
+                txt = lines[i];
                 size = fnt.MeasureString(txt);
 
                 switch (alignX)
