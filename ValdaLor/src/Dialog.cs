@@ -69,39 +69,39 @@ namespace ValdaLor
             lines = new List<string>();
             lines.AddRange(localText.Split('\n'));
 
-            tmprect = ProcessLines(fnt, r, performWordWrap, lines);
+            textRect = ProcessLines(fnt, r, performWordWrap, lines);
             pos = new Vector2(r.X, r.Y);
             int alignX = 0;
 
             switch (align)
             {
                 case TextAlignment.Bottom:
-                    pos.Y = r.Bottom - tmprect.Height;
+                    pos.Y = r.Bottom - textRect.Height;
                     alignX = 1;
                     break;
 
                 case TextAlignment.BottomLeft:
-                    pos.Y = r.Bottom - tmprect.Height;
+                    pos.Y = r.Bottom - textRect.Height;
                     alignX = 0;
                     break;
 
                 case TextAlignment.BottomRight:
-                    pos.Y = r.Bottom - tmprect.Height;
+                    pos.Y = r.Bottom - textRect.Height;
                     alignX = 2;
                     break;
 
                 case TextAlignment.Left:
-                    pos.Y = r.Y + ((r.Height / 2) - (tmprect.Height / 2));
+                    pos.Y = r.Y + ((r.Height / 2) - (textRect.Height / 2));
                     alignX = 0;
                     break;
 
                 case TextAlignment.Middle:
-                    pos.Y = r.Y + ((r.Height / 2) - (tmprect.Height / 2));
+                    pos.Y = r.Y + ((r.Height / 2) - (textRect.Height / 2));
                     alignX = 1;
                     break;
 
                 case TextAlignment.Right:
-                    pos.Y = r.Y + ((r.Height / 2) - (tmprect.Height / 2));
+                    pos.Y = r.Y + ((r.Height / 2) - (textRect.Height / 2));
                     alignX = 2;
                     break;
 
@@ -142,7 +142,7 @@ namespace ValdaLor
                 pos.Y += fnt.LineSpacing;
             }
 
-            textBounds = tmprect;
+            textBounds = textRect;
         }
 
         // assumes that a string can always fit into a rectangle if it occupies a line by itself
@@ -235,7 +235,7 @@ namespace ValdaLor
         Vector2 pos;
         string txt;
         List<string> lines;
-        Rectangle tmprect;
+        Rectangle textRect;
         Rectangle rect;
         public override void Draw()
         {
