@@ -48,7 +48,7 @@ namespace ValdaLor
         Vector2 headingPos;
         Vector2 textPos;
         Vector2 footerTextPos;
-        int footerPos;
+        int footerWidth;
 
         public bool SelectionEnabled = false;
         public bool BackEnabled = false; 
@@ -88,15 +88,15 @@ namespace ValdaLor
         {
             this.heading = heading;
             headingFont = spriteFont;
-            int headingPos = (int)headingFont.MeasureString(heading).X;
-            this.headingPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (headingPos / 2), 100);
+            int headingWidth = (int)headingFont.MeasureString(heading).X;
+            this.headingPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (headingWidth / 2), 100);
         }
 
         public void AddHeading(string heading)
         {
             this.heading = heading;
-            int headingPos = (int)headingFont.MeasureString(heading).X;
-            this.headingPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (headingPos / 2), 100);
+            int headingWidth = (int)headingFont.MeasureString(heading).X;
+            this.headingPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (headingWidth / 2), 100);
         }
 
         public void AddText(string text, SpriteFont spriteFont)
@@ -110,8 +110,8 @@ namespace ValdaLor
             if (text != null){
                 this.text = text;
 
-                int textPosX = (text.IndexOf("\r\n", StringComparison.Ordinal) != -1) ? (int)bodyFont.MeasureString(text.Substring(0, text.IndexOf("\r\n", StringComparison.Ordinal))).X : (int)bodyFont.MeasureString(text).X;
-                textPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (textPosX / 2), 200);
+                int textWidth = (text.IndexOf("\r\n", StringComparison.Ordinal) != -1) ? (int)bodyFont.MeasureString(text.Substring(0, text.IndexOf("\r\n", StringComparison.Ordinal))).X : (int)bodyFont.MeasureString(text).X;
+                textPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (textWidth / 2), 200);
             }
             else this.text = null;
         }
@@ -119,9 +119,9 @@ namespace ValdaLor
         public void AddFooter(string footerText)
         {
             footer = footerText;
-            footerPos = (int)headingFont.MeasureString(footer).X;
-            footerButtonRect = new Rectangle(Engine.GraphicsDevice.Viewport.Width / 2 - (footerPos / 2) + 130, 600, 50, 50);
-            footerTextPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (footerPos / 2), 600);
+            footerWidth = (int)headingFont.MeasureString(footer).X;
+            footerButtonRect = new Rectangle(Engine.GraphicsDevice.Viewport.Width / 2 - (footerWidth / 2) + 130, 600, 50, 50);
+            footerTextPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (footerWidth / 2), 600);
         }
 
         public override void Draw()
@@ -145,7 +145,7 @@ namespace ValdaLor
 
                 if (footer != null)
                 {
-                    footerTextPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (footerPos / 2), 600);
+                    footerTextPos = new Vector2(Engine.GraphicsDevice.Viewport.Width / 2 - (footerWidth / 2), 600);
                     Engine.SpriteBatch.DrawString(headingFont, footer, footerTextPos, Color.White);
                 }
 
