@@ -66,18 +66,18 @@ namespace ValdaLor
         /// <summary>
         /// Given the key name of the SpriteFont asset, returns the reference to that asset once created
         /// </summary>
-        /// <param name="Font">The string name of the loaded font asset</param>
+        /// <param name="fontName">The string name of the loaded font asset</param>
         /// <returns>Reference to the SpriteFont loaded from the name, the first font in the
         /// collection if no font by that name exists, or null if the collection is empty</returns>
-        public SpriteFont GetFont(string Font)
+        public SpriteFont GetFont(string fontName)
         {
             if (fonts != null && fonts.Count > 0)
             {
                 // A null name makes ContainsKey throw ArgumentNullException before any fallback
                 // can apply.
-                if (fonts.ContainsKey(Font))
+                if (fonts.ContainsKey(fontName))
                 {
-                    return fonts[Font];
+                    return fonts[fontName];
                 }
                 else
                 {
