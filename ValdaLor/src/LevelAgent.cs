@@ -67,10 +67,10 @@ namespace ValdaLor
         {
             for (int i = level.gsList[1].components.Count, j = 0; j < i; j++)
             {
-                GameObject tempObj = level.gsList[1].components[j] as GameObject;
-                if (tempObj != null)
+                GameObject gameObject = level.gsList[1].components[j] as GameObject;
+                if (gameObject != null)
                 {
-                    agents.Add(new Agent(tempObj, ref outPosition));
+                    agents.Add(new Agent(gameObject, ref outPosition));
                 }
             }
         }
