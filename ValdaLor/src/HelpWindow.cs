@@ -249,7 +249,7 @@ namespace ValdaLor {
 
         public void DrawHelp() {
             if (Visible) {
-                DrawTextCentered();
+                DrawText();
             }
         }
 
@@ -261,7 +261,7 @@ namespace ValdaLor {
             this.color2 = color2;
         }
 
-        public void DrawTextCentered() {
+        public void DrawText() {
             // The text is drawn at currentPos, not centred. The background is tinted silver and
             // stretched to windowSize when a size is set.
             if (state != WindowState.None) {
