@@ -239,15 +239,15 @@ namespace ValdaLor
         {
             // The font is only passed on to the new screen; the ref parameter is never reassigned
             // here.
-            MenuScreen ms = new MenuScreen(this, spriteFont, menuTitle, selectionEnable, backEnable, 
+            MenuScreen menuScreen = new MenuScreen(this, spriteFont, menuTitle, selectionEnable, backEnable, 
                 selectionText, selectionTextColor, backgroundImage);
 
-            ms.isStaticPage = IsStaticPage;
-            this.MenuScreenList.Add(ms);
+            menuScreen.isStaticPage = IsStaticPage;
+            this.MenuScreenList.Add(menuScreen);
             // The name uses the list count taken after Add, so the first screen is MenuScreen1,
             // the second MenuScreen2, and so on. Each name equals the screen's list position plus
             // one only while screens are added solely through this method.
-            ms.name = "MenuScreen" + this.MenuScreenList.Count.ToString(CultureInfo.InvariantCulture);
+            menuScreen.name = "MenuScreen" + this.MenuScreenList.Count.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
