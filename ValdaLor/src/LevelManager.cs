@@ -412,7 +412,7 @@ namespace ValdaLor
         private void UpdateProfileData()
         {
 
-            MenuScreen menuTemp = menuSystem.activeScreen.itemList[0].itemLink;
+            MenuScreen profileLink = menuSystem.activeScreen.itemList[0].itemLink;
             menuSystem.activeScreen.itemList.Clear();
             List<string> playerList = ((ProfileData)GlobalVariablePool.GetValue("ProfileData")).PlayerName;
             int count = playerList.Count;
@@ -420,7 +420,7 @@ namespace ValdaLor
             {
 
 
-                menuSystem.activeScreen.AddMenuItem(playerList[i], menuTemp);
+                menuSystem.activeScreen.AddMenuItem(playerList[i], profileLink);
             }
             playerList.Clear();
         }
