@@ -58,10 +58,10 @@ namespace ValdaLor
             SetUp(null, Engine.Services.GetService<FontManager>().GetFont());
         }
 
-        public DrawingScreen(ref Texture2D profileTexture, GameScreen parent)
+        public DrawingScreen(ref Texture2D spriteTexture, GameScreen parent)
             : base(parent)
         {
-            SetUp(profileTexture, Engine.Services.GetService<FontManager>().GetFont()); 
+            SetUp(spriteTexture, Engine.Services.GetService<FontManager>().GetFont()); 
         }
 
         public DrawingScreen(ref Texture2D spriteTexture, ref SpriteFont spriteFont, GameScreen Parent)
