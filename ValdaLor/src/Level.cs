@@ -314,9 +314,9 @@ namespace ValdaLor
             // Scans the screen's components in order and returns true at the first DrawingScreen
             // instance, subclasses included. An empty component list gives false, and an index
             // outside the list throws ArgumentOutOfRangeException.
-            for (int i = this[index].components.Count, j = 0; j < i; j++)
+            for (int count = this[index].components.Count, i = 0; i < count; i++)
             {
-                if (this[index].components[j] is DrawingScreen) return true;
+                if (this[index].components[i] is DrawingScreen) return true;
             }
             return false;
         }

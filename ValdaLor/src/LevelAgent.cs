@@ -65,9 +65,9 @@ namespace ValdaLor
         /// </summary>
         public void SetAllAgents()
         {
-            for (int i = level.gsList[1].components.Count, j = 0; j < i; j++)
+            for (int count = level.gsList[1].components.Count, i = 0; i < count; i++)
             {
-                GameObject gameObject = level.gsList[1].components[j] as GameObject;
+                GameObject gameObject = level.gsList[1].components[i] as GameObject;
                 if (gameObject != null)
                 {
                     agents.Add(new Agent(gameObject, ref outPosition));
