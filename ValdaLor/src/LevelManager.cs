@@ -188,8 +188,7 @@ namespace ValdaLor
         public bool isTrialMode;
         public void AddLevelOptionalMenu()
         {
-            GameScreen background = Engine.BackgroundScreen;
-            levelMenu = new DrawMenu(background);
+            levelMenu = new DrawMenu(Engine.BackgroundScreen);
             levelMenu.FontName = "MenuFont";
         }
 
@@ -293,11 +292,11 @@ namespace ValdaLor
 
                 currentLevelAgent.currentAgentState = LevelAgentStates.Inactive;
             }
-            LevelAgent lastUnlockedLevel = ValdaLorUtilities.Find(levelAgents, l => l.level.Index == index);
-            if (lastUnlockedLevel != null)
+            LevelAgent targetLevelAgent = ValdaLorUtilities.Find(levelAgents, l => l.level.Index == index);
+            if (targetLevelAgent != null)
             {
-                lastUnlockedLevel.SetCurrentState(LevelAgentStates.StartScreen);
-                currentLevelAgent = lastUnlockedLevel;
+                targetLevelAgent.SetCurrentState(LevelAgentStates.StartScreen);
+                currentLevelAgent = targetLevelAgent;
                 return true;
             }
             return false;
@@ -407,13 +406,13 @@ namespace ValdaLor
         private void UpdateHiscoreData()
         {
             highScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
-            DrawingScreen drawCreditPage = (DrawingScreen)highScoreScreen.components[0];
-            drawCreditPage.AddText(highScoreData.ToString());
+            DrawingScreen drawHighScorePage = (DrawingScreen)highScoreScreen.components[0];
+            drawHighScorePage.AddText(highScoreData.ToString());
         }
         private void UpdateProfileData()
         {
 
-            MenuScreen menuTemp = menuSystem.activeScreen.itemList[0].itemLink;
+            MenuScreen profileLink = menuSystem.activeScreen.itemList[0].itemLink;
             menuSystem.activeScreen.itemList.Clear();
             List<string> playerList = ((ProfileData)GlobalVariablePool.GetValue("ProfileData")).PlayerName;
             int count = playerList.Count;
@@ -421,7 +420,7 @@ namespace ValdaLor
             {
 
 
-                menuSystem.activeScreen.AddMenuItem(playerList[i], menuTemp);
+                menuSystem.activeScreen.AddMenuItem(playerList[i], profileLink);
             }
             playerList.Clear();
         }
@@ -592,8 +591,8 @@ namespace ValdaLor
                             decisionState = DecisionState.Taken;
                             LoadProfile();
                             menuSystem.PlayerName = Gamer.SignedInGamers[Engine.GamePadDevice.PlayerIndex].Gamertag;
-                            StartLevelIndex = ProfileScreen.GetCurrentAchievement(menuSystem.PlayerName); ;
-                            Difficulty = ProfileScreen.GetCurrentDifficultyLevel(menuSystem.PlayerName); ;
+                            StartLevelIndex = ProfileScreen.GetCurrentAchievement(menuSystem.PlayerName);
+                            Difficulty = ProfileScreen.GetCurrentDifficultyLevel(menuSystem.PlayerName);
                             menuSystem.MenuState = MenuState.GameSelected;
                         }
                     }
@@ -874,9 +873,9 @@ namespace ValdaLor
        
         private void promptCallBack(IAsyncResult result)
         {
-            int? result2 = Guide.EndShowMessageBox(result);
+            int? pressedButton = Guide.EndShowMessageBox(result);
             device = null;
-            switch (result2)
+            switch (pressedButton)
             {
                 case 0:
                     decisionState = DecisionState.Taken;
@@ -1139,7 +1138,7 @@ namespace ValdaLor
 
         private void confirmwarning(IAsyncResult result)
         {
-            int? result2 = Guide.EndShowMessageBox(result);
+            Guide.EndShowMessageBox(result);
         }
         /// <summary>
         /// Resets the conditions when the game ends or returns to main menu. Important
@@ -1285,8 +1284,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "Yes", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_A, texRect, Color.White);
 
                     textPosition.X = textPos.X + 290;
@@ -1295,8 +1294,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "No", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_B, texRect, Color.White);
                 }
                 if (confirmSaveMsg && device != null)
@@ -1314,8 +1313,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "Yes", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_A, texRect, Color.White);
 
                     textPosition.X = textPos.X + 290;
@@ -1324,8 +1323,8 @@ namespace ValdaLor
                     Engine.SpriteBatch.DrawString(font, "No", textPosition + offSet, Color.White);
                     texRect.X = (int)textPosition.X - 65;
                     texRect.Y = (int)textPosition.Y + 8;
-                    texRect.Width = (int)40;
-                    texRect.Height = (int)40;
+                    texRect.Width = 40;
+                    texRect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_B, texRect, Color.White);
                 }
                 if (saveDecision == SaveDecision.Taken && saveProfileData == SaveProfileData.Save)
@@ -1334,7 +1333,7 @@ namespace ValdaLor
                     Engine.SpriteBatch.Draw(tex, rectangle, Color.White);
                     Engine.SpriteBatch.DrawString(font, "Saving....", new Vector2(rectangle.X + 250, rectangle.Y + 150), Color.Black);
                     Engine.SpriteBatch.Draw(savingTexture, new Vector2(rectangle.X + 500, rectangle.Y + 175),
-                    null, Color.WhiteSmoke, RotationAngle * .01f, new Vector2(128f, 128f), (float)0.3, SpriteEffects.None, 0f);
+                    null, Color.WhiteSmoke, RotationAngle * .01f, new Vector2(128f, 128f), 0.3f, SpriteEffects.None, 0f);
                     RotationAngle += 5;
                 }
 
@@ -1399,7 +1398,7 @@ namespace ValdaLor
         private static int msgboxIndex;
 
         public static bool IsBacktoMenuCalled = false;
-        private int hishScoreCount;
+        private int highScoreCount;
         private Texture2D savingTexture;
 
         public static bool loadProfileRequest;

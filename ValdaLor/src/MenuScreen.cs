@@ -473,7 +473,7 @@ namespace ValdaLor
                             }
                             else
                             {
-                                previousValue = currentValue = 1.0f; ;
+                                previousValue = currentValue = 1.0f;
                             }
                         }
                         else
@@ -510,7 +510,7 @@ namespace ValdaLor
                             }
                             else
                             {
-                                previousValue = currentValue = 1.0f; ;
+                                previousValue = currentValue = 1.0f;
                             }
                         }
                         else
@@ -824,7 +824,7 @@ namespace ValdaLor
 
             if (windowState == WindowState.Inactive) return;
 
-            float time = MathHelper.SmoothStep((float)0, 1, (float)changeProgress);
+            float time = MathHelper.SmoothStep(0, 1, (float)changeProgress);
             int verticalOffset = this.verticalPosition;
             float horizontalOffset = this.horizontalPosition;
             float progress;
@@ -833,13 +833,13 @@ namespace ValdaLor
             switch (windowState)
             {
                 case WindowState.Starting:
-                    horizontalOffset -= horiZontalOffsetValue * (1f - (float)time);
+                    horizontalOffset -= horiZontalOffsetValue * (1f - time);
                     progress = time;
                     colorModulation = new Color(new Vector4(1f, 1f, 1f, progress));
                     alpha = 0.50f;
                     break;
                 case WindowState.Ending:
-                    horizontalOffset += horiZontalOffsetValue * (float)time;
+                    horizontalOffset += horiZontalOffsetValue * time;
                     progress = 1 - time;
                     colorModulation = Color.White;
                     alpha = 1.0f;
@@ -902,16 +902,16 @@ namespace ValdaLor
                 Vector2 pos = itemList[i].position == Vector2.Zero ? 
                     new Vector2(horizontalOffset, verticalOffset) : itemList[i].position;
 
-                Color color1 = baseColor;
+                Color itemColor = baseColor;
                 if (i == selectedItem)
                 {
-                     color1 = selectedColor;
+                     itemColor = selectedColor;
                 }
                 else
                 {
                     if (!itemList[i].isSelectable)
                     {
-                        color1 = gradedColor;
+                        itemColor = gradedColor;
                     }
                 }
 
@@ -946,14 +946,14 @@ namespace ValdaLor
                         {
                             Engine.SpriteBatch.Draw(itemList[i].texture,
                                 pos,
-                                null, color1, itemList[i].rotation,
+                                null, itemColor, itemList[i].rotation,
                                 new Vector2(0, 0), scale, SpriteEffects.None, alpha);
                         }
                         else
                         {
                             Engine.SpriteBatch.Draw(itemList[i].texture,
                                itemList[i].position,
-                               null, color1, itemList[i].rotation,
+                               null, itemColor, itemList[i].rotation,
                                new Vector2(0, 0), scale, SpriteEffects.None, alpha);
                         }
 
@@ -962,7 +962,7 @@ namespace ValdaLor
                         Engine.SpriteBatch.Draw(parentMenu.selectionTexture, new Vector2(pos.X - 40, pos.Y + 2), null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, alpha);
                     if (itemList[i].texture == null)
                     {
-                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, color1, itemList[i].rotation, new Vector2(0, 0), scale, SpriteEffects.None, 0);
+                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, itemColor, itemList[i].rotation, new Vector2(0, 0), scale, SpriteEffects.None, 0);
                     }
 
                     if (itemList[i].isLocked)
@@ -972,7 +972,7 @@ namespace ValdaLor
                             
                             Engine.SpriteBatch.Draw(itemList[i].lockTex,
                                itemList[i].position,
-                               null, color1, itemList[i].rotation,
+                               null, itemColor, itemList[i].rotation,
                                new Vector2(0, 0), scale, SpriteEffects.None, alpha);
 
                         }
@@ -984,12 +984,12 @@ namespace ValdaLor
                     {
                         Engine.SpriteBatch.Draw(itemList[i].texture,
                             pos,
-                            null, color1, itemList[i].rotation,
+                            null, itemColor, itemList[i].rotation,
                             new Vector2(1, 1), 1.0f, SpriteEffects.None, alpha);
                     }
                     else
                     {
-                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, color1, itemList[i].rotation, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
+                        Engine.SpriteBatch.DrawString(spriteFont, itemList[i].itemText, pos, itemColor, itemList[i].rotation, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
                     }
                 }
 
@@ -1003,23 +1003,23 @@ namespace ValdaLor
                 }
                 if (itemList[i].childComboItemExits)
                 {
-                    Vector2 pos3;
+                    Vector2 comboPos;
                     if (itemList[i].ComboItem.SelectedComboItem.texture == null)
                     {
-                        pos3 = pos + new Vector2(spriteFont.MeasureString(itemList[i].itemText).X, 0);
-                        pos3 += new Vector2(25.0f, 0.0f);
+                        comboPos = pos + new Vector2(spriteFont.MeasureString(itemList[i].itemText).X, 0);
+                        comboPos += new Vector2(25.0f, 0.0f);
                     }
                     else
                     {
-                        pos3 = pos + new Vector2(itemList[i].ComboItem.horizontalOffset, itemList[i].ComboItem.verticalOffset);
-                        pos3 += new Vector2(25.0f, 0.0f);
+                        comboPos = pos + new Vector2(itemList[i].ComboItem.horizontalOffset, itemList[i].ComboItem.verticalOffset);
+                        comboPos += new Vector2(25.0f, 0.0f);
                     }
 
                     if (itemList[i].ComboItem.backTexture != null)
                     {
                         Engine.SpriteBatch.Draw(itemList[i].ComboItem.backTexture,
-                            pos3,
-                            null, color1, 0.0f, 
+                            comboPos,
+                            null, itemColor, 0.0f, 
                             new Vector2(itemList[i].ComboItem.backTexture.Width / 2, itemList[i].ComboItem.backTexture.Height / 2),
                           scale, SpriteEffects.None, alpha);
                     }
@@ -1028,14 +1028,14 @@ namespace ValdaLor
                         if (itemList[i].ComboItem.SelectedComboItem.texture != null)
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
-                                pos3,
-                                null, color1, itemList[i].ComboItem.SelectedComboItem.rotation,
+                                comboPos,
+                                null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, color1, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, comboPos, itemColor, 0, new Vector2(0, 0), this.scale, SpriteEffects.None, 0);
                         }
                     }
                     else
@@ -1043,15 +1043,15 @@ namespace ValdaLor
                         if (itemList[i].ComboItem.SelectedComboItem.texture != null)
                         {
                             Engine.SpriteBatch.Draw(itemList[i].ComboItem.SelectedComboItem.texture,
-                                pos3,
-                                null, color1, itemList[i].ComboItem.SelectedComboItem.rotation,
+                                comboPos,
+                                null, itemColor, itemList[i].ComboItem.SelectedComboItem.rotation,
                                 new Vector2(itemList[i].ComboItem.SelectedComboItem.texture.Width / 2, itemList[i].ComboItem.SelectedComboItem.texture.Height / 2),
                                 scale, SpriteEffects.None, alpha);
 
                         }
                         else
                         {
-                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, pos3, color1, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
+                            Engine.SpriteBatch.DrawString(spriteFont, itemList[i].ComboItem.SelectedComboItem.itemText, comboPos, itemColor, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0);
                         }
                     }
                 }
