@@ -187,15 +187,15 @@ namespace ValdaLor
 						LoadHighScores(device);
 					}
 				}
-				catch (Exception) { LoadDeafultPlayerData(count); }
+				catch (Exception) { LoadDefaultPlayerData(count); }
 			}
-			else LoadDeafultPlayerData(count);
+			else LoadDefaultPlayerData(count);
 		}
 
 		/// <summary>
 		/// Loads the player data when the storage device is not available.
 		/// </summary>
-		public static void LoadDeafultPlayerData(int count)
+		public static void LoadDefaultPlayerData(int count)
 		{
 			HighScoreData data = new HighScoreData(count);
 			if (GlobalVariablePool.KeyExists("ProfileData"))
