@@ -359,8 +359,7 @@ namespace ValdaLor
 
 			if (!lstRecords.Exists(r1 => r1.name == playerName))
 			{
-				Record newR = new Record(playerName, (int)GlobalVariablePool.GetValue("score"), currentlevel);
-				lstRecords.Add(newR);
+				lstRecords.Add(new Record(playerName, (int)GlobalVariablePool.GetValue("score"), currentlevel));
 			}
 
 			lstRecords.Sort((r1, r2) => r1.score.CompareTo(r2.score));
@@ -374,7 +373,7 @@ namespace ValdaLor
 					data.PlayerName[i] = lstRecords[i].name;
 					data.Score[i] = lstRecords[i].score;
 					data.Level[i] = lstRecords[i].level;
-					data.Difficulty[i] = (int)0;
+					data.Difficulty[i] = 0;
 				}
 			}
 
@@ -436,7 +435,7 @@ namespace ValdaLor
 					data.PlayerName[i] = lstRecords[i].name;
 					data.Score[i] = lstRecords[i].score;
 					data.Level[i] = lstRecords[i].prestigePoints;
-					data.Difficulty[i] = (int)0;
+					data.Difficulty[i] = 0;
 					data.Easy[i] = lstRecords[i].Easy;
 					data.Medium[i] = lstRecords[i].Medium;
 					data.Difficult[i] = lstRecords[i].Difficult;
@@ -467,8 +466,7 @@ namespace ValdaLor
 
 			if (!lstRecords.Exists(r1 => r1.name == playerName))
 			{
-				Record newR = new Record(playerName, zombiesKilled, currentLevel);
-				lstRecords.Add(newR);
+				lstRecords.Add(new Record(playerName, zombiesKilled, currentLevel));
 			}
 
 			lstRecords.Sort((r1, r2) => r1.level.CompareTo(r2.level));
