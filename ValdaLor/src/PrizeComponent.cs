@@ -127,7 +127,7 @@ namespace ValdaLor
         /// an announcement every time a new award is unlocked.
         /// </summary>
         /// <param name="game">The game that this award system is added to.</param>
-        /// <param name="backgorund">Image displayed in the background 
+        /// <param name="background">Image displayed in the background 
         /// while the award announcement is shown.</param>
         /// <param name="sound">Sound that is played when an award
         /// announcement is displayed.</param>
@@ -135,7 +135,7 @@ namespace ValdaLor
         /// announcement.</param>
         /// <param name="awards">List of awards that can be unlocked.</param>
         /// <param name="device">The graphics device used for drawing.</param>
-        public PrizeComponent(Game game, Texture2D backgorund, SoundEffect sound,
+        public PrizeComponent(Game game, Texture2D background, SoundEffect sound,
             SpriteFont font, List<Prize> awards, GraphicsDevice device)
         {
             unlockedPrize = new List<Prize>();
@@ -143,7 +143,7 @@ namespace ValdaLor
 
             DrawOrder = Int32.MaxValue;
 
-            announcementBackground = backgorund;
+            announcementBackground = background;
             announcementSound = sound;
             announcementFont = font;
             Prizes = awards;
