@@ -430,12 +430,12 @@ namespace ValdaLor
                 while (!reader.EndOfStream)
                 {
                     // load the name on the line
-                    Prize tempItem =
+                    Prize prize =
                         GetAwardByName(reader.ReadLine());
 
                     // if it isn't null
-                    if (tempItem != null)
-                        unlockedPrize.Add(tempItem);
+                    if (prize != null)
+                        unlockedPrize.Add(prize);
                 }
             }
         }
