@@ -106,7 +106,7 @@ namespace ValdaLor
         /// The game time being used to update the prizes.
         /// This value is changed through the SetGameTime() method.
         /// </summary>
-        float setGametime;
+        float elapsedTime;
 
         #endregion
 
@@ -262,7 +262,7 @@ namespace ValdaLor
         /// <param name="gTime">The elapsed time.</param>
         public void SetGameTime(float gTime)
         {
-            setGametime = gTime;
+            elapsedTime = gTime;
         }
 
         #endregion
@@ -292,7 +292,7 @@ namespace ValdaLor
                 else
                 {
                     // update the timer
-                    announcementTimer += setGametime;
+                    announcementTimer += elapsedTime;
 
                     // has this one finished fading out?
                     if (announcementTimer >= AnnouncementLength + AnnouncementFadeLength * 2)
