@@ -120,8 +120,7 @@ namespace ValdaLor
             }
 
             endTime = (float)Engine.GameTime.TotalGameTime.TotalSeconds;
-            float value = (endTime - startTime);
-            return timeRequired - value;
+            return timeRequired - (endTime - startTime);
         }
 
         /// <summary>

@@ -80,9 +80,8 @@ namespace ValdaLor
             }
 
             endTime = (float)Engine.GameTime.TotalGameTime.TotalSeconds;
-            float tempTime = endTime - startTime;
 
-            return (timeRequired - tempTime);
+            return timeRequired - (endTime - startTime);
         }
 
     }
