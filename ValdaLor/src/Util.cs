@@ -65,9 +65,9 @@ namespace ValdaLor
         public static Vector3 AngleTo(Vector3 from, Vector3 location)
         {
             Vector3 angle = new Vector3();
-            Vector3 v3 = Vector3.Normalize(location - from);
-            angle.X = (float)Math.Asin(v3.Y);
-            angle.Y = (float)Math.Atan2(-v3.X, -v3.Z);
+            Vector3 direction = Vector3.Normalize(location - from);
+            angle.X = (float)Math.Asin(direction.Y);
+            angle.Y = (float)Math.Atan2(-direction.X, -direction.Z);
             return angle;
         }
         /// <summary>
