@@ -82,7 +82,7 @@ namespace ValdaLor
         /// </returns>
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)this;
+            return this;
         }
 
         /// <summary>

@@ -110,7 +110,7 @@ namespace ValdaLor
             }
             else
             {
-                delta = new Vector2((float)(current.X - last.X), (float)(current.Y - last.Y));
+                delta = new Vector2(current.X - last.X, current.Y - last.Y);
                 position = new Vector2(current.X, current.Y);
             }
               

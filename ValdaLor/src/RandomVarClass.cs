@@ -72,7 +72,7 @@ namespace ValdaLor
             byte green = (byte)r.Next(0, 256);
             byte blue = (byte)r.Next(0, 256);
 
-            return new Color((int)red, (int)green, (int)blue);
+            return new Color(red, green, blue);
         }
 
         /// <summary>

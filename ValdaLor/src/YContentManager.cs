@@ -84,7 +84,7 @@ namespace ValdaLor
 			{
 				if (loaded[assetName] is IDisposable && disposable.Contains((IDisposable)loaded[assetName]))
 				{
-					IDisposable disposableAsset = (IDisposable)disposable[disposable.IndexOf((IDisposable)loaded[assetName])];
+					IDisposable disposableAsset = disposable[disposable.IndexOf((IDisposable)loaded[assetName])];
 					disposableAsset.Dispose();
 					disposable.Remove(disposableAsset);
 				}
