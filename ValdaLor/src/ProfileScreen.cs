@@ -150,8 +150,7 @@ namespace ValdaLor
 			try
 			{
 				XmlSerializer serializer = new XmlSerializer(typeof(ProfileData));
-				ProfileData data = (ProfileData)GlobalVariablePool.GetValue("ProfileData");
-				serializer.Serialize(stream, data);
+				serializer.Serialize(stream, (ProfileData)GlobalVariablePool.GetValue("ProfileData"));
 			}
 			finally
 			{
