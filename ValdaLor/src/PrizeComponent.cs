@@ -106,7 +106,7 @@ namespace ValdaLor
         /// The game time being used to update the prizes.
         /// This value is changed through the SetGameTime() method.
         /// </summary>
-        float setGametime;
+        float elapsedTime;
 
         #endregion
 
@@ -127,7 +127,7 @@ namespace ValdaLor
         /// an announcement every time a new award is unlocked.
         /// </summary>
         /// <param name="game">The game that this award system is added to.</param>
-        /// <param name="backgorund">Image displayed in the background 
+        /// <param name="background">Image displayed in the background 
         /// while the award announcement is shown.</param>
         /// <param name="sound">Sound that is played when an award
         /// announcement is displayed.</param>
@@ -135,7 +135,7 @@ namespace ValdaLor
         /// announcement.</param>
         /// <param name="awards">List of awards that can be unlocked.</param>
         /// <param name="device">The graphics device used for drawing.</param>
-        public PrizeComponent(Game game, Texture2D backgorund, SoundEffect sound,
+        public PrizeComponent(Game game, Texture2D background, SoundEffect sound,
             SpriteFont font, List<Prize> awards, GraphicsDevice device)
         {
             unlockedPrize = new List<Prize>();
@@ -143,7 +143,7 @@ namespace ValdaLor
 
             DrawOrder = Int32.MaxValue;
 
-            announcementBackground = backgorund;
+            announcementBackground = background;
             announcementSound = sound;
             announcementFont = font;
             Prizes = awards;
@@ -262,7 +262,7 @@ namespace ValdaLor
         /// <param name="gTime">The elapsed time.</param>
         public void SetGameTime(float gTime)
         {
-            setGametime = gTime;
+            elapsedTime = gTime;
         }
 
         #endregion
@@ -292,7 +292,7 @@ namespace ValdaLor
                 else
                 {
                     // update the timer
-                    announcementTimer += setGametime;
+                    announcementTimer += elapsedTime;
 
                     // has this one finished fading out?
                     if (announcementTimer >= AnnouncementLength + AnnouncementFadeLength * 2)
@@ -430,12 +430,12 @@ namespace ValdaLor
                 while (!reader.EndOfStream)
                 {
                     // load the name on the line
-                    Prize tempItem =
+                    Prize prize =
                         GetAwardByName(reader.ReadLine());
 
                     // if it isn't null
-                    if (tempItem != null)
-                        unlockedPrize.Add(tempItem);
+                    if (prize != null)
+                        unlockedPrize.Add(prize);
                 }
             }
         }
