@@ -55,7 +55,7 @@ namespace CityCondemend
         Vector3 heading;
         bool isHit;
         bool goUp;
-        float ziggazTime = 2f;
+        float zigzagTime = 2f;
         float bloodSpeed = 0.3f;
         #endregion
 
@@ -212,8 +212,8 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
-                        if (timer.CheckTimeCounter(ziggazTime) && moveZigZag == false)
+                        #region Zigzag Code
+                        if (timer.CheckTimeCounter(zigzagTime) && moveZigZag == false)
                         {
                             if (Vector3.Distance(Body.position, tempTargetPos) > 15)
                             {
@@ -240,7 +240,7 @@ namespace CityCondemend
                             targetPosition = tempTargetPos;
                             moveZigZag = false;
                             timer.Reset();
-                            ziggazTime = (RandomVarClass.GetRandomInt(5, 31)) * 0.1f;
+                            zigzagTime = (RandomVarClass.GetRandomInt(5, 31)) * 0.1f;
                         }
                     }
                     break;
@@ -326,7 +326,7 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
+                        #region Zigzag Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
                             Rotation = Matrix.CreateRotationY(Body.Rotation.Y - MathHelper.ToRadians(90) + MathHelper.ToRadians(RandomVarClass.GetRandomInt(-30, 30)));
@@ -455,7 +455,7 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
+                        #region Zigzag Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
                             if (Vector3.Distance(Body.position, GameScene.roofTargets[0].targetBody.body.Position) > 15)
@@ -577,7 +577,7 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
+                        #region Zigzag Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
                             if (Vector3.Distance(Body.position, SmallBuilding1.lstDoors[0]) > 15)
@@ -827,7 +827,7 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
+                        #region Zigzag Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
                             if (Vector3.Distance(Body.position, tempTargetPos) > 15)
@@ -2218,7 +2218,7 @@ namespace CityCondemend
                         Body.Rotation = new Vector3(0, (Util.AngleTo(Body.position, targetPosition).Y) + MathHelper.ToRadians(180), 0);
                         Body.position += (Vector3.Normalize((targetPosition - Body.position))) * speed;
 
-                        #region Ziggaz Code
+                        #region Zigzag Code
                         if (timer.CheckTimeCounter(2) && moveZigZag == false)
                         {
                             if (Vector3.Distance(Body.position, tempTargetPos) > 15)
