@@ -252,10 +252,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
 
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -263,7 +263,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;                        
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;                        
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -287,11 +287,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;                         
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;                         
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;
@@ -371,10 +371,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -382,7 +382,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -416,11 +416,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;                        
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;                        
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;
@@ -503,10 +503,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -514,7 +514,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -538,11 +538,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;                        
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;                        
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;                    
@@ -705,10 +705,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -716,7 +716,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;                        
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;                        
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -758,11 +758,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;                        
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;                        
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;                    
@@ -985,16 +985,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding1();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                                 if (!GameScene.EnableOnlyHeadShotKill)
                                 {
                                     Health -= 50;
@@ -1021,7 +1021,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                             if (!GameScene.EnableOnlyHeadShotKill)
                             {
                                 Health -= 50;
@@ -1052,16 +1052,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding1();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                                 Health -= 100;
                                 if (Health <= 0)
@@ -1075,7 +1075,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                             Health -= 100;
                             if (Health <= 0)
@@ -1223,16 +1223,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding1();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                                 if (!GameScene.EnableOnlyHeadShotKill)
                                 {
                                     Health -= 50;
@@ -1259,7 +1259,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                             if (!GameScene.EnableOnlyHeadShotKill)
                             {
                                 Health -= 50;
@@ -1290,16 +1290,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding1();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                                 Health -= 100;
 
@@ -1314,7 +1314,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                             Health -= 100;
                             if (Health <= 0)
@@ -1457,16 +1457,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding2();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                                 if (!GameScene.EnableOnlyHeadShotKill)
                                 {
                                     Health -= 50;
@@ -1493,7 +1493,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                             if (!GameScene.EnableOnlyHeadShotKill)
                             {
                                 Health -= 50;
@@ -1524,16 +1524,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding2();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                                 Health -= 100;
 
@@ -1548,7 +1548,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                             Health -= 100;
                             if (Health <= 0)
@@ -1651,10 +1651,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -1662,7 +1662,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -1701,11 +1701,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;                                                
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;                                                
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;                    
@@ -1806,10 +1806,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
 
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -1817,7 +1817,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -1856,11 +1856,11 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        float distance = (float)hitDistance;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;
@@ -2115,10 +2115,10 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
 
                         if (!GameScene.EnableOnlyHeadShotKill)
                         {
@@ -2126,7 +2126,7 @@ namespace CityCondemend
                             Body.PlayAnimation("Hurt_walk", TimeSpan.FromSeconds(0.1f));
                         }
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
                     if (Health <= 0)
                         Die(false, tempPos);
@@ -2173,12 +2173,12 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
 
-                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                        tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                     }
 
                     Health -= 100;
@@ -2374,16 +2374,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.BoundingBox);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding2();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                                 if (!GameScene.EnableOnlyHeadShotKill)
                                 {
                                     Health -= 50;
@@ -2420,7 +2420,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
                             if (!GameScene.EnableOnlyHeadShotKill)
                             {
                                 Health -= 50;
@@ -2451,16 +2451,16 @@ namespace CityCondemend
 
                 if (isHit)
                 {
-                    float? xx = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
-                    if (xx != null)
+                    float? hitDistance = Player.sniperGun.bullet.ray.Intersects(Body.HeadSpear);
+                    if (hitDistance != null)
                     {
-                        float xx1 = (float)xx;
+                        float distance = (float)hitDistance;
                         float environtmentDistance = GameScene.CheckIfZombieHitforRoundBuilding2();
                         if (environtmentDistance != 0)
                         {
-                            if (xx1 < environtmentDistance)
+                            if (distance < environtmentDistance)
                             {
-                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                                tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                                 Health -= 100;
 
@@ -2475,7 +2475,7 @@ namespace CityCondemend
                         }
                         else
                         {
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * xx1;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance;
 
                             Health -= 100;
                             if (Health <= 0)
