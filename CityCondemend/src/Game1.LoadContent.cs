@@ -152,7 +152,7 @@ namespace CityCondemend
             weapon.gunCamLookOffset = weapon.camLookOffset = new Vector3(0, 0.5f, -0.5f);
             weapon.gunCamOffset = weapon.camOffset = new Vector3(-1.2f, 0.3f, -0.5f);
             weapon.fireInterval = 0.5f;
-            weapon.FlshHeight = 0f;
+            weapon.FlashHeight = 0f;
             weapon.zoomYUp = 0f;
             weapon.HighestZoomRange = 4f;
             weapon.LowestZoomRange = 30f;

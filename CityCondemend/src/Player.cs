@@ -745,7 +745,7 @@ namespace CityCondemend
             sniperGun.recoilValue = GameScene.camera.FOV * sniperGun.recoil;
 
             tempPos = sniperGun.body.Position;
-            tempPos.Y -= sniperGun.FlshHeight;
+            tempPos.Y -= sniperGun.FlashHeight;
             tempPos += heading * sniperGun.FlashDistance;
             if (!sniperGun.Zoomed)
             {

@@ -52,7 +52,7 @@ namespace CityCondemend
         public Vector3 gunCamOffset = new Vector3(-1.2f, 0.1f, -0.5f);
         public Vector3 camLookOffset = new Vector3(0, 0.3f, -0.5f);
         public Vector3 camOffset = new Vector3(-1.2f, 0.1f, -0.5f);
-        public float zoomYUp, currentYval, currentZVal, FlshHeight;
+        public float zoomYUp, currentYval, currentZVal, FlashHeight;
         public BoundingOrientedBox boundingBox;
     }
 }
