@@ -25,8 +25,8 @@ namespace CityCondemend
         private static Vector2 HealthPosition = new Vector2(960, 640 - 15);
         public static CheckTime fireTime = new CheckTime();
         public static CheckTime reloadTime = new CheckTime();
-        public static CheckTime generalTimer1 = new CheckTime();
-        public static CheckTime generalTimer2 = new CheckTime();
+        public static CheckTime zombieAchivementTimer = new CheckTime();
+        public static CheckTime batAchivementTimer = new CheckTime();
 
         public static CheckTime reloadDelayTimer = new CheckTime();
         private static CheckTime breathTime = new CheckTime();
@@ -879,7 +879,7 @@ namespace CityCondemend
             if (zombieAchivementUnlocked)
             {
                 Engine.SpriteBatch.DrawString(GameScene.font, "ZOMBIE ACHIVEMENT UNLOCKED ", new Vector2(200, 400), Color.White);
-                if (generalTimer1.CheckTimeCounter(3))
+                if (zombieAchivementTimer.CheckTimeCounter(3))
                 {
                     zombieAchivementUnlocked = false;
                 }
@@ -887,7 +887,7 @@ namespace CityCondemend
             if (batAchivementUnlocked)
             {
                 Engine.SpriteBatch.DrawString(GameScene.font, "BAT ACHIVEMENT UNLOCKED ", new Vector2(200, 400), Color.White);
-                if (generalTimer2.CheckTimeCounter(3))
+                if (batAchivementTimer.CheckTimeCounter(3))
                 {
                     batAchivementUnlocked = false;
                 }
