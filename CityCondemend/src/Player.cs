@@ -794,15 +794,15 @@ namespace CityCondemend
         private static Vector3 tempPos = Vector3.Zero;
         #region health+scope
         public static Texture2D healthText, healthBakText;
-        public static Rectangle rect, bakRect;
+        public static Rectangle healthRect, healthBakRect;
         public static Texture2D batteryText, batteryBakText;
         public static Rectangle batteryRect, batteryBakRect;
         public static void SetUp()
         {
             healthText = Util.DrawRectangle(Color.DarkGreen);
-            rect.Height = 20;
-            bakRect.Height = 25;
-            bakRect.Width = 130;
+            healthRect.Height = 20;
+            healthBakRect.Height = 25;
+            healthBakRect.Width = 130;
 
             batteryText = Util.DrawRectangle(Color.DarkGreen);
             batteryBakText = Engine.Content.Load<Texture2D>("Content/Textures/battery_2");
@@ -819,14 +819,14 @@ namespace CityCondemend
         private static void UpdateHealth(int widthOffset, int heightOffset, int thickness)
         {
             #region Head
-            rect.X = (int)HealthPosition.X;
-            bakRect.X = (int)HealthPosition.X - widthOffset;
+            healthRect.X = (int)HealthPosition.X;
+            healthBakRect.X = (int)HealthPosition.X - widthOffset;
 
-            rect.Y = (int)HealthPosition.Y;
-            bakRect.Y = (int)HealthPosition.Y - heightOffset;
+            healthRect.Y = (int)HealthPosition.Y;
+            healthBakRect.Y = (int)HealthPosition.Y - heightOffset;
 
-            bakRect.Width = thickness;
-            rect.Width = ((int)Health * 2);
+            healthBakRect.Width = thickness;
+            healthRect.Width = ((int)Health * 2);
             #endregion
 
 
@@ -858,8 +858,8 @@ namespace CityCondemend
         public static void DrawHealth()
         {
 
-            Engine.SpriteBatch.Draw(healthText, rect, Color.White);
-            Engine.SpriteBatch.Draw(healthBakText, bakRect, Color.White);
+            Engine.SpriteBatch.Draw(healthText, healthRect, Color.White);
+            Engine.SpriteBatch.Draw(healthBakText, healthBakRect, Color.White);
         }
         public static void DrawScopeCharge()
         {
