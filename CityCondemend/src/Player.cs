@@ -18,7 +18,7 @@ namespace CityCondemend
         public static int MoneyLeft = 100000;
         public static List<Weapon> lstWeapons = new List<Weapon>();
         public static List<Weapon> lstAvailableWeapons = new List<Weapon>();
-        private static float PointOffPoint = 42;
+        private static float PointDistance = 42;
 
         public static Weapon sniperGun;
         public static float Health = 100;
@@ -77,16 +77,16 @@ namespace CityCondemend
 
             Rotation = MathUtil.Vector3ToMatrix(sniperGun.body.EulerRotation - rotOffset);
             heading = Vector3.Transform(new Vector3(1, 0, 0), Rotation);
-            sniperGun.point.body.Position = sniperGun.body.Position + heading * PointOffPoint;
+            sniperGun.point.body.Position = sniperGun.body.Position + heading * PointDistance;
             sniperGun.point.body.EulerRotation = sniperGun.body.EulerRotation;
             sniperGun.point.UpdateWorld();
             if (Engine.KeyBoardDevice.IsKeyDown(Keys.J))
             {
-                PointOffPoint += 0.1f;
+                PointDistance += 0.1f;
             }
             if (Engine.KeyBoardDevice.IsKeyDown(Keys.K))
             {
-                PointOffPoint -= 0.1f;
+                PointDistance -= 0.1f;
             }
 
             sniperGun.point.body.Scale = new Vector3(8);
