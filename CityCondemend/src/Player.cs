@@ -744,13 +744,13 @@ namespace CityCondemend
             sniperGun.currentRecoil = 0;
             sniperGun.recoilValue = GameScene.camera.FOV * sniperGun.recoil;
 
-            tempPos = sniperGun.body.Position;
-            tempPos.Y -= sniperGun.FlashHeight;
-            tempPos += heading * sniperGun.FlashDistance;
+            flashPos = sniperGun.body.Position;
+            flashPos.Y -= sniperGun.FlashHeight;
+            flashPos += heading * sniperGun.FlashDistance;
             if (!sniperGun.Zoomed)
             {
                 for (int i = 0; i < 5; i++)
-                    sniperGun.flashParticles?.AddParticle(tempPos, Vector3.Zero);
+                    sniperGun.flashParticles?.AddParticle(flashPos, Vector3.Zero);
             }
             Engine.GamePadDevice.SetVibration(0.5f, 1);
             sniperGun.noOfBulletsLeftInBox--;
@@ -791,7 +791,7 @@ namespace CityCondemend
         private static Vector3 heading;
 
 
-        private static Vector3 tempPos = Vector3.Zero;
+        private static Vector3 flashPos = Vector3.Zero;
         #region health+scope
         public static Texture2D healthText, healthBakText;
         public static Rectangle healthRect, healthBakRect;
