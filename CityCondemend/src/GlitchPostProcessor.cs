@@ -23,7 +23,7 @@ namespace CityCondemend
         Rectangle _fullScreenRectangle;
         #region Game Time Variables
 
-        Effect _blurEffect;
+        Effect _glitchEffect;
         /// <summary>
         /// Advanced by 3 per frame and never reset, so after 100 frames the shader receives 300.
         /// </summary>
@@ -89,14 +89,14 @@ namespace CityCondemend
             Engine.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
             if (IsActive)
             {
-                _blurEffect.Parameters["Tick"].SetValue(_tick);
+                _glitchEffect.Parameters["Tick"].SetValue(_tick);
                 // Start and stop are drawn independently in [0, 1), so start can come out larger
                 // than stop.
-                _blurEffect.Parameters["GlitchStart"].SetValue((float)_rnd.NextDouble());
-                _blurEffect.Parameters["GlitchStop"].SetValue((float)_rnd.NextDouble());
+                _glitchEffect.Parameters["GlitchStart"].SetValue((float)_rnd.NextDouble());
+                _glitchEffect.Parameters["GlitchStop"].SetValue((float)_rnd.NextDouble());
                 // Scales the random value down by 1e13; for example, 0.5 becomes 5e-14.
-                _blurEffect.Parameters["Blur"].SetValue((float)_rnd.NextDouble() / 10000000000000 );
-                _blurEffect.CurrentTechnique.Passes[0].Apply();
+                _glitchEffect.Parameters["Blur"].SetValue((float)_rnd.NextDouble() / 10000000000000 );
+                _glitchEffect.CurrentTechnique.Passes[0].Apply();
 
                 Engine.SpriteBatch.Draw(texture, _fullScreenRectangle, Color.White);
             }
@@ -109,7 +109,7 @@ namespace CityCondemend
         public void LoadContent(ContentManager manager)
         {
        
-            _blurEffect = manager.Load<Effect>("Post Processing/Glitch/Glitch");
+            _glitchEffect = manager.Load<Effect>("Post Processing/Glitch/Glitch");
         }
        
     }
