@@ -55,7 +55,7 @@ namespace CityCondemend
         {
             this.healthRect.X = this.healthBackRect.X = (int)this.healthTexPosition.X;
             this.healthRect.Y = this.healthBackRect.Y = (int)this.healthTexPosition.Y;
-            this.healthRect.Width = (int)50;
+            this.healthRect.Width = 50;
             // The cast happens before halving, so health 100 gives width 50, filling the 50-wide
             // background, and 99.9 gives 49.
             this.healthRect.Width = (int)health / 2;
