@@ -18,15 +18,15 @@ namespace CityCondemend
         public static int MoneyLeft = 100000;
         public static List<Weapon> lstWeapons = new List<Weapon>();
         public static List<Weapon> lstAvailableWeapons = new List<Weapon>();
-        private static float PointOffPoint = 42;
+        private static float PointDistance = 42;
 
         public static Weapon sniperGun;
         public static float Health = 100;
         private static Vector2 HealthPosition = new Vector2(960, 640 - 15);
         public static CheckTime fireTime = new CheckTime();
         public static CheckTime reloadTime = new CheckTime();
-        public static CheckTime generalTimer1 = new CheckTime();
-        public static CheckTime generalTimer2 = new CheckTime();
+        public static CheckTime zombieAchivementTimer = new CheckTime();
+        public static CheckTime batAchivementTimer = new CheckTime();
 
         public static CheckTime reloadDelayTimer = new CheckTime();
         private static CheckTime breathTime = new CheckTime();
@@ -77,16 +77,16 @@ namespace CityCondemend
 
             Rotation = MathUtil.Vector3ToMatrix(sniperGun.body.EulerRotation - rotOffset);
             heading = Vector3.Transform(new Vector3(1, 0, 0), Rotation);
-            sniperGun.point.body.Position = sniperGun.body.Position + heading * PointOffPoint;
+            sniperGun.point.body.Position = sniperGun.body.Position + heading * PointDistance;
             sniperGun.point.body.EulerRotation = sniperGun.body.EulerRotation;
             sniperGun.point.UpdateWorld();
             if (Engine.KeyBoardDevice.IsKeyDown(Keys.J))
             {
-                PointOffPoint += 0.1f;
+                PointDistance += 0.1f;
             }
             if (Engine.KeyBoardDevice.IsKeyDown(Keys.K))
             {
-                PointOffPoint -= 0.1f;
+                PointDistance -= 0.1f;
             }
 
             sniperGun.point.body.Scale = new Vector3(8);
@@ -744,13 +744,13 @@ namespace CityCondemend
             sniperGun.currentRecoil = 0;
             sniperGun.recoilValue = GameScene.camera.FOV * sniperGun.recoil;
 
-            tempPos = sniperGun.body.Position;
-            tempPos.Y -= sniperGun.FlshHeight;
-            tempPos += heading * sniperGun.FlashDistance;
+            flashPos = sniperGun.body.Position;
+            flashPos.Y -= sniperGun.FlashHeight;
+            flashPos += heading * sniperGun.FlashDistance;
             if (!sniperGun.Zoomed)
             {
                 for (int i = 0; i < 5; i++)
-                    sniperGun.flashParticles?.AddParticle(tempPos, Vector3.Zero);
+                    sniperGun.flashParticles?.AddParticle(flashPos, Vector3.Zero);
             }
             Engine.GamePadDevice.SetVibration(0.5f, 1);
             sniperGun.noOfBulletsLeftInBox--;
@@ -791,18 +791,18 @@ namespace CityCondemend
         private static Vector3 heading;
 
 
-        private static Vector3 tempPos = Vector3.Zero;
+        private static Vector3 flashPos = Vector3.Zero;
         #region health+scope
         public static Texture2D healthText, healthBakText;
-        public static Rectangle rect, bakRect;
+        public static Rectangle healthRect, healthBakRect;
         public static Texture2D batteryText, batteryBakText;
         public static Rectangle batteryRect, batteryBakRect;
         public static void SetUp()
         {
             healthText = Util.DrawRectangle(Color.DarkGreen);
-            rect.Height = 20;
-            bakRect.Height = 25;
-            bakRect.Width = 130;
+            healthRect.Height = 20;
+            healthBakRect.Height = 25;
+            healthBakRect.Width = 130;
 
             batteryText = Util.DrawRectangle(Color.DarkGreen);
             batteryBakText = Engine.Content.Load<Texture2D>("Content/Textures/battery_2");
@@ -819,14 +819,14 @@ namespace CityCondemend
         private static void UpdateHealth(int widthOffset, int heightOffset, int thickness)
         {
             #region Head
-            rect.X = (int)HealthPosition.X;
-            bakRect.X = (int)HealthPosition.X - widthOffset;
+            healthRect.X = (int)HealthPosition.X;
+            healthBakRect.X = (int)HealthPosition.X - widthOffset;
 
-            rect.Y = (int)HealthPosition.Y;
-            bakRect.Y = (int)HealthPosition.Y - heightOffset;
+            healthRect.Y = (int)HealthPosition.Y;
+            healthBakRect.Y = (int)HealthPosition.Y - heightOffset;
 
-            bakRect.Width = thickness;
-            rect.Width = ((int)Health * 2);
+            healthBakRect.Width = thickness;
+            healthRect.Width = ((int)Health * 2);
             #endregion
 
 
@@ -858,8 +858,8 @@ namespace CityCondemend
         public static void DrawHealth()
         {
 
-            Engine.SpriteBatch.Draw(healthText, rect, Color.White);
-            Engine.SpriteBatch.Draw(healthBakText, bakRect, Color.White);
+            Engine.SpriteBatch.Draw(healthText, healthRect, Color.White);
+            Engine.SpriteBatch.Draw(healthBakText, healthBakRect, Color.White);
         }
         public static void DrawScopeCharge()
         {
@@ -879,7 +879,7 @@ namespace CityCondemend
             if (zombieAchivementUnlocked)
             {
                 Engine.SpriteBatch.DrawString(GameScene.font, "ZOMBIE ACHIVEMENT UNLOCKED ", new Vector2(200, 400), Color.White);
-                if (generalTimer1.CheckTimeCounter(3))
+                if (zombieAchivementTimer.CheckTimeCounter(3))
                 {
                     zombieAchivementUnlocked = false;
                 }
@@ -887,7 +887,7 @@ namespace CityCondemend
             if (batAchivementUnlocked)
             {
                 Engine.SpriteBatch.DrawString(GameScene.font, "BAT ACHIVEMENT UNLOCKED ", new Vector2(200, 400), Color.White);
-                if (generalTimer2.CheckTimeCounter(3))
+                if (batAchivementTimer.CheckTimeCounter(3))
                 {
                     batAchivementUnlocked = false;
                 }
