@@ -81,10 +81,10 @@ namespace ValdaLor.Utilities
             float top_right = GetHeight(x + 1, z);
             float bottom_right = GetHeight(x + 1, z + 1);
             // this is the height along the z axis
-            float top = top_left * (1 - lerpZ) + bottom_left * lerpZ;
-            float bottom = top_right * (1 - lerpZ) + bottom_right * lerpZ;
+            float left = top_left * (1 - lerpZ) + bottom_left * lerpZ;
+            float right = top_right * (1 - lerpZ) + bottom_right * lerpZ;
             // this is the height along the x axis
-            return top * (1 - lerpX) + bottom * lerpX;
+            return left * (1 - lerpX) + right * lerpX;
         }
     }
 }
