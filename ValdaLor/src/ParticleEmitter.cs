@@ -41,16 +41,16 @@ namespace ValdaLor
 
                 // Work out how many particles we need to emit, based on how much
                 // time has passed since the previous update.
-                float particlesToEmit = timeLeftOver + dt;
+                float timeToSpend = timeLeftOver + dt;
                 float currentTime = -timeLeftOver;
 
                 // Example at 10 particles per second (0.1 s interval), with 0.03 s left over and a
                 // 0.25 s frame. The loop runs twice, at currentTime 0.07 and 0.17, which gives
                 // interpolation 0.28 and 0.68. That leaves 0.08 s for the next frame.
-                while (particlesToEmit > timeBetweenParticles)
+                while (timeToSpend > timeBetweenParticles)
                 {
                     currentTime += timeBetweenParticles;
-                    particlesToEmit -= timeBetweenParticles;
+                    timeToSpend -= timeBetweenParticles;
 
                     // Interpolate to find out what position the emitter was at
                     // when this particular particle should have been created.
@@ -62,7 +62,7 @@ namespace ValdaLor
                     particleSystem.AddParticle(particlePosition, velocity);
                 }
 
-                timeLeftOver = particlesToEmit;
+                timeLeftOver = timeToSpend;
             }
 
             // Update the emitter position for next time around.
