@@ -208,23 +208,23 @@ namespace ValdaLor
         {
             float life = Lifetime(particle);
             float age = currentTime - particle.Time;
-            float a = MathHelper.Clamp(age / life, 0f, 1f);
+            float normalizedAge = MathHelper.Clamp(age / life, 0f, 1f);
 
             Vector3 position = particle.Position
-                + particle.Velocity * (life * (a + (settings.EndVelocity - 1f) * a * a / 2f))
+                + particle.Velocity * (life * (normalizedAge + (settings.EndVelocity - 1f) * normalizedAge * normalizedAge / 2f))
                 + settings.Gravity * (0.5f * age * age);
 
             float sizeRandom = particle.Random.G / 255f;
             float startSize = MathHelper.Lerp(settings.MinStartSize, settings.MaxStartSize, sizeRandom);
             float endSize = MathHelper.Lerp(settings.MinEndSize, settings.MaxEndSize, sizeRandom);
-            float halfSize = MathHelper.Lerp(startSize, endSize, a) * 0.5f;
+            float halfSize = MathHelper.Lerp(startSize, endSize, normalizedAge) * 0.5f;
 
             float rotation = MathHelper.Lerp(settings.MinRotateSpeed, settings.MaxRotateSpeed, particle.Random.B / 255f) * age;
             float cos = (float)Math.Cos(rotation);
             float sin = (float)Math.Sin(rotation);
 
             Color color = Color.Lerp(settings.MinColor, settings.MaxColor, particle.Random.A / 255f);
-            color.A = (byte)(color.A * (1f - a));
+            color.A = (byte)(color.A * (1f - normalizedAge));
 
             for (int corner = 0; corner < 4; corner++)
             {
