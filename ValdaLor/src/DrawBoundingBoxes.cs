@@ -118,14 +118,14 @@ namespace ValdaLor
             Matrix worldScale;
             Matrix worldTranslate;
             Matrix worldXRot;
-            Matrix worldZRot;
+            Matrix worldYRot;
 
             bool usingLighting = false;
 
 
             worldScale = Matrix.CreateScale(sphere.Radius);
             worldTranslate = Matrix.CreateTranslation(sphere.Center);
-            worldZRot = Matrix.CreateRotationY(MathHelper.ToRadians(90.0f));
+            worldYRot = Matrix.CreateRotationY(MathHelper.ToRadians(90.0f));
             worldXRot = Matrix.CreateRotationX(MathHelper.ToRadians(90.0f));
 
             if (sphereEffect == null)
@@ -153,7 +153,7 @@ namespace ValdaLor
                 Engine.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0,
                                                             sphereVertices.Length, 0, CIRCLE_NUM_POINTS);
 
-                sphereEffect.World = worldZRot * worldScale * worldTranslate;
+                sphereEffect.World = worldYRot * worldScale * worldTranslate;
                 sphereEffect.CurrentTechnique.Passes[i].Apply();
                 Engine.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0,
                                                             sphereVertices.Length, 0, CIRCLE_NUM_POINTS);
