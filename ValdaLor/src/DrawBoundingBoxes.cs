@@ -80,7 +80,7 @@ namespace ValdaLor
         static BasicEffect sphereEffect;
         public static void DrawBoundingSphere(BoundingSphere sphere)
         {
-            double circlePointBinarySep = Util.TWOPI / CIRCLE_NUM_POINTS;
+            double radiansBetweenPoints = Util.TWOPI / CIRCLE_NUM_POINTS;
 
             sphereVertices = new VertexPositionColor[CIRCLE_NUM_POINTS + 1];
 
@@ -88,9 +88,9 @@ namespace ValdaLor
 
             for (int i = 1; i <= CIRCLE_NUM_POINTS; ++i)
             {
-                float x = (float)Math.Round(Math.Sin(circlePointBinarySep * i), 4);
-                float z = (float)Math.Round(Math.Cos(circlePointBinarySep * i), 4);
-                Vector3 circlePoint = new Vector3(x, z, 0.0f);
+                float x = (float)Math.Round(Math.Sin(radiansBetweenPoints * i), 4);
+                float y = (float)Math.Round(Math.Cos(radiansBetweenPoints * i), 4);
+                Vector3 circlePoint = new Vector3(x, y, 0.0f);
                 sphereVertices[i] = new VertexPositionColor(circlePoint, Color.Red);
             }
 
