@@ -7,7 +7,7 @@ namespace ValdaLor
 {
     public static class DrawBoundingBoxes
     {
-        static VertexPositionColor[] vertices = new VertexPositionColor[8];
+        static VertexPositionColor[] vertices = new VertexPositionColor[BoundingBox.CornerCount];
         static int[] indices = new int[] { 0, 1, 1, 2, 2, 3, 3, 0, 0, 4, 1, 5, 
                                         2, 6, 3, 7, 4, 5, 5, 6, 6, 7, 7, 4 };
         static BasicEffect boxEffect;
@@ -26,7 +26,7 @@ namespace ValdaLor
 
             Vector3[] corners = box.GetCorners();
 
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < BoundingBox.CornerCount; ++i)
             {
                 vertices[i].Position = corners[i];
                 vertices[i].Color = color;
@@ -41,7 +41,7 @@ namespace ValdaLor
             {
                 boxEffect.CurrentTechnique.Passes[pass].Apply();
                 Engine.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList,
-                    vertices, 0, 8, indices, 0, indices.Length / 2);
+                    vertices, 0, BoundingBox.CornerCount, indices, 0, indices.Length / 2);
             }
         }
 
@@ -56,7 +56,7 @@ namespace ValdaLor
 
             Vector3[] corners = box.GetCorners();
 
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < BoundingBox.CornerCount; ++i)
             {
                 vertices[i].Position = corners[i];
                 vertices[i].Color = color;
@@ -71,7 +71,7 @@ namespace ValdaLor
             {
                 boxEffect.CurrentTechnique.Passes[pass].Apply();
                 Engine.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList,
-                    vertices, 0, 8, indices, 0, indices.Length / 2);
+                    vertices, 0, BoundingBox.CornerCount, indices, 0, indices.Length / 2);
             }
         }
 
