@@ -303,7 +303,7 @@ namespace ValdaLor
 				{
 					Vector3 position = new Vector3(x, heightData[x, z], -z);
 					Vector3 normal = new Vector3(0, 0, 1);
-					Vector2 texturecoordinates = new Vector2((float)x / 30.0f, (float)z / 30.0f);
+					Vector2 texturecoordinates = new Vector2(x / 30.0f, z / 30.0f);
 					verts[i++] = new VertexPositionNormalTexture(position, normal, texturecoordinates);
 				}
 			}
@@ -328,7 +328,7 @@ namespace ValdaLor
 				{
 					Vector3 position = new Vector3(x + Position.X, heightData[x, z], -z + Position.Z);
 					Vector3 normal = new Vector3(0, 0, 1);
-					Vector2 texturecoordinates = new Vector2((float)x / 30.0f, (float)z / 30.0f);
+					Vector2 texturecoordinates = new Vector2(x / 30.0f, z / 30.0f);
 					verts[i++] = new VertexPositionNormalTexture(position, normal, texturecoordinates);
 				}
 			}
