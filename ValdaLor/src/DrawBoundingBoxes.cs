@@ -7,7 +7,7 @@ namespace ValdaLor
 {
     public static class DrawBoundingBoxes
     {
-        static VertexPositionColor[] vertices = new VertexPositionColor[8];
+        static VertexPositionColor[] vertices = new VertexPositionColor[BoundingBox.CornerCount];
         static int[] indices = new int[] { 0, 1, 1, 2, 2, 3, 3, 0, 0, 4, 1, 5, 
                                         2, 6, 3, 7, 4, 5, 5, 6, 6, 7, 7, 4 };
         static BasicEffect boxEffect;
@@ -26,7 +26,7 @@ namespace ValdaLor
 
             Vector3[] corners = box.GetCorners();
 
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < BoundingBox.CornerCount; ++i)
             {
                 vertices[i].Position = corners[i];
                 vertices[i].Color = color;
@@ -41,7 +41,7 @@ namespace ValdaLor
             {
                 boxEffect.CurrentTechnique.Passes[pass].Apply();
                 Engine.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList,
-                    vertices, 0, 8, indices, 0, indices.Length / 2);
+                    vertices, 0, BoundingBox.CornerCount, indices, 0, indices.Length / 2);
             }
         }
 
@@ -56,7 +56,7 @@ namespace ValdaLor
 
             Vector3[] corners = box.GetCorners();
 
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < BoundingBox.CornerCount; ++i)
             {
                 vertices[i].Position = corners[i];
                 vertices[i].Color = color;
@@ -71,7 +71,7 @@ namespace ValdaLor
             {
                 boxEffect.CurrentTechnique.Passes[pass].Apply();
                 Engine.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList,
-                    vertices, 0, 8, indices, 0, indices.Length / 2);
+                    vertices, 0, BoundingBox.CornerCount, indices, 0, indices.Length / 2);
             }
         }
 
@@ -80,7 +80,7 @@ namespace ValdaLor
         static BasicEffect sphereEffect;
         public static void DrawBoundingSphere(BoundingSphere sphere)
         {
-            double circlePointBinarySep = Util.TWOPI / CIRCLE_NUM_POINTS;
+            double radiansBetweenPoints = Util.TWOPI / CIRCLE_NUM_POINTS;
 
             sphereVertices = new VertexPositionColor[CIRCLE_NUM_POINTS + 1];
 
@@ -88,9 +88,9 @@ namespace ValdaLor
 
             for (int i = 1; i <= CIRCLE_NUM_POINTS; ++i)
             {
-                float x = (float)Math.Round(Math.Sin(circlePointBinarySep * i), 4);
-                float z = (float)Math.Round(Math.Cos(circlePointBinarySep * i), 4);
-                Vector3 circlePoint = new Vector3(x, z, 0.0f);
+                float x = (float)Math.Round(Math.Sin(radiansBetweenPoints * i), 4);
+                float y = (float)Math.Round(Math.Cos(radiansBetweenPoints * i), 4);
+                Vector3 circlePoint = new Vector3(x, y, 0.0f);
                 sphereVertices[i] = new VertexPositionColor(circlePoint, Color.Red);
             }
 
@@ -118,14 +118,14 @@ namespace ValdaLor
             Matrix worldScale;
             Matrix worldTranslate;
             Matrix worldXRot;
-            Matrix worldZRot;
+            Matrix worldYRot;
 
             bool usingLighting = false;
 
 
             worldScale = Matrix.CreateScale(sphere.Radius);
             worldTranslate = Matrix.CreateTranslation(sphere.Center);
-            worldZRot = Matrix.CreateRotationY(MathHelper.ToRadians(90.0f));
+            worldYRot = Matrix.CreateRotationY(MathHelper.ToRadians(90.0f));
             worldXRot = Matrix.CreateRotationX(MathHelper.ToRadians(90.0f));
 
             if (sphereEffect == null)
@@ -153,7 +153,7 @@ namespace ValdaLor
                 Engine.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0,
                                                             sphereVertices.Length, 0, CIRCLE_NUM_POINTS);
 
-                sphereEffect.World = worldZRot * worldScale * worldTranslate;
+                sphereEffect.World = worldYRot * worldScale * worldTranslate;
                 sphereEffect.CurrentTechnique.Passes[i].Apply();
                 Engine.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0,
                                                             sphereVertices.Length, 0, CIRCLE_NUM_POINTS);
