@@ -372,7 +372,7 @@ namespace CityCondemend
                         rect.Width = 30;
                         rect.Height = 60;
                         Engine.SpriteBatch.Draw(buttonTexture_LT_Trigger, rect, Color.White);
-                        Engine.SpriteBatch.DrawString(menuFont, "to use Zombie Scope.", new Vector2(moveScale, 300), Color.YellowGreen, 0f,
+                        Engine.SpriteBatch.DrawString(menuFont, "to use Zombie Scope.", new Vector2(100, 300), Color.YellowGreen, 0f,
                          new Vector2(1, 1), 0.6f, SpriteEffects.None, 0);
 
                     }
@@ -441,13 +441,13 @@ namespace CityCondemend
                 }
 
                 Engine.SpriteBatch.DrawString(menuFont, GameScene.CurrentKill + "/" +
-                                                GameScene.TotalZombieToKill, new Vector2(175, moveScale), Color.Red);
+                                                GameScene.TotalZombieToKill, new Vector2(175, 100), Color.Red);
 
                 //Timing Mode
 
                 if (GameScene.gameMode == GameMode.WeekEndFun)
                 {
-                    Engine.SpriteBatch.Draw(batHudTexture, new Vector2(moveScale, 150), null, Color.White, 0f,
+                    Engine.SpriteBatch.Draw(batHudTexture, new Vector2(100, 150), null, Color.White, 0f,
                 new Vector2(0, 0), 0.5f, SpriteEffects.None, 0);
                     Engine.SpriteBatch.DrawString(menuFont, GameScene.CurrentBatKill + "/" +
                                              GameScene.TotalBatToKill, new Vector2(175, 150), Color.Red);
@@ -457,7 +457,7 @@ namespace CityCondemend
                     Engine.SpriteBatch.DrawString(timerFont, CurrentTime.ToString().Substring(0, 8), new Vector2(175, 150), Color.Red, 0f, Vector2.Zero, timerScale, SpriteEffects.None, 0);
                 }
                 //--
-                Engine.SpriteBatch.DrawString(menuFont, "" + Player.MoneyLeft, new Vector2(1050, moveScale), Color.Red);
+                Engine.SpriteBatch.DrawString(menuFont, "" + Player.MoneyLeft, new Vector2(1050, 100), Color.Red);
                 Engine.SpriteBatch.DrawString(menuFont, "" + GameScene.currentRound, new Vector2(1050, 150), Color.Red);
 
                 Player.DrawHealth();
@@ -877,7 +877,7 @@ if (gameState == GamePlayState.Award)
             if ((i + 1) % 5 == 0)
             {
                 awardXpos = 200;
-                awardYpos += moveScale;
+                awardYpos += 100;
             }
         }
     }

@@ -37,7 +37,7 @@ namespace CityCondemend
         {
             if (Engine.GamePadDevice.leftMotor > 0)
             {
-                Engine.GamePadDevice.leftMotor -= worldScale;
+                Engine.GamePadDevice.leftMotor -= 0.1f;
                 Engine.GamePadDevice.SetVibration(Engine.GamePadDevice.leftMotor, Engine.GamePadDevice.rightMotor);
 
             }
@@ -50,7 +50,7 @@ namespace CityCondemend
             }
             if (Engine.GamePadDevice.rightMotor > 0)
             {
-                Engine.GamePadDevice.rightMotor -= worldScale;
+                Engine.GamePadDevice.rightMotor -= 0.1f;
                 Engine.GamePadDevice.SetVibration(Engine.GamePadDevice.leftMotor, Engine.GamePadDevice.rightMotor);
             }
             else

@@ -347,7 +347,7 @@ namespace CityCondemend
                 roofTarget.targetBody.World = Matrix.CreateFromAxisAngle(new Vector3(0, 1, 0), roofTarget.targetBody.body.EulerRotation.Y) * Matrix.CreateRotationX(roofTarget.targetBody.body.EulerRotation.X) * Matrix.CreateRotationZ(roofTarget.targetBody.body.EulerRotation.Z) * Matrix.CreateScale(roofTarget.targetBody.body.Scale) * Matrix.CreateTranslation(roofTarget.targetBody.body.Position);
                 LoadEffect(roofTarget.targetBody.body.Model, ref roofTarget.targetBody.World, ref roofTarget.targetBody.sceneObject);
                 roofTarget.targetBody.sceneObject.Visibility = SynapseGaming.LightingSystem.Core.ObjectVisibility.None;
-                roofTarget.health = moveScale;
+                roofTarget.health = 100;
 
                 roofTarget.HealthBox = new SunburnObject();
                 roofTarget.HealthBox.body = new ValdaLor.GameObject(ref HealthtargetBody, Vector3.Zero, ValdaLor.BoundingBoxTypes.MovingBox);
@@ -406,7 +406,7 @@ namespace CityCondemend
                 }
                 else
                 {
-                    zombie.speed = ValdaLor.RandomVarClass.GetRandomFloat() / 2 * worldScale;
+                    zombie.speed = ValdaLor.RandomVarClass.GetRandomFloat() / 2 * 0.1f;
                     zombie.Body.AnimationController.Speed = 2.0f + zombie.speed;
                 }
                 zombie.Body.AnimationSceneObject.Visibility = SynapseGaming.LightingSystem.Core.ObjectVisibility.None;
@@ -1617,7 +1617,7 @@ namespace CityCondemend
             RoundBuilding2.lstBoundingBox.Add(tempBox.ConvertToFrustum());
 
             tempBoundingBox.Min = CustomVector3(0, 0, 0);
-            tempBoundingBox.Max = CustomVector3(8f, 64f, worldScale);
+            tempBoundingBox.Max = CustomVector3(8f, 64f, 0.1f);
 
             tempBox = BoundingOrientedBox.CreateFromBoundingBox(tempBoundingBox);
             tempBox.Orientation = CustomQuaternion(0, 0.7746f, 0, -0.615f);

@@ -60,7 +60,7 @@ namespace CityCondemend
                 if (messageScale < 1.3f)
                 {
                     //show end of round message
-                    messageScale += worldScale;
+                    messageScale += 0.1f;
 
                     if (messageScale >= 1.3f)
                     {

@@ -441,7 +441,7 @@ namespace CityCondemend
 											GameScene.roofTargets[i].targetBody.sceneObject.Visibility = ObjectVisibility.Rendered;
 											GameScene.roofTargets[i].targetBody.body.EulerRotation = new Vector3(0, ValdaLorUtilities.AngleTo(GameScene.roofTargets[i].targetBody.body.Position, Player.position).Y + MathHelper.ToRadians(180), 0);
 											GameScene.roofTargets[i].targetBody.UpdateWorld();
-											GameScene.roofTargets[i].health = moveScale;
+											GameScene.roofTargets[i].health = 100;
 											GameScene.roofTargets[i].healthTexPosition = ValdaLorUtilities.Convert3DTo2D(GameScene.roofTargets[i].targetBody.body.Position + new Vector3(0,5,0));
 											GameScene.roofTargets[i].SetUpHealth(0,0,50);
 										}
@@ -598,7 +598,7 @@ namespace CityCondemend
 									GameScene.zombies[i].Body.position = CustomVector3(RandomVarClass.GetRandomInt(-200, 200), 0, RandomVarClass.GetRandomInt(-200, 200));
 									GameScene.zombies[i].Body.PlayInLoop = true;
 									GameScene.zombies[i].Body.PlayAnimation("Walk", TimeSpan.FromSeconds(0));
-									GameScene.zombies[i].Body.speed = ( RandomVarClass.GetRandomFloat() / 2 * worldScale ) + 0.01f;
+									GameScene.zombies[i].Body.speed = ( RandomVarClass.GetRandomFloat() / 2 * 0.1f ) + 0.01f;
 									GameScene.zombies[i].currentFloor = 0;
 									GameScene.zombies[i].isDead = false;
 									GameScene.zombies[i].targetPosition = Vector3.Zero;

@@ -22,8 +22,6 @@ namespace CityCondemend
     /// </summary>
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
-        const float worldScale = 0.1f;
-        const float moveScale = 100;
         private const string userPreferencesFile = "UserPreferences.xml";
         #region Data Member
 
