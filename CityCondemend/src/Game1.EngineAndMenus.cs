@@ -26,7 +26,7 @@ namespace CityCondemend
             sceneInterface.ObjectManager.Submit(sceneObject);
         }
 
-        void Game2_VibrationChanged(object sender, EventArgs e)
+        void Game1_VibrationChanged(object sender, EventArgs e)
         {
             if (leftVibration!=0||rightVibration!=0)
             Engine.GamePadDevice.SetVibration(leftVibration, rightVibration);

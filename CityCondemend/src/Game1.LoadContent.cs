@@ -88,7 +88,7 @@ namespace CityCondemend
             blink_BatTex = Engine.Content.Load<Texture2D>("Content/PrestigeItems/zs_bat_v003");
             blink_FemaleTex = Engine.Content.Load<Texture2D>("Content/Textures/ladyIcon");
 
-            VibrationChanged += new EventHandler(Game2_VibrationChanged);
+            VibrationChanged += new EventHandler(Game1_VibrationChanged);
 
             videoPlayer = new VideoPlayer();
             myLogoVideo = Engine.Content.Load<Video>("Content/LogoVideo/logo_v001");

@@ -79,7 +79,7 @@ namespace CityCondemend
             set
             {
                 leftVibration = value;
-                if (VibrationChanged != null) Game2_VibrationChanged(null, EventArgs.Empty);
+                if (VibrationChanged != null) Game1_VibrationChanged(null, EventArgs.Empty);
             }
         }
 
@@ -92,7 +92,7 @@ namespace CityCondemend
             set
             {
                 rightVibration = value;
-                if (VibrationChanged != null) Game2_VibrationChanged(null, EventArgs.Empty);
+                if (VibrationChanged != null) Game1_VibrationChanged(null, EventArgs.Empty);
             }
         }
 
