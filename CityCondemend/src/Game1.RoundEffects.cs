@@ -46,7 +46,7 @@ namespace CityCondemend
 
         private void UpdateLighting()
         {
-            if (!tempBool)
+            if (!intensityFalling)
             {
                 if (intensity < maxIntensity)
                 {
@@ -54,7 +54,7 @@ namespace CityCondemend
                 }
                 else
                 {
-                    tempBool = true;
+                    intensityFalling = true;
                 }
             }
             else
@@ -65,7 +65,7 @@ namespace CityCondemend
                 }
                 else
                 {
-                    tempBool = false;
+                    intensityFalling = false;
                 }
             }
         }

@@ -231,7 +231,7 @@ namespace CityCondemend
 
         #endregion
 
-        bool tempBool;
+        bool intensityFalling;
         bool highScoreLoaded;
         CheckTime checkTimeSound = new CheckTime();
         Weapon currentWeapon;
