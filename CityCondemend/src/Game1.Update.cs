@@ -261,7 +261,7 @@ namespace CityCondemend
 									loadingContentThread = new Thread( delegate()
 										{
 											loadingContentThread.SetProcessorAffinity( 5 );
-											Exiting += delegate( object e, ExitingEventArgs f )
+											Exiting += delegate( object sender, ExitingEventArgs args )
 											{
 												if ( loadingContentThread != null )
 												{
@@ -416,17 +416,17 @@ namespace CityCondemend
 									}
 								}
 
-								int no = 0;
+								int noOfTargets = 0;
 								if ( GameScene.currentRound > 4 )
 								{
 									if ( GameScene.currentRound == 5 )
-										no = 5;
+										noOfTargets = 5;
 									else
-										no = 6;
+										noOfTargets = 6;
 								}
 								else
 								{
-									no = GameScene.ZombieBuilding;
+									noOfTargets = GameScene.ZombieBuilding;
 								}
 
 								for ( int i = 0; i < GameScene.roofTargets.Count; i++ )
@@ -436,7 +436,7 @@ namespace CityCondemend
 										GameScene.roofTargets[i].isDisplayedHealth = false;
 										GameScene.roofTargets[i].HealthBox.sceneObject.Visibility = ObjectVisibility.None;
 										
-										if ( i < no )
+										if ( i < noOfTargets )
 										{
 											GameScene.roofTargets[i].targetBody.sceneObject.Visibility = ObjectVisibility.Rendered;
 											GameScene.roofTargets[i].targetBody.body.EulerRotation = new Vector3(0, ValdaLorUtilities.AngleTo(GameScene.roofTargets[i].targetBody.body.Position, Player.position).Y + MathHelper.ToRadians(180), 0);
@@ -497,27 +497,27 @@ namespace CityCondemend
 									gameState = GamePlayState.DisplayRoundData;
 									levelManager.isPauseingEnabled = false;
 
-									int round = 0;
+									int prestigePointsEarned = 0;
 									if ( GameScene.EnableBreathing )
-										round += 100 * GameScene.currentRound;
+										prestigePointsEarned += 100 * GameScene.currentRound;
 									if ( GameScene.EnableOnlyHeadShotKill )
-										round += 100 * GameScene.currentRound;
+										prestigePointsEarned += 100 * GameScene.currentRound;
 									if ( GameScene.EnableBatAttack )
-										round += 100 * GameScene.currentRound;
+										prestigePointsEarned += 100 * GameScene.currentRound;
 
-									Player.prestigePoints += round;
+									Player.prestigePoints += prestigePointsEarned;
 
 									UpdateScoreData();
 
 									lstLevelEndData.Clear();
 									lstLevelEndData.Add("Round finished successfully");
-									lstLevelEndData.Add("Prestige Points Earned: " + round);
+									lstLevelEndData.Add("Prestige Points Earned: " + prestigePointsEarned);
 
 									if ( GameScene.gameMode == GameMode.Mission )
 									{
-										int achieve = ( int )CurrentTime.TotalSeconds * 10;
-										Player.MoneyLeft += achieve;
-										lstLevelEndData.Add("Time Bonus: $ " + achieve);
+										int timeBonus = ( int )CurrentTime.TotalSeconds * 10;
+										Player.MoneyLeft += timeBonus;
+										lstLevelEndData.Add("Time Bonus: $ " + timeBonus);
 									}
 
 									if ( GameScene.gameMode == GameMode.WeekEndFun )
