@@ -531,10 +531,10 @@ namespace CityCondemend
                                     if (GameScene.currentRound > 4)
                                     {
                                         if (GameScene.currentRound == 5)
-                                            GameScene.tempTarget = 5;
+                                            GameScene.noOfTargets = 5;
                                         else
-                                            GameScene.tempTarget = 6;
-                                        GameScene.lstBats[i].target = GameScene.roofTargets[RandomVarClass.GetRandomInt(0, GameScene.tempTarget)];
+                                            GameScene.noOfTargets = 6;
+                                        GameScene.lstBats[i].target = GameScene.roofTargets[RandomVarClass.GetRandomInt(0, GameScene.noOfTargets)];
                                     }
                                     else
                                     {

@@ -451,7 +451,7 @@ namespace CityCondemend
 
         public static float speedVariation;
 
-        public static int tempTarget;
+        public static int noOfTargets;
 
         public static void InitializeZombies(Zombie zombie)
         {
@@ -477,8 +477,8 @@ namespace CityCondemend
             {
                 if (currentRound > 4)
                 {
-                    if (currentRound == 5) tempTarget = 5; else tempTarget = 6;
-                    zombie.target = (Target)Zombie.lstDeliverenceTarget[RandomVarClass.GetRandomInt(1, tempTarget + 1)];
+                    if (currentRound == 5) noOfTargets = 5; else noOfTargets = 6;
+                    zombie.target = (Target)Zombie.lstDeliverenceTarget[RandomVarClass.GetRandomInt(1, noOfTargets + 1)];
                 }
                 else
                 {
@@ -489,8 +489,8 @@ namespace CityCondemend
             {
                 if (currentRound > 4)
                 {
-                    tempTarget = 4;
-                    zombie.target = (Target)RandomVarClass.GetRandomInt(1, tempTarget + 1);
+                    noOfTargets = 4;
+                    zombie.target = (Target)RandomVarClass.GetRandomInt(1, noOfTargets + 1);
                 }
                 else
                 {
