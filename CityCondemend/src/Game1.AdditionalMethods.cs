@@ -561,8 +561,7 @@ namespace CityCondemend
                         var distance = Player.sniperGun.bullet.ray.Intersects(GameScene.lstBats[i].Body.HeadSpear);
                         if (distance.HasValue)
                         {
-                            float distanceFromCamera = (float)distance.Value;
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distanceFromCamera;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance.Value;
                         }
 
                         GameScene.lstBats[i].isDead = true;

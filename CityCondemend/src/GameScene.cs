@@ -102,8 +102,7 @@ namespace CityCondemend
                     float? distance = Player.sniperGun.bullet.ray.Intersects(LargeBuilding1.lstRoofWalls[i]);
                     if (distance != null)
                     {
-                        float finalDistance = distance.Value;
-                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                     }
 
                     ShowBulletMark(tempPos);
@@ -182,8 +181,7 @@ namespace CityCondemend
                     float? distance = Player.sniperGun.bullet.ray.Intersects(LargeBuilding1.wall1);
                     if (distance != null)
                     {
-                        float finalDistance = distance.Value;
-                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction *  finalDistance);
+                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                     }
                     ShowBulletMark(tempPos);
                     Player.sniperGun.bullet.isActive = false;
@@ -218,8 +216,7 @@ namespace CityCondemend
                     float? distance = Player.sniperGun.bullet.ray.Intersects(LargeBuilding1.wall2);
                     if (distance != null)
                     {
-                        float finalDistance = distance.Value;
-                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                     }
                     ShowBulletMark(tempPos);
                     Player.sniperGun.bullet.isActive = false;
@@ -258,8 +255,7 @@ namespace CityCondemend
                     float? distance = Player.sniperGun.bullet.ray.Intersects(SmallBuilding1.wall);
                     if (distance != null)
                     {
-                        float finalDistance = distance.Value;
-                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                        tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                     }
                     ShowBulletMark(tempPos);
                     Player.sniperGun.bullet.isActive = false;
@@ -278,8 +274,7 @@ namespace CityCondemend
                         float? distance = Player.sniperGun.bullet.ray.Intersects(PlayerBuilding.lstBoundingBox[i]);
                         if (distance != null)
                         {
-                            float finalDistance = distance.Value;
-                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
@@ -352,8 +347,7 @@ namespace CityCondemend
                         float? distance = Player.sniperGun.bullet.ray.Intersects(RoundBuilding1.lstCheckForPlayerBoundingBox[i]);
                         if (distance != null)
                         {
-                            float finalDistance = distance.Value;
-                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
@@ -370,8 +364,7 @@ namespace CityCondemend
                         float? distance = Player.sniperGun.bullet.ray.Intersects(RoundBuilding1.lstBoundingBox[i]);
                         if (distance != null)
                         {
-                            float finalDistance = distance.Value;
-                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
@@ -392,8 +385,7 @@ namespace CityCondemend
                         float? distance = Player.sniperGun.bullet.ray.Intersects(RoundBuilding2.lstCheckForPlayerBoundingBox[i]);
                         if (distance != null)
                         {
-                            float finalDistance = distance.Value;
-                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
@@ -410,8 +402,7 @@ namespace CityCondemend
                         float? distance = Player.sniperGun.bullet.ray.Intersects(RoundBuilding2.lstBoundingBox[i]);
                         if (distance != null)
                         {
-                            float finalDistance = distance.Value;
-                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * finalDistance);
+                            tempPos = Player.sniperGun.body.Position + (Player.sniperGun.bullet.ray.Direction * distance.Value);
                         }
                         ShowBulletMark(tempPos);
                         Player.sniperGun.bullet.isActive = false;
