@@ -185,9 +185,8 @@ namespace CityCondemend
 
             //---
             //simple models-------------------Draw
-            foreach (Zombie zombie in GameScene.zombies)
+            foreach (Zombie z in GameScene.zombies)
             {
-                Zombie z = zombie;
                 if (z.Body.AnimationSceneObject.Visibility == ObjectVisibility.None)
                 {
                     continue;
@@ -201,9 +200,8 @@ namespace CityCondemend
                 }
             }
 
-            foreach (Zombie zombie in GameScene.fastZombies)
+            foreach (Zombie z in GameScene.fastZombies)
             {
-                Zombie z = zombie;
                 if (z.Body.AnimationSceneObject.Visibility == ObjectVisibility.None)
                 {
                     continue;
