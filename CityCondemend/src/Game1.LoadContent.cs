@@ -562,7 +562,7 @@ namespace CityCondemend
 
             LargeBuilding1.lstFloorHights = lst;
 
-            bool damp = false;
+            bool reversed = false;
 
             Vector3 p1, p2, p3;
             p1 = LargeBuilding1.point1;
@@ -575,25 +575,25 @@ namespace CityCondemend
 
             for (int i = 0; i < 6; i++)
             {
-                if (damp == false)
+                if (reversed == false)
                 {
                     p1 = LargeBuilding1.point1;
                     p2 = LargeBuilding1.point2;
                     p3 = LargeBuilding1.point3;
-                    damp = !damp;
+                    reversed = !reversed;
                 }
                 else
                 {
                     p1 = LargeBuilding1.point3;
                     p2 = LargeBuilding1.point2;
                     p3 = LargeBuilding1.point1;
-                    damp = !damp;
+                    reversed = !reversed;
 
                 }
 
                 float height;
                 p3.Y = height = LargeBuilding1.lstFloorHights[i];
-                p2.Y = height = height;
+                p2.Y = height;
                 p1.Y = height;
 
 
@@ -956,7 +956,7 @@ namespace CityCondemend
 
             lstIndicationPos[0] = SmallBuilding1.targetObj.targetBody.body.Position + new Vector3(0, 20, 0);
 
-            damp = false;
+            reversed = false;
 
             Vector3 p01, p02;
             p01 = SmallBuilding1.point1;
@@ -966,17 +966,17 @@ namespace CityCondemend
 
             for (int i = 0; i < 6; i++)
             {
-                if (damp == false)
+                if (reversed == false)
                 {
                     p01 = SmallBuilding1.point1;
                     p02 = SmallBuilding1.point2;
-                    damp = !damp;
+                    reversed = !reversed;
                 }
                 else
                 {
                     p01 = SmallBuilding1.point2;
                     p02 = SmallBuilding1.point1;
-                    damp = !damp;
+                    reversed = !reversed;
 
                 }
 
