@@ -527,14 +527,14 @@ namespace CityCondemend
             RoundBuilding1.maxRadius = 62;
             RoundBuilding1.initialAngle = 3.0f;
 
-            List<float> lst2 = new List<float>();
-            lst2.Add(1.35f);
-            lst2.Add(18.15f);
-            lst2.Add(33.9f);
-            lst2.Add(49.5f);
+            List<float> roundBuilding1FloorHeights = new List<float>();
+            roundBuilding1FloorHeights.Add(1.35f);
+            roundBuilding1FloorHeights.Add(18.15f);
+            roundBuilding1FloorHeights.Add(33.9f);
+            roundBuilding1FloorHeights.Add(49.5f);
 
-            lst2.Add(72.6f);
-            RoundBuilding1.lstFloorHights = lst2;
+            roundBuilding1FloorHeights.Add(72.6f);
+            RoundBuilding1.lstFloorHights = roundBuilding1FloorHeights;
 
             RoundBuilding1.roofDoorPos1 = new Vector3(816.1f, 72.6f, -391.8f);
             RoundBuilding1.roofDoorPos2 = new Vector3(877.3f, 72.6f, -301.86f);
@@ -552,15 +552,15 @@ namespace CityCondemend
 
 
 
-            List<float> lst = new List<float>();
-            lst.Add(1);
-            lst.Add(11);
-            lst.Add(21.5f);
-            lst.Add(31.5f);
-            lst.Add(42.5f);
-            lst.Add(52);
+            List<float> largeBuilding1FloorHeights = new List<float>();
+            largeBuilding1FloorHeights.Add(1);
+            largeBuilding1FloorHeights.Add(11);
+            largeBuilding1FloorHeights.Add(21.5f);
+            largeBuilding1FloorHeights.Add(31.5f);
+            largeBuilding1FloorHeights.Add(42.5f);
+            largeBuilding1FloorHeights.Add(52);
 
-            LargeBuilding1.lstFloorHights = lst;
+            LargeBuilding1.lstFloorHights = largeBuilding1FloorHeights;
 
             bool reversed = false;
 
@@ -830,14 +830,14 @@ namespace CityCondemend
             RoundBuilding2.maxRadius = 35;
             RoundBuilding2.initialAngle = 5.0f;
 
-            List<float> lst1 = new List<float>();
-            lst1.Add(1);
-            lst1.Add(18);
-            lst1.Add(34.1f);
-            lst1.Add(49.9f);
+            List<float> roundBuilding2FloorHeights = new List<float>();
+            roundBuilding2FloorHeights.Add(1);
+            roundBuilding2FloorHeights.Add(18);
+            roundBuilding2FloorHeights.Add(34.1f);
+            roundBuilding2FloorHeights.Add(49.9f);
 
-            lst1.Add(75.2f);
-            RoundBuilding2.lstFloorHights = lst1;
+            roundBuilding2FloorHeights.Add(75.2f);
+            RoundBuilding2.lstFloorHights = roundBuilding2FloorHeights;
             RoundBuilding2.roofDoorPos1 = new Vector3(-48.059f, 75.2f, 736.486f);
             #endregion
             #region skyBox
@@ -937,18 +937,18 @@ namespace CityCondemend
             SmallBuilding1.point1 = CustomVector3(428.126f, 0.9f, 38.2f);
             SmallBuilding1.point2 = CustomVector3(420.234f, 0.9f, 87.6f);
 
-            List<float> lst3 = new List<float>();
-            lst3.Add(0.9f);
-            lst3.Add(13);
-            lst3.Add(23.5f);
-            lst3.Add(34);
-            lst3.Add(44.5f);
+            List<float> smallBuilding1FloorHeights = new List<float>();
+            smallBuilding1FloorHeights.Add(0.9f);
+            smallBuilding1FloorHeights.Add(13);
+            smallBuilding1FloorHeights.Add(23.5f);
+            smallBuilding1FloorHeights.Add(34);
+            smallBuilding1FloorHeights.Add(44.5f);
 
-            lst3.Add(55);
+            smallBuilding1FloorHeights.Add(55);
 
 
 
-            SmallBuilding1.lstFloorHights = lst3;
+            SmallBuilding1.lstFloorHights = smallBuilding1FloorHeights;
 
             SmallBuilding1.lstDoors.Add((SmallBuilding1.point1 + SmallBuilding1.point2) / 2);
 
