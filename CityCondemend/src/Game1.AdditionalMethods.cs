@@ -531,10 +531,10 @@ namespace CityCondemend
                                     if (GameScene.currentRound > 4)
                                     {
                                         if (GameScene.currentRound == 5)
-                                            GameScene.tempTarget = 5;
+                                            GameScene.noOfTargets = 5;
                                         else
-                                            GameScene.tempTarget = 6;
-                                        GameScene.lstBats[i].target = GameScene.roofTargets[RandomVarClass.GetRandomInt(0, GameScene.tempTarget)];
+                                            GameScene.noOfTargets = 6;
+                                        GameScene.lstBats[i].target = GameScene.roofTargets[RandomVarClass.GetRandomInt(0, GameScene.noOfTargets)];
                                     }
                                     else
                                     {
@@ -561,8 +561,7 @@ namespace CityCondemend
                         var distance = Player.sniperGun.bullet.ray.Intersects(GameScene.lstBats[i].Body.HeadSpear);
                         if (distance.HasValue)
                         {
-                            float distanceFromCamera = (float)distance.Value;
-                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distanceFromCamera;
+                            tempPos = Player.sniperGun.body.Position + Player.sniperGun.bullet.ray.Direction * distance.Value;
                         }
 
                         GameScene.lstBats[i].isDead = true;

@@ -22,8 +22,6 @@ namespace CityCondemend
     /// </summary>
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
-        const float worldScale = 0.1f;
-        const float moveScale = 100;
         private const string userPreferencesFile = "UserPreferences.xml";
         #region Data Member
 
@@ -81,7 +79,7 @@ namespace CityCondemend
             set
             {
                 leftVibration = value;
-                if (VibrationChanged != null) Game2_VibrationChanged(null, EventArgs.Empty);
+                if (VibrationChanged != null) Game1_VibrationChanged(null, EventArgs.Empty);
             }
         }
 
@@ -94,7 +92,7 @@ namespace CityCondemend
             set
             {
                 rightVibration = value;
-                if (VibrationChanged != null) Game2_VibrationChanged(null, EventArgs.Empty);
+                if (VibrationChanged != null) Game1_VibrationChanged(null, EventArgs.Empty);
             }
         }
 
@@ -233,7 +231,7 @@ namespace CityCondemend
 
         #endregion
 
-        bool tempBool;
+        bool intensityFalling;
         bool highScoreLoaded;
         CheckTime checkTimeSound = new CheckTime();
         Weapon currentWeapon;
