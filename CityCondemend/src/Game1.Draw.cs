@@ -408,7 +408,7 @@ namespace CityCondemend
                 if (GameScene.ChangeWeaponControlShown == false && Player.lstAvailableWeapons.Count>1)
                 {
                     rect.X = Engine.SafeArea.Center.X -150;
-                    rect.Y = Engine.SafeArea.Top + 10; ;
+                    rect.Y = Engine.SafeArea.Top + 10;
                     rect.Width = 40;
                     rect.Height = 40;
                     Engine.SpriteBatch.Draw(buttonTexture_DPad, rect, Color.White);
