@@ -53,7 +53,7 @@ namespace ValdaLor {
         Vector2 initialtextPos;
         Vector2 currentPos;
 
-        Color color1;
+        Color textColor;
         Color color2;
 
         #endregion
@@ -253,11 +253,10 @@ namespace ValdaLor {
             }
         }
 
-        public void SetParameters(string theDisplayText, Vector2 pos, Color color1, Color color2) {
-            // Only the text and the first colour are kept; the first colour is used for the
-            // string.
+        public void SetParameters(string theDisplayText, Vector2 pos, Color textColor, Color color2) {
+            // Only the text and the colours are kept; textColor is used for the string.
             text = theDisplayText;
-            this.color1 = color1;
+            this.textColor = textColor;
             this.color2 = color2;
         }
 
@@ -270,7 +269,7 @@ namespace ValdaLor {
                 } else
                     spriteBatch.Draw(locBackground, windowPosition, Color.Silver);
 
-                spriteBatch.DrawString(locFont, text, currentPos, color1);
+                spriteBatch.DrawString(locFont, text, currentPos, textColor);
             }
         }
 
