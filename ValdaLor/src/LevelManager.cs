@@ -225,9 +225,8 @@ namespace ValdaLor
         {
             levels.Add(level);
             levelAgents.Add(new LevelAgent(level));
-            int index = level.Index;
             if (currentLevelAgent == null)
-                currentLevelAgent = ValdaLorUtilities.Find(levelAgents, la => la.level.Index == index);
+                currentLevelAgent = ValdaLorUtilities.Find(levelAgents, la => la.level.Index == level.Index);
             if (levelMenu != null)
             {
                 levelMenu.Add(level.ToString());
