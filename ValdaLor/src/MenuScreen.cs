@@ -155,7 +155,7 @@ namespace ValdaLor
         HighScoreData highScoreData;
         public bool isStaticPage;
         private string bodyText;
-        private string tempData = string.Empty;
+        private string scoreText = string.Empty;
         private Vector2 txtPos;
         private SpriteBatch menuSpriteBatch;
 
@@ -1097,16 +1097,16 @@ namespace ValdaLor
                             {
                                 Engine.SpriteBatch.DrawString(spriteFont, highScoreData.PlayerName[i], pos, Color.White, 0, new Vector2(0, 0), this.scaleFont, SpriteEffects.None, 0);
                                 pos.X = pos.X + 300;
-                                tempData = highScoreData.Easy[i].ToString();
-                                Engine.SpriteBatch.DrawString(spriteFont, tempData, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
+                                scoreText = highScoreData.Easy[i].ToString();
+                                Engine.SpriteBatch.DrawString(spriteFont, scoreText, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
                                 pos.X = pos.X + 200;
-                                tempData = highScoreData.Medium[i].ToString();
-                                Engine.SpriteBatch.DrawString(spriteFont, tempData, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
+                                scoreText = highScoreData.Medium[i].ToString();
+                                Engine.SpriteBatch.DrawString(spriteFont, scoreText, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
                                 pos.X = pos.X + 150;
-                                tempData = highScoreData.Difficult[i].ToString();
-                                Engine.SpriteBatch.DrawString(spriteFont, tempData, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
+                                scoreText = highScoreData.Difficult[i].ToString();
+                                Engine.SpriteBatch.DrawString(spriteFont, scoreText, pos, Color.White, 0, new Vector2(0, 0), this.scaleFont * 1f, SpriteEffects.None, 0);
                                 pos.X = pos.X + 200;
-                                tempData = highScoreData.Level[i].ToString();
+                                scoreText = highScoreData.Level[i].ToString();
                                 Engine.SpriteBatch.DrawString(spriteFont, highScoreData.Level[i].ToString(), pos, Color.White, 0, new Vector2(0, 0), this.scaleFont, SpriteEffects.None, 0);
                                 pos.Y = pos.Y + 50;
                                 pos.X = 100;
