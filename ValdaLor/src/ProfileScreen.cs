@@ -74,20 +74,20 @@ namespace ValdaLor
 			if (oldName != "Player1" && newName != "Player1")
 			{
 				ProfileData playerProfiles = (ProfileData)GlobalVariablePool.GetValue("ProfileData");
-				HighScoreData data = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
+				HighScoreData highScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
 				int index = playerProfiles.PlayerName.IndexOf(oldName);
 				if (index != -1)
 				{
 					playerProfiles.PlayerName[index] = newName;
 				}
-				for (int i = 0; i < data.PlayerName.Length; i++)
+				for (int i = 0; i < highScoreData.PlayerName.Length; i++)
 				{
-					if (data.PlayerName[i] == oldName)
+					if (highScoreData.PlayerName[i] == oldName)
 					{
-						data.PlayerName[i] = newName;
+						highScoreData.PlayerName[i] = newName;
 					}
 				}
-				GlobalVariablePool.SetValue("HighScoreData", data);
+				GlobalVariablePool.SetValue("HighScoreData", highScoreData);
 				GlobalVariablePool.SetValue("ProfileData", playerProfiles);
 			}
 			else
