@@ -310,25 +310,25 @@ namespace ValdaLor
             radius = rotateAroundAxis == RotationAxis.AxisX ? new Vector2(circlingPoint.Y - circlingCenter.Y, circlingPoint.Z - circlingCenter.Z).Length()
                 : rotateAroundAxis == RotationAxis.AxisY ? new Vector2(circlingPoint.X - circlingCenter.X, circlingPoint.Z - circlingCenter.Z).Length()
                 : new Vector2(circlingPoint.X - circlingCenter.X, circlingPoint.Y - circlingCenter.Y).Length();
-            float yAng, zAng;
+            float offsetX, offsetZ;
 
             if (rotateAroundAxis == RotationAxis.AxisY)
             {
                 initialAngle = (float)Math.Acos((circlingPoint.X - circlingCenter.X) / radius);
-                yAng = circlingPoint.X - circlingCenter.X;
-                zAng = circlingPoint.Z - circlingCenter.Z;
-                if (zAng < 0) initialAngle = -initialAngle;
+                offsetX = circlingPoint.X - circlingCenter.X;
+                offsetZ = circlingPoint.Z - circlingCenter.Z;
+                if (offsetZ < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 
-            float xAng;
+            float offsetY;
             // x
             if (rotateAroundAxis == RotationAxis.AxisX)
             {
                 initialAngle = (float)Math.Acos((circlingPoint.Y - circlingCenter.Y) / radius);
-                xAng = circlingPoint.Y - circlingCenter.Y;
-                zAng = circlingPoint.Z - circlingCenter.Z;
-                if (zAng < 0) initialAngle = -initialAngle;
+                offsetY = circlingPoint.Y - circlingCenter.Y;
+                offsetZ = circlingPoint.Z - circlingCenter.Z;
+                if (offsetZ < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 
@@ -336,9 +336,9 @@ namespace ValdaLor
             if (rotateAroundAxis == RotationAxis.AxisZ)
             {
                 initialAngle = (float)Math.Acos((circlingPoint.X - circlingCenter.X) / radius);
-                xAng = circlingPoint.Y - circlingCenter.Y;
-                yAng = circlingPoint.X - circlingCenter.X;
-                if (xAng < 0) initialAngle = -initialAngle;
+                offsetY = circlingPoint.Y - circlingCenter.Y;
+                offsetX = circlingPoint.X - circlingCenter.X;
+                if (offsetY < 0) initialAngle = -initialAngle;
                 if (initialAngle < 0) initialAngle += 6.28f;
             }
 
