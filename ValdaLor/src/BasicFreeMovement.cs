@@ -125,11 +125,11 @@ namespace ValdaLor
         /// Current facing angle about Z for 2D objects; it is fed back into the turn functions
         /// every frame, so turning accumulates across updates.
         /// </summary>
-        private float zRotationIncr = 0.0f; // 2d rotation
+        private float zRotation = 0.0f; // 2d rotation
         /// <summary>
-        /// Facing angle about Y for 3D objects, used the same way as zRotationIncr.
+        /// Facing angle about Y for 3D objects, used the same way as zRotation.
         /// </summary>
-        private float yRotationIncr = 0.0f; // 3d rotation
+        private float yRotation = 0.0f; // 3d rotation
 
         /// <summary>
         /// Set by Fire and SetParameters; while it is true, the next FireAway update moves the
@@ -377,22 +377,22 @@ namespace ValdaLor
                     // If 2d, wander computation
                     if (sceneObject.ComponentType == ComponentType.Type2D)
                     {
-                        // Turns zRotationIncr toward the drifted wanderDirection by at most
+                        // Turns zRotation toward the drifted wanderDirection by at most
                         // turnSpeed; the heading below follows that angle, not wanderDirection
                         // itself.
-                        Wander2D(sceneObject.Position, ref wanderDirection, ref zRotationIncr, turnSpeed);
+                        Wander2D(sceneObject.Position, ref wanderDirection, ref zRotation, turnSpeed);
 
                         // An angle of 0 heads along +X, and π/2 heads along +Y.
-                        heading = new Vector3((float)Math.Cos(zRotationIncr),
-                                 (float)Math.Sin(zRotationIncr), 0);
+                        heading = new Vector3((float)Math.Cos(zRotation),
+                                 (float)Math.Sin(zRotation), 0);
                     } // Else 3d wander computation
                     else
                     {
-                        Wander3D(sceneObject.Position, ref wanderDirection, ref yRotationIncr, turnSpeed);
+                        Wander3D(sceneObject.Position, ref wanderDirection, ref yRotation, turnSpeed);
 
                         // An angle of 0 gives the heading (1, 0, 0); with speed 2, the object then
                         // moves 2 units along X this update.
-                        heading = new Vector3((float)Math.Cos(yRotationIncr), 0.0f, -(float)Math.Sin(yRotationIncr));
+                        heading = new Vector3((float)Math.Cos(yRotation), 0.0f, -(float)Math.Sin(yRotation));
                     }
 
                     sceneObject.Position += heading * speed; // Apply new position based on heading and speed
@@ -413,15 +413,15 @@ namespace ValdaLor
                     {
                         // 2D chasing steers gradually, so the object curves toward the target at a
                         // rate limited by turnSpeed instead of snapping toward it.
-                        zRotationIncr = TurnToFace2D(sceneObject.Position, chasingPosition, zRotationIncr,
+                        zRotation = TurnToFace2D(sceneObject.Position, chasingPosition, zRotation,
                             turnSpeed);
-                        heading = new Vector3((float)Math.Cos(zRotationIncr),
-                                 (float)Math.Sin(zRotationIncr), 0);
+                        heading = new Vector3((float)Math.Cos(zRotation),
+                                 (float)Math.Sin(zRotation), 0);
                         sceneObject.Position += heading * speed;
                     }
                     else // Move to chasing direction
                     {
-                        // 3D chasing does not use yRotationIncr: it moves straight toward the
+                        // 3D chasing does not use yRotation: it moves straight toward the
                         // chasing position by speed per update, with no turn limit, and stays put
                         // once it stands on it.
                         Vector3 direction3D = chasingPosition - sceneObject.Position;
@@ -453,16 +453,16 @@ namespace ValdaLor
                             // The object turns toward the point by up to turnSpeed, and the
                             // subtraction below then moves it backward along that heading, so it
                             // backs away while facing the threat.
-                            zRotationIncr = TurnToFace2D(sceneObject.Position, evadingPosition, zRotationIncr,
+                            zRotation = TurnToFace2D(sceneObject.Position, evadingPosition, zRotation,
                                 turnSpeed);
-                            heading = new Vector3((float)Math.Cos(zRotationIncr),
-                                     (float)Math.Sin(zRotationIncr), 0);
+                            heading = new Vector3((float)Math.Cos(zRotation),
+                                     (float)Math.Sin(zRotation), 0);
                         }
                         else
                         {
-                            yRotationIncr = TurnToFace3D(sceneObject.Position, evadingPosition, yRotationIncr,
+                            yRotation = TurnToFace3D(sceneObject.Position, evadingPosition, yRotation,
                                 turnSpeed);
-                            heading = new Vector3((float)Math.Cos(yRotationIncr), 0.0f, -(float)Math.Sin(yRotationIncr));
+                            heading = new Vector3((float)Math.Cos(yRotation), 0.0f, -(float)Math.Sin(yRotation));
                         }
 
                         sceneObject.Position -= heading * speed; // Move away from evading direction
@@ -475,16 +475,16 @@ namespace ValdaLor
                             // Outside the range, the object wanders as in the Wander state, using
                             // the same wanderDirection and angle fields, so its path stays
                             // continuous when it switches between fleeing and wandering.
-                            Wander2D(sceneObject.Position, ref wanderDirection, ref zRotationIncr, turnSpeed);
+                            Wander2D(sceneObject.Position, ref wanderDirection, ref zRotation, turnSpeed);
 
-                            heading = new Vector3((float)Math.Cos(zRotationIncr),
-                                     (float)Math.Sin(zRotationIncr), 0);
+                            heading = new Vector3((float)Math.Cos(zRotation),
+                                     (float)Math.Sin(zRotation), 0);
                         }
                         else // Wander 3d object
                         {
-                            Wander3D(sceneObject.Position, ref wanderDirection, ref yRotationIncr, turnSpeed);
+                            Wander3D(sceneObject.Position, ref wanderDirection, ref yRotation, turnSpeed);
 
-                            heading = new Vector3((float)Math.Cos(yRotationIncr), 0.0f, -(float)Math.Sin(yRotationIncr));
+                            heading = new Vector3((float)Math.Cos(yRotation), 0.0f, -(float)Math.Sin(yRotation));
                         }
 
                         sceneObject.Position += heading * speed; // Move to object heading
