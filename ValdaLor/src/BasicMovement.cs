@@ -59,8 +59,8 @@ namespace ValdaLor
         Matrix rotationMatrix;
         Vector3 forwardOffset = new Vector3(1.0f, 0.0f, 0.0f);
         Vector3 rightOffset = new Vector3(0.0f, 0.0f, 1.0f);
-        float yRotIncr;
-        float zRotIncr;
+        float yRotation;
+        float zRotation;
 
         KeyboardDevice keyBoard;
         GamepadDevice gamePad;
@@ -89,8 +89,8 @@ namespace ValdaLor
         {
             this.sceneObject = sceneObject;
             this.originalEulerRotation = sceneObject.EulerRotation;
-            yRotIncr = sceneObject.EulerRotation.Y;
-            zRotIncr = sceneObject.EulerRotation.Z;
+            yRotation = sceneObject.EulerRotation.Y;
+            zRotation = sceneObject.EulerRotation.Z;
             safePosition = sceneObject.Position;
             keyBoard = Engine.Services.GetService<KeyboardDevice>();
 
@@ -121,8 +121,8 @@ namespace ValdaLor
         #region Set Default On/Up Rotation
         public void SetDefaultRotation()
         {
-            yRotIncr = originalEulerRotation.Y;
-            zRotIncr = originalEulerRotation.Z;
+            yRotation = originalEulerRotation.Y;
+            zRotation = originalEulerRotation.Z;
         }
         #endregion
 
@@ -151,8 +151,8 @@ namespace ValdaLor
                 {
                     sceneObject.Position = newPosition; 
                 }
-                SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotIncr),
-                                                                Util.WrapAngle(zRotIncr));
+                SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotation),
+                                                                Util.WrapAngle(zRotation));
             }
             if (camera != null)
             {
@@ -188,13 +188,13 @@ namespace ValdaLor
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickLeft))
                     {
-                        yRotIncr += rotationSpeed;
+                        yRotation += rotationSpeed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickRight))
                     {
-                        yRotIncr -= rotationSpeed;
+                        yRotation -= rotationSpeed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
 
@@ -202,9 +202,9 @@ namespace ValdaLor
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickUp))
                     {
                         if (!Engine.InvertY)
-                            zRotIncr += rotationSpeed*0.6f;
+                            zRotation += rotationSpeed*0.6f;
                         else
-                            zRotIncr -= rotationSpeed * 0.6f;
+                            zRotation -= rotationSpeed * 0.6f;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
               
@@ -213,9 +213,9 @@ namespace ValdaLor
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickDown))
                     {
                         if (!Engine.InvertY)
-                            zRotIncr -= rotationSpeed*0.6f;
+                            zRotation -= rotationSpeed*0.6f;
                         else
-                            zRotIncr += rotationSpeed * 0.6f;
+                            zRotation += rotationSpeed * 0.6f;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                     
@@ -252,35 +252,35 @@ namespace ValdaLor
                         tempPosition -= (heading * speed);
                         Engine.TriggerJob = TriggerJob.Off;
                     }
-                    zRotIncr = MathHelper.Clamp(zRotIncr, -Util.PIOVER4, Util.PIOVER4);
-                    SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotIncr), Util.WrapAngle(zRotIncr));
+                    zRotation = MathHelper.Clamp(zRotation, -Util.PIOVER4, Util.PIOVER4);
+                    SceneObject.EulerRotation = new Vector3(0.0f, Util.WrapAngle(yRotation), Util.WrapAngle(zRotation));
                 }
                 else
                 {                 
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickLeft))
                     {
-                        zRotIncr += rotationSpeed;
+                        zRotation += rotationSpeed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickRight))
                     {
-                        zRotIncr -= rotationSpeed;
+                        zRotation -= rotationSpeed;
                         Engine.TriggerJob =TriggerJob.Off;
                     }
 
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Up)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickUp))
                     {
-                        heading = new Vector3((float)Math.Cos(zRotIncr), (float)Math.Sin(zRotIncr), 0.0f);
+                        heading = new Vector3((float)Math.Cos(zRotation), (float)Math.Sin(zRotation), 0.0f);
                         tempPosition += heading * speed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
                     if (keyBoard.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Down)
                         || Engine.GamePadDevice.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightThumbstickDown))
                     {
-                        heading = new Vector3((float)Math.Cos(zRotIncr), (float)Math.Sin(zRotIncr), 0.0f);
+                        heading = new Vector3((float)Math.Cos(zRotation), (float)Math.Sin(zRotation), 0.0f);
                         tempPosition -= heading * speed;
                         Engine.TriggerJob = TriggerJob.Off;
                     }
