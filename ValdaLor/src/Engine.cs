@@ -73,7 +73,7 @@ namespace ValdaLor
 
         static bool loggerEnabled;
         static bool drawingSpriteVisible;
-        static bool hUDEnabled;
+        static bool hudEnabled;
 
         static TriggerStates triggerState = TriggerStates.None;
         static TriggerJob triggerJob = TriggerJob.Off;
@@ -255,8 +255,8 @@ namespace ValdaLor
         /// </summary>
         public static bool HUDEnabled
         {
-            get { return hUDEnabled; }
-            set { hUDEnabled = value; }
+            get { return hudEnabled; }
+            set { hudEnabled = value; }
         }
 
         /// <summary>
