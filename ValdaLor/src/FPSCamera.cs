@@ -34,7 +34,7 @@ namespace ValdaLor
         /// put back here when a collision is found.
         /// </summary>
         Vector3 safePosition;
-        BoundingBox cbb;
+        BoundingBox cameraBox;
 
         /// <summary>
         /// An all-zero box (the default) means no custom limit, and Update then clamps to the
@@ -126,16 +126,16 @@ namespace ValdaLor
 
         /// <summary>
         /// Returns true at the first target whose bounding box overlaps the given box, and false
-        /// when no target overlaps; the parameter hides the cbb field.
+        /// when no target overlaps; the parameter hides the cameraBox field.
         /// </summary>
-        public bool VerifyCollision(BoundingBox cbb)
+        public bool VerifyCollision(BoundingBox cameraBox)
         {
             if (targetObjects != null)
             {
                 targetObjCount = targetObjects.Count;
                 for (int i = 0; i < targetObjCount; i++)
                 {
-                    if (ValdaLorUtilities.TestCollisionBoundingBoxes(cbb, targetObjects[i].BoundingBox))
+                    if (ValdaLorUtilities.TestCollisionBoundingBoxes(cameraBox, targetObjects[i].BoundingBox))
                     {
                         return true;
                     }
@@ -158,9 +158,9 @@ namespace ValdaLor
 
             // A cube 10 units on each side around the camera's position from the previous frame;
             // it is tested before the camera moves to follow the object.
-            cbb = new BoundingBox(Position - new Vector3(5, 5f, 5), Position + new Vector3(5, 5, 5));
+            cameraBox = new BoundingBox(Position - new Vector3(5, 5f, 5), Position + new Vector3(5, 5, 5));
 
-            isCollidingWithTargets = VerifyCollision(cbb);
+            isCollidingWithTargets = VerifyCollision(cameraBox);
 
             if (isCollidingWithTargets)
             {
