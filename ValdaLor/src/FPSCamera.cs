@@ -197,27 +197,27 @@ namespace ValdaLor
             // = 120 with a maximum of 100 becomes 100.
             if (fpsBoundary.Min == Vector3.Zero && fpsBoundary.Max == Vector3.Zero)
             {
-                tempVec = Position;
+                clampedPosition = Position;
 
-                tempVec.X = MathHelper.Clamp(tempVec.X, minPos.X, maxPos.X);
-                tempVec.Y = MathHelper.Clamp(tempVec.Y, minPos.Y, maxPos.Y);
-                tempVec.Z = MathHelper.Clamp(tempVec.Z, minPos.Z, maxPos.Z);
+                clampedPosition.X = MathHelper.Clamp(clampedPosition.X, minPos.X, maxPos.X);
+                clampedPosition.Y = MathHelper.Clamp(clampedPosition.Y, minPos.Y, maxPos.Y);
+                clampedPosition.Z = MathHelper.Clamp(clampedPosition.Z, minPos.Z, maxPos.Z);
 
-                Position = tempVec;
+                Position = clampedPosition;
             }
             else
             {
-                tempVec = Position;
-                tempVec.X = MathHelper.Clamp(tempVec.X, fpsBoundary.Min.X, fpsBoundary.Max.X);
-                tempVec.Y = MathHelper.Clamp(tempVec.Y, fpsBoundary.Min.Y, fpsBoundary.Max.Y);
-                tempVec.Z = MathHelper.Clamp(tempVec.Z, fpsBoundary.Min.Z, fpsBoundary.Max.Z);
-                Position = tempVec;
+                clampedPosition = Position;
+                clampedPosition.X = MathHelper.Clamp(clampedPosition.X, fpsBoundary.Min.X, fpsBoundary.Max.X);
+                clampedPosition.Y = MathHelper.Clamp(clampedPosition.Y, fpsBoundary.Min.Y, fpsBoundary.Max.Y);
+                clampedPosition.Z = MathHelper.Clamp(clampedPosition.Z, fpsBoundary.Min.Z, fpsBoundary.Max.Z);
+                Position = clampedPosition;
             }
         }
         /// <summary>
         /// Scratch vector used by the clamping steps above.
         /// </summary>
-        Vector3 tempVec;
+        Vector3 clampedPosition;
 
         public override void Dispose()
         {
