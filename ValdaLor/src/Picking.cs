@@ -30,7 +30,7 @@ namespace ValdaLor
         Ray myRay = new Ray();
 
         //GameObject
-        GameObject tempGameObj;
+        GameObject gameObject;
 
         //Mouse 3D Position
         Vector3 mousePosition = new Vector3();
@@ -117,10 +117,10 @@ namespace ValdaLor
             if (currentState == ButtonState.Released && previousState == ButtonState.Pressed)
             {
                 pickedObject = PickObject(Mouse.GetState(), previousState);
-                tempGameObj = pickedObject as GameObject;
-                if (tempGameObj != null)
+                gameObject = pickedObject as GameObject;
+                if (gameObject != null)
                 {
-                    pickedObject = tempGameObj;
+                    pickedObject = gameObject;
                 }
                 else
                 {
@@ -142,16 +142,16 @@ namespace ValdaLor
                 float nearestDist = float.MaxValue;
                 for (int i = 0; i < numGameComps; i++)
                 {
-                    tempGameObj = lScreen.components[i] as GameObject;
-                    if (tempGameObj != null)
+                    gameObject = lScreen.components[i] as GameObject;
+                    if (gameObject != null)
                     {
-                        BoundingBox boundingBox = tempGameObj.BoundingBox;
+                        BoundingBox boundingBox = gameObject.BoundingBox;
                         myRay.Intersects(ref boundingBox, out dist);
 
                         //If Object selected and nearer than those before it
                         if (dist.HasValue && dist.Value < nearestDist)
                         {                            
-                                nearestObj = tempGameObj;
+                                nearestObj = gameObject;
                                 nearestDist = dist.Value;
                         }
                     }
