@@ -384,10 +384,8 @@ namespace ValdaLor
             // Centres the safe area on the viewport. For example, a 1280x720 viewport with a
             // 1152x648 safe area gives a Y offset of (720-648)/2 = 36 and an X offset of
             // (1280-1152)/2 = 64.
-            int YOffset = (graphicsDevice.Viewport.Height - safeArea.Height) / 2;
-            safeArea.Y = YOffset;
-            int XOffset = (graphicsDevice.Viewport.Width - safeArea.Width) / 2;
-            safeArea.X = XOffset;
+            safeArea.Y = (graphicsDevice.Viewport.Height - safeArea.Height) / 2;
+            safeArea.X = (graphicsDevice.Viewport.Width - safeArea.Width) / 2;
             EventManager.SetUp();
 
         }
