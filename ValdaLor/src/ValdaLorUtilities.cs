@@ -396,8 +396,7 @@ namespace ValdaLor
         {
             camera = Engine.Services.GetService<Camera>();
             cameraBoudingFrustum = new BoundingFrustum(camera.ViewMatrix * camera.ProjectionMatrix);
-            ContainmentType contains = cameraBoudingFrustum.Contains(localBoundingBox);
-            if (contains != ContainmentType.Disjoint)
+            if (cameraBoudingFrustum.Contains(localBoundingBox) != ContainmentType.Disjoint)
             {
                 return true;
             }
@@ -416,8 +415,7 @@ namespace ValdaLor
         {
             camera = Engine.Services.GetService<Camera>();
             cameraBoudingFrustum = new BoundingFrustum(camera.ViewMatrix * camera.ProjectionMatrix);
-            ContainmentType contains = cameraBoudingFrustum.Contains(point);
-            if (contains != ContainmentType.Disjoint)
+            if (cameraBoudingFrustum.Contains(point) != ContainmentType.Disjoint)
             {
                 return true;
             }
@@ -436,8 +434,7 @@ namespace ValdaLor
         {
             camera = Engine.Services.GetService<Camera>();
             BoundingFrustum cameraBoudingFrustum = new BoundingFrustum(camera.ViewMatrix * camera.ProjectionMatrix);
-            ContainmentType contains = cameraBoudingFrustum.Contains(localBoundingSphere);
-            if (contains != ContainmentType.Disjoint)
+            if (cameraBoudingFrustum.Contains(localBoundingSphere) != ContainmentType.Disjoint)
             {
                 return true;
             }
