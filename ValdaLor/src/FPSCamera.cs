@@ -34,7 +34,7 @@ namespace ValdaLor
         /// put back here when a collision is found.
         /// </summary>
         Vector3 safePosition;
-        BoundingBox cbb;
+        BoundingBox cameraBox;
 
         /// <summary>
         /// An all-zero box (the default) means no custom limit, and Update then clamps to the
@@ -126,16 +126,16 @@ namespace ValdaLor
 
         /// <summary>
         /// Returns true at the first target whose bounding box overlaps the given box, and false
-        /// when no target overlaps; the parameter hides the cbb field.
+        /// when no target overlaps; the parameter hides the cameraBox field.
         /// </summary>
-        public bool VerifyCollision(BoundingBox cbb)
+        public bool VerifyCollision(BoundingBox cameraBox)
         {
             if (targetObjects != null)
             {
                 targetObjCount = targetObjects.Count;
                 for (int i = 0; i < targetObjCount; i++)
                 {
-                    if (ValdaLorUtilities.TestCollisionBoundingBoxes(cbb, targetObjects[i].BoundingBox))
+                    if (ValdaLorUtilities.TestCollisionBoundingBoxes(cameraBox, targetObjects[i].BoundingBox))
                     {
                         return true;
                     }
@@ -158,9 +158,9 @@ namespace ValdaLor
 
             // A cube 10 units on each side around the camera's position from the previous frame;
             // it is tested before the camera moves to follow the object.
-            cbb = new BoundingBox(Position - new Vector3(5, 5f, 5), Position + new Vector3(5, 5, 5));
+            cameraBox = new BoundingBox(Position - new Vector3(5, 5f, 5), Position + new Vector3(5, 5, 5));
 
-            isCollidingWithTargets = VerifyCollision(cbb);
+            isCollidingWithTargets = VerifyCollision(cameraBox);
 
             if (isCollidingWithTargets)
             {
@@ -197,27 +197,27 @@ namespace ValdaLor
             // = 120 with a maximum of 100 becomes 100.
             if (fpsBoundary.Min == Vector3.Zero && fpsBoundary.Max == Vector3.Zero)
             {
-                tempVec = Position;
+                clampedPosition = Position;
 
-                tempVec.X = MathHelper.Clamp(tempVec.X, minPos.X, maxPos.X);
-                tempVec.Y = MathHelper.Clamp(tempVec.Y, minPos.Y, maxPos.Y);
-                tempVec.Z = MathHelper.Clamp(tempVec.Z, minPos.Z, maxPos.Z);
+                clampedPosition.X = MathHelper.Clamp(clampedPosition.X, minPos.X, maxPos.X);
+                clampedPosition.Y = MathHelper.Clamp(clampedPosition.Y, minPos.Y, maxPos.Y);
+                clampedPosition.Z = MathHelper.Clamp(clampedPosition.Z, minPos.Z, maxPos.Z);
 
-                Position = tempVec;
+                Position = clampedPosition;
             }
             else
             {
-                tempVec = Position;
-                tempVec.X = MathHelper.Clamp(tempVec.X, fpsBoundary.Min.X, fpsBoundary.Max.X);
-                tempVec.Y = MathHelper.Clamp(tempVec.Y, fpsBoundary.Min.Y, fpsBoundary.Max.Y);
-                tempVec.Z = MathHelper.Clamp(tempVec.Z, fpsBoundary.Min.Z, fpsBoundary.Max.Z);
-                Position = tempVec;
+                clampedPosition = Position;
+                clampedPosition.X = MathHelper.Clamp(clampedPosition.X, fpsBoundary.Min.X, fpsBoundary.Max.X);
+                clampedPosition.Y = MathHelper.Clamp(clampedPosition.Y, fpsBoundary.Min.Y, fpsBoundary.Max.Y);
+                clampedPosition.Z = MathHelper.Clamp(clampedPosition.Z, fpsBoundary.Min.Z, fpsBoundary.Max.Z);
+                Position = clampedPosition;
             }
         }
         /// <summary>
         /// Scratch vector used by the clamping steps above.
         /// </summary>
-        Vector3 tempVec;
+        Vector3 clampedPosition;
 
         public override void Dispose()
         {
