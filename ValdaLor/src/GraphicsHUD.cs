@@ -234,14 +234,14 @@ namespace ValdaLor
         {
             // Width of the name in the current font, which must already be set. With X = 10 and a
             // name 80 pixels wide, the value starts at 10 + 80 + 20 = 110.
-            float offset = font.MeasureString(name).X;
+            float nameWidth = font.MeasureString(name).X;
 
             Entry newEntry = new Entry();
             newEntry.texture = null;
             newEntry.entryTexture = null;
             newEntry.value = displayedValue;
             newEntry.keyPos = new Vector2(tempRect.X, yIncr);
-            newEntry.position = new Vector2(tempRect.X + offset + 20, yIncr);
+            newEntry.position = new Vector2(tempRect.X + nameWidth + 20, yIncr);
             newEntry.color = color;
 
             dictEntries.Add(name, newEntry);
