@@ -144,10 +144,10 @@ namespace ValdaLor
 			{
 				try
 				{
-					StorageContainer stcon = OpenContainer(device, "CityCondemned");
-					LevelManager.container = stcon;
+					StorageContainer container = OpenContainer(device, "CityCondemned");
+					LevelManager.container = container;
 
-					if (!stcon.FileExists("highscores.lst"))
+					if (!container.FileExists("highscores.lst"))
 					{
 						HighScoreData data = new HighScoreData(count);
 						if (GlobalVariablePool.KeyExists("ProfileData"))
@@ -179,11 +179,11 @@ namespace ValdaLor
 						}
 
 						GlobalVariablePool.Add<HighScoreData>("HighScoreData", data);
-						stcon.Dispose();
+						container.Dispose();
 					}
 					else
 					{
-						stcon.Dispose();
+						container.Dispose();
 						LoadHighScores(device);
 					}
 				}
