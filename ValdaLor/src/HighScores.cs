@@ -419,9 +419,9 @@ namespace ValdaLor
 
 			if (!lstRecords.Exists(r1 => r1.name == playerName))
 			{
-				Record newR = new Record(playerName, 0, prestigePoints, currentEasyLevel, currentMediumLevel, currentDifficultLevel);
-				newR.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
-				lstRecords.Add(newR);
+				Record newRecord = new Record(playerName, 0, prestigePoints, currentEasyLevel, currentMediumLevel, currentDifficultLevel);
+				newRecord.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
+				lstRecords.Add(newRecord);
 			}
 
 			lstRecords.Sort((r1, r2) => r1.totalScore.CompareTo(r2.totalScore));
