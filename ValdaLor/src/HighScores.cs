@@ -144,10 +144,10 @@ namespace ValdaLor
 			{
 				try
 				{
-					StorageContainer stcon = OpenContainer(device, "CityCondemned");
-					LevelManager.container = stcon;
+					StorageContainer container = OpenContainer(device, "CityCondemned");
+					LevelManager.container = container;
 
-					if (!stcon.FileExists("highscores.lst"))
+					if (!container.FileExists("highscores.lst"))
 					{
 						HighScoreData data = new HighScoreData(count);
 						if (GlobalVariablePool.KeyExists("ProfileData"))
@@ -179,11 +179,11 @@ namespace ValdaLor
 						}
 
 						GlobalVariablePool.Add<HighScoreData>("HighScoreData", data);
-						stcon.Dispose();
+						container.Dispose();
 					}
 					else
 					{
-						stcon.Dispose();
+						container.Dispose();
 						LoadHighScores(device);
 					}
 				}
@@ -419,9 +419,9 @@ namespace ValdaLor
 
 			if (!lstRecords.Exists(r1 => r1.name == playerName))
 			{
-				Record newR = new Record(playerName, 0, prestigePoints, currentEasyLevel, currentMediumLevel, currentDifficultLevel);
-				newR.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
-				lstRecords.Add(newR);
+				Record newRecord = new Record(playerName, 0, prestigePoints, currentEasyLevel, currentMediumLevel, currentDifficultLevel);
+				newRecord.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
+				lstRecords.Add(newRecord);
 			}
 
 			lstRecords.Sort((r1, r2) => r1.totalScore.CompareTo(r2.totalScore));
