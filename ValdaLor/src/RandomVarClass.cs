@@ -8,7 +8,7 @@ namespace ValdaLor
     /// </summary>
     public static class RandomVarClass
     {
-        static Random r = new Random();
+        static Random random = new Random();
 
         /// <summary>
         /// Generates a non-negative random integer below Int32.MaxValue.
@@ -16,7 +16,7 @@ namespace ValdaLor
         /// <returns>A random integer.</returns>
         public static int GetRandomInt()
         {
-            return r.Next();
+            return random.Next();
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace ValdaLor
         /// <returns>A random integer within the specified range</returns>
         public static int GetRandomInt(int min, int max)
         {
-            return r.Next(min, max);
+            return random.Next(min, max);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace ValdaLor
         /// </summary>
         public static float GetRandomFloat()
         {
-            return (float)r.NextDouble();
+            return (float)random.NextDouble();
         }
 
         /// <summary>
@@ -45,8 +45,8 @@ namespace ValdaLor
         /// <param name="max">The maximum range.</param>
         public static Vector2 GetRandomVector2(Vector2 min, Vector2 max)
         {
-            return new Vector2(MathHelper.Lerp(min.X, max.X, (float)r.NextDouble()),
-                               MathHelper.Lerp(min.Y, max.Y, (float)r.NextDouble()));
+            return new Vector2(MathHelper.Lerp(min.X, max.X, (float)random.NextDouble()),
+                               MathHelper.Lerp(min.Y, max.Y, (float)random.NextDouble()));
 
         }
 
@@ -57,9 +57,9 @@ namespace ValdaLor
         /// <param name="max">The maximum range.</param>
         public static Vector3 GetRandomVector3(Vector3 min, Vector3 max)
         {
-            return new Vector3(MathHelper.Lerp(min.X, max.X, (float)r.NextDouble()),
-                               MathHelper.Lerp(min.Y, max.Y, (float)r.NextDouble()),
-                               MathHelper.Lerp(min.Z, max.Z, (float)r.NextDouble()));
+            return new Vector3(MathHelper.Lerp(min.X, max.X, (float)random.NextDouble()),
+                               MathHelper.Lerp(min.Y, max.Y, (float)random.NextDouble()),
+                               MathHelper.Lerp(min.Z, max.Z, (float)random.NextDouble()));
         }
 
         /// <summary>
@@ -68,9 +68,9 @@ namespace ValdaLor
         /// <returns>A random color.</returns>
         public static Color GetRandomColor()
         {
-            byte red = (byte)r.Next(0, 256);
-            byte green = (byte)r.Next(0, 256);
-            byte blue = (byte)r.Next(0, 256);
+            byte red = (byte)random.Next(0, 256);
+            byte green = (byte)random.Next(0, 256);
+            byte blue = (byte)random.Next(0, 256);
 
             return new Color(red, green, blue);
         }
