@@ -1,5 +1,5 @@
-// Engine jobs E1 (setup, screens, components), E2 (input devices), E13 (timers, counters, pools,
-// events) and the rules under them.
+// Engine setup, screens and components; input devices; timers, counters, pools and events; and
+// the rules under them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,5 +1,4 @@
-// Engine jobs E3 (levels, menus), E4 (profiles, high scores), E5 (sound), E10 (2D UI), E11 (prizes)
-// and the rules under them.
+// Engine levels and menus; profiles and high scores; sound; 2D UI; prizes; and the rules under them.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
-// Engine jobs E6 (cameras), E7 (movement), E8 (terrain, sky box), E9 (collision, picking),
-// E12 (particles) and the rules under them.
+// Engine cameras; movement; terrain and sky box; collision and picking; particles; and the rules
+// under them.
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
