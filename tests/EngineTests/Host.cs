@@ -83,7 +83,7 @@ namespace EngineTests
         /// <summary>One engine frame of the given length on the test clock.</summary>
         public static GameTime Step(float seconds = 1 / 60f)
         {
-            var unused = Game;
+            _ = Game;
             clock += TimeSpan.FromSeconds(seconds);
             GameTime time = new GameTime(clock, TimeSpan.FromSeconds(seconds));
             Engine.Update(time);
@@ -140,7 +140,7 @@ namespace EngineTests
 
         public Scope()
         {
-            var unused = Host.Game;
+            _ = Host.Game;
             screens = new HashSet<GameScreen>(Engine.GameScreens);
             background = new HashSet<Component>(Engine.BackgroundScreen.components);
             cameraPosition = Host.Camera.Position;
