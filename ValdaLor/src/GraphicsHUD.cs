@@ -64,7 +64,7 @@ namespace ValdaLor
 
         #region Utility Fields
         /// <summary>
-        /// Temporary rectangle object used to store the size of a drawn string.
+        /// Its X is the left edge of the entries (set with SizeOfTexture); its size stays 1 by 1.
         /// </summary>
         Rectangle tempRect = new Rectangle();
         /// <summary>
